@@ -1,0 +1,139 @@
+using Privotec.Core.Interfaces.Interface.DataAccess;
+using Privotec.Core.Interfaces.DataAccess.Business;
+using Privotec.Core.Interfaces.DataAccess.Context;
+using Privotec.Api.Quotes.Protocols.Api.Request.HistorySnapshot;
+using Privotec.Api.Quotes.Protocols.Api;
+using Privotec.Core.Interfaces.DataAccess.DataProviders;
+using Privotec.Core.Interfaces;
+using Garnonex.DataAccessImpl.APIs.Realtime;
+using Privotec.Core.Interfaces.Interface.Models;
+using Privotec.Core.Interfaces.Interface.Reponse;
+using Privotec.Core.Interfaces.Model;
+using Privotec.Core.Interfaces.Model.ExternQuotes.FuyaoData;
+using Privotec.Core.Interfaces.Interface;
+using Privotec.Core.Interfaces.Models;
+using System.Reflection;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Privotec.Core.Interfaces.Reponse;
+using Privotec.Api.Quotes.Protocols.Api.AspectProxy;
+using Privotec.Api.Quotes.Protocols.Api.Request;
+using Privotec.Api.Quotes.Protocols.Api.Result;
+using Privotec.Api.Quotes.Protocols.Api.Request.FuyaoData;
+using Privotec.Provider.FuyaoCommon;
+using Privotec.Core.Interfaces.DataAccess.Business.FuyaoData;
+using Privotec.Core;
+using Garnonex.DataAccessImpl.APIs.Sort;
+using System.Collections.Generic;
+using Garvitia.DataAccess.Impl.Instructure;
+
+namespace Garnonex.DataAccess
+{
+    public partial class DataAccessImpl : IDataAccessor
+    {
+        private HistorySnapshotExtenstion _historySnapshotExtenstion;
+
+        /// <summary>
+        /// Creates the heat-map provider on first use, passing this accessor, then wraps its answer
+        /// in a Result; a provider set beforehand is kept and reused.
+        /// </summary>
+        public async Task<IResult<IQueryCloudMapResponse>> QueryCloudMapInfoAsync(IQueryCloudMapParameters parameters)
+        {
+            if (DataProviders.QueryCloudMapProvider == null)
+            {
+                DataProviders.QueryCloudMapProvider = new Privotec.Provider.HeatMap.CloudMapProvider(this);
+            }
+            var result = new Result<IQueryCloudMapResponse>() { Value = await DataProviders.QueryCloudMapProvider.QueryCloudMapInfoAsync(parameters) };
+            return result;
+        }
+
+        /// <summary>
+        /// Runs the Before hook of the ServiceAtribute on the IDataAccessor method with this exact
+        /// name; a name with no such method makes GetMethod return null and the call throws.
+        /// </summary>
+        private void HandleBefore(string mehtodName)
+        {
+            var dynamicProxy = typeof(IDataAccessor).GetMethod(mehtodName).GetCustomAttribute<ServiceAtribute>(true);
+            dynamicProxy?.Before(this);
+        }
+
+        /// <summary>
+        /// Interval and specific queries share one FuyaoDataProvider, so whichever runs first
+        /// creates it for both.
+        /// </summary>
+        public async Task<IResult<IFuyaoIntervalDataResponse>> QueryFuyaoIntervalDataAsync(IQueryFuyaoIntervalParameters parameters, string? requestUrl = null, IDictionary<string, string>? headerParams = null)
+        {
+            if (DataProviders.FuyaoDataProvider == null)
+            {
+                DataProviders.FuyaoDataProvider = new FuyaoDataProvider(this);
+            }
+            // requestUrl and headerParams go to the provider unchanged, null included.
+            var result = new Result<IFuyaoIntervalDataResponse>() { Value = await DataProviders.FuyaoDataProvider.RequestFuyaoIntervalDataAsync(parameters, requestUrl, headerParams) };
+            return result;
+        }
+
+        public async Task<IResult<IFuyaoSpecificDataResponse>> QueryFuyaoSpecificDataAsync(IQueryFuyaoSpecificParameters parameters, string? requestUrl = null, IDictionary<string, string>? headerParams = null)
+        {
+            if (DataProviders.FuyaoDataProvider == null)
+            {
+                DataProviders.FuyaoDataProvider = new FuyaoDataProvider(this);
+            }
+            var result = new Result<IFuyaoSpecificDataResponse>() { Value = await DataProviders.FuyaoDataProvider.RequestFuyaoSpecificDataAsync(parameters, requestUrl, headerParams) };
+            return result;
+        }
+
+        /// <summary>
+        /// Same lazy pattern as the heat map: the provider is built once and reused by later calls.
+        /// </summary>
+        public async Task<IResult<IQueryTradeDateResponse>> QueryTradeDateAsync(IQueryTradeDateParameters parameters)
+        {
+            if (DataProviders.TradeDateProvider == null)
+            {
+                DataProviders.TradeDateProvider = new Privotec.Provider.TradeDate.TradeDateProvider(this);
+            }
+            var result = new Result<IQueryTradeDateResponse>() { Value = await DataProviders.TradeDateProvider.QueryTradeDateAsync(parameters) };
+            return result;
+        }
+
+        /// <summary>
+        /// The intraday and plain realtime requests take the same path, so they differ only in
+        /// their parameters.
+        /// </summary>
+        public Task<IRealtimeReplyData> RequestIntradayRealtimeDataAsync(IRealtimeQuoteParameters requestParameter)
+        {
+            return RealtimeApiImpl.RequestRealtimeDataAsync(requestParameter);
+        }
+
+        public Task<IRealtimeReplyData> RequestRealtimeDataAsync(IRealtimeQuoteParameters requestParameter)
+        {
+            return RealtimeApiImpl.RequestRealtimeDataAsync(requestParameter);
+        }
+
+        public Task<ISortMarketReplyData> RequestSortDataAsync(ISortQuoteParmeters parameters)
+        {
+            return SortApiImpl.RequestSortDataAsync(parameters);
+        }
+
+        public IPushWrapper<IRealtimeSubScribeData> SubscribeRealtime(IRealtimeQuoteParameters parameters)
+        {
+            return RealtimeApiImpl.SubscribeRealtime(parameters);
+        }
+
+        /// <summary>
+        /// The history snapshot helper lives in this instance rather than in DataProviders and is
+        /// built on the first query.
+        /// </summary>
+        public Task<IHistorySnapshotReplyData> QueryHistorySnapshotAsync(IHistorySnapshotParameters parameters)
+        {
+
+            // The null check is not locked, so two concurrent first calls can each build a helper
+            // and the last one assigned is kept.
+            if (_historySnapshotExtenstion == null)
+            {
+                _historySnapshotExtenstion = new HistorySnapshotExtenstion(this);
+            }
+            return _historySnapshotExtenstion.QueryHistorySnapshotAsync(parameters);
+
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Privotec.UI.Controls;
+using PrefabComponent.Plugin;
+using PrefabComponent.Components.AigcLimitStrength;
+using System.Windows;
+
+namespace PrefabComponent.Plugin
+{
+    /// <summary>
+    /// Pairs the limit-strength main view model with its view; the id string identifies this panel
+    /// and should stay stable.
+    /// </summary>
+    internal class AigcLimitStrengthPluginCreator : CommonPluginCreator<CommonViewModelPlugin<AigcLimitStrengthMainViewModel, AigcLimitStrengthMainView>>
+    {
+        public override string PluginID => "AigcLimitStrengthMT";
+
+        public override PrivotecIconConst DisplayIcon => PluginHelper.CreatePluginDisplayIcon("DrawingGroup.LimitupIntensityMT");
+
+        public override Size DefaultSize => new Size(800, 500);
+    }
+
+} 
