@@ -1,5 +1,6 @@
 using Garvitia.DataAccess.Impl.Instructure.Services;
 using Garvitia.DataAccess.Impl.Instructure.Tools;
+using Privotec.Api.Quotes.Protocols;
 using Privotec.Api.Quotes.Protocols.Factory;
 using Privotec.Core.Interfaces;
 using Privotec.Core.Interfaces.DataAccess.Context;

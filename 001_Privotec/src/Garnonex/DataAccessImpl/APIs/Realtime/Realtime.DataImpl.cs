@@ -56,7 +56,7 @@ namespace Garnonex.DataAccessImpl.APIs.Realtime
                                 QuoteField q = DataModelConstants.GetQuoteField(d.DataId, TradeClass.Realtime);
                                 // If two dataid entries map to the same QuoteField, the later
                                 // value wins.
-                                subData[q] = d.Value.JsonElementToValue();
+                                subData[q] = Helpers.JsonElementToValue(d.Value);
                             }
                         }
                         // The name is stored even when the reply carries no data entries.

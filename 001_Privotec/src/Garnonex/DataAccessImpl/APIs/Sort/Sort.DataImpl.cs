@@ -42,7 +42,7 @@ namespace Garnonex.DataAccessImpl.APIs.Sort
                     var code = item.Code;
                     // int.Parse throws on a null or non-numeric market. The byte cast keeps only
                     // the low eight bits, so 256 becomes 0.
-                    var sec = Security.FromString(Market.ParseFromOldID((byte)int.Parse(item.Market)), code);
+                    var sec = Security.FromString(Market.ParseFromOldID(item.Market), code);
                     securitys.Add(sec);
                     // Each security gets only the sort field. If a security appears twice, its
                     // later row overwrites the earlier one in data, but both rows stay in

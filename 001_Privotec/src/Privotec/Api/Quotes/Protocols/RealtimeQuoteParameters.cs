@@ -2,10 +2,7 @@ using Privotec.Core;
 using Privotec.Core.Interfaces;
 using Privotec.Core.Interfaces.Dto;
 using Privotec.Core.Interfaces.Model;
-using Privotec.Core.Protocols.Database.Query;
-using Privotec.Core.Protocols.Model;
 using Privotec.Serialization;
-using Privotec.Workstation.Quote5.Readonly;
 using System.Collections.Generic;
 
 namespace Privotec.Api.Quotes.Protocols

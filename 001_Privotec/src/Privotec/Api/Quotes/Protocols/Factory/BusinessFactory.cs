@@ -1,7 +1,6 @@
 using Privotec.Core;
 using Privotec.Core.Interfaces.DataAccess.Business;
 using Privotec.Core.Interfaces.Factory.sub;
-using Privotec.Core.Interfaces.Models;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 
 
-using Privotec.Api.Quotes.Protocols.Api.Codes;
-using Privotec.Api.Quotes.Serialization;
 using Privotec.Core.Interfaces.Model;
 using Privotec.Core;
 using Privotec.Serialization;

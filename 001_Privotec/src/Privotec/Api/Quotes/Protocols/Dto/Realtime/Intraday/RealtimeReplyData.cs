@@ -58,7 +58,7 @@ namespace Privotec.Api.Quotes.Protocols.Dto.Realtime.Intraday
             foreach (var field in fields)
             {
                 if (field is QuoteField)
-                    dic[field] = GetDoubleValue(security, (QuoteField)field);
+                    dic[field] = GetDoubleValue(security, field);
             }
             return dic;
         }

@@ -1,0 +1,9 @@
+namespace Privotec.Core
+{
+    /// <summary>
+    /// The base of the data fields that replies are keyed by.
+    /// </summary>
+    public abstract class Field
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Privotec.Core
+{
+    public enum FieldDataType
+    {
+        Double,
+        String
+    }
+}

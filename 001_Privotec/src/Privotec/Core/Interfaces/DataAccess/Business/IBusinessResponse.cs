@@ -1,0 +1,9 @@
+namespace Privotec.Core.Interfaces.DataAccess.Business
+{
+    public interface IBusinessResponse
+    {
+        BussinessResponseCode ErrorCode { get; set; }
+
+        string ErrorMsg { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Privotec.Core.Interfaces.DataAccess.Business
+{
+    public interface IFuyaoIntervalDataResponse
+    {
+        BussinessResponseCode ErrorCode { get; }
+
+        string ErrorMsg { get; }
+
+        ResponseIntervalData Data { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Privotec.Core.Interfaces.DataAccess.Business
+{
+    public interface IFuyaoSpecificDataResponse
+    {
+        BussinessResponseCode ErrorCode { get; }
+
+        string ErrorMsg { get; }
+
+        ResponseSpecificData Data { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Privotec.Core.Interfaces.DataAccess.Business
+{
+    public interface IQueryCloudMapParameters
+    {
+        string AppVersion { get; }
+    }
+}

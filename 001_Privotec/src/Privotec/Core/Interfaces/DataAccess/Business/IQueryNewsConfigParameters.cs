@@ -1,0 +1,6 @@
+namespace Privotec.Core.Interfaces.DataAccess.Business
+{
+    public interface IQueryNewsConfigParameters
+    {
+    }
+}

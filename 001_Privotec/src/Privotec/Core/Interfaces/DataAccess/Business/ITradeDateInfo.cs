@@ -1,0 +1,11 @@
+namespace Privotec.Core.Interfaces.DataAccess.Business
+{
+    public interface ITradeDateInfo
+    {
+        ITradeDateData Data { get; }
+
+        int? StatusCode { get; }
+
+        string StatusMsg { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Privotec.Core.Interfaces.DataAccess.DataFetch.DataProviders
+{
+    public interface IQueryKeyRemindersProvider
+    {
+    }
+}

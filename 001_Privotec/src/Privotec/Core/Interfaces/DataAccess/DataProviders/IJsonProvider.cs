@@ -1,0 +1,7 @@
+namespace Privotec.Core.Interfaces.DataAccess.DataProviders
+{
+    public interface IJsonProvider
+    {
+        T Deserialize<T>(string jsonString);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Privotec.Core.Interfaces.DataAccess.DataProviders
+{
+    public interface IToolsProviders
+    {
+        IJsonProvider JsonProvider { get; }
+
+        IDataCovertProvider CovertProvider { get; }
+    }
+}

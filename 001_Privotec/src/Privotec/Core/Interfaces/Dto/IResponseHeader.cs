@@ -1,0 +1,6 @@
+namespace Privotec.Core.Interfaces.Dto
+{
+    public interface IResponseHeader
+    {
+    }
+}

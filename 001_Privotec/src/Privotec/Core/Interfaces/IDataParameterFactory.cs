@@ -1,0 +1,29 @@
+using Privotec.Core.Interfaces.Interface.Factory;
+
+namespace Privotec.Core.Interfaces
+{
+    public interface IDataParameterFactory
+    {
+        ICandleParameterFactory Candle { get; }
+
+        ITrendParameterFactory Trend { get; }
+
+        ICodeParameterFactory Code { get; }
+
+        ITickParameterFactory Tick { get; }
+
+        ICallAuctionParameterFactory CallAuction { get; }
+
+        IRealtimeParameterFactory Realtime { get; }
+
+        ISortParameterFactory Sort { get; }
+
+        IBuildersFactory Builders { get; }
+
+        Privotec.Core.Interfaces.Factory.sub.IBusinessParametersFactory Business { get; }
+
+        IFuyaoParameterFactory FuyaoBuilders { get; }
+
+        IHistorySnapshotParameterFactory HistorySnapshot { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using Privotec.Core.Interfaces.DataAccess.Business;
+
+namespace Privotec.Core.Interfaces
+{
+    public interface ISpecificPageInfoBuilder
+    {
+        ISpecificPageInfoBuilder PageSize(int pageSize);
+
+        ISpecificPageInfoBuilder PageBegin(int pageBegin);
+
+        SpecificPageInfo Build();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Privotec.Core.Interfaces.Interface.Factory
+{
+    public interface ITrendParameterFactory
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Privotec.Core.Interfaces.Model
+{
+    public enum TimeValueKind
+    {
+        DateTime,
+        Ticks,
+        OffSet
+    }
+}

@@ -1,0 +1,8 @@
+namespace Privotec.Core
+{
+    public enum TradeClass
+    {
+        Realtime,
+        Cash
+    }
+}
