@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Concurrent;
+using System.Runtime.InteropServices;
+using System.Text;
+using Garnonex.DataAccessImpl.Instructure;
+using Xunit;
+
+// DataCenterService is one instance per process: the tests that play the host run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// Plays the host: registers the DataCenterService callbacks, keeps what the library sent and
+    /// answers each request and HTTP message with the test's own reply (null: no reply).
+    /// </summary>
+    internal sealed class TestHost
+    {
+        public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
+
+        public ConcurrentQueue<string> Pushes { get; } = new ConcurrentQueue<string>();
+
+        public ConcurrentQueue<string> HttpRequests { get; } = new ConcurrentQueue<string>();
+
+        public TestHost(Func<string, string> onRequest = null, Func<string, string> onHttp = null)
+        {
+            var service = DataCenterService.Instance;
+            service.Register((id, ptr) => Answer(id, ptr, Requests, onRequest, service.OnRequestResponse));
+            service.RegisterHttp((id, ptr) => Answer(id, ptr, HttpRequests, onHttp, (i, p, l) => service.OnHttpResponse((int)i, p, l)));
+            service.RegisterPush((id, ptr) => Pushes.Enqueue(Marshal.PtrToStringUTF8(ptr)));
+        }
+
+        /// <summary>
+        /// Delivers a push message to the subscription with this instance id.
+        /// </summary>
+        public static void Push(long instanceId, string json)
+        {
+            Deliver(json, (ptr, length) => DataCenterService.Instance.OnPushResponse((int)instanceId, ptr, length));
+        }
+
+        /// <summary>
+        /// An HTTP reply as the host sends it, carrying this body.
+        /// </summary>
+        public static string HttpReply(string body)
+        {
+            return System.Text.Json.JsonSerializer.Serialize(new { httpcode = 200, httpdata = body });
+        }
+
+        private static void Answer(long id, IntPtr ptr, ConcurrentQueue<string> sent, Func<string, string> responder, Action<long, IntPtr, int> reply)
+        {
+            var json = Marshal.PtrToStringUTF8(ptr);
+            sent.Enqueue(json);
+            var answer = responder?.Invoke(json);
+            if (answer != null)
+            {
+                Deliver(answer, (p, length) => reply(id, p, length));
+            }
+        }
+
+        private static void Deliver(string json, Action<IntPtr, int> deliver)
+        {
+            var bytes = Encoding.UTF8.GetBytes(json);
+            var ptr = Marshal.AllocHGlobal(bytes.Length);
+            try
+            {
+                Marshal.Copy(bytes, 0, ptr, bytes.Length);
+                deliver(ptr, bytes.Length);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+        }
+    }
+}
