@@ -1,6 +1,5 @@
 using Privotec.Context;
 using Privotec.Sdk;
-using Privotec.UI;
 using Privotec.Util;
 
 namespace Privotec.ContextImpl

@@ -1,5 +1,4 @@
 using Privotec.Core;
-using Privotec.Core.Protocols.PacketModel;
 using System.Linq;
 
 namespace Privotec.Sdk

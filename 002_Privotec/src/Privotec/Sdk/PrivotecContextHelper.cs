@@ -1,7 +1,6 @@
 using Privotec.Context;
 using Privotec.Context.Misc;
 using Privotec.ContextImpl;
-using Privotec.ContextImpl.Misc;
 using Privotec.Util;
 
 namespace Privotec.Sdk 

@@ -1,15 +1,10 @@
 using Privotec.Context;
 using Privotec.Context.Misc;
-using Privotec.Context.Misc.InstitutionInfo;
 using Privotec.Core;
-using Privotec.Core.Constants;
 using Privotec.Core.Extension;
 using Privotec.Core.Protocols;
-using Privotec.Sdk.Data.Constant;
-using Privotec.Sdk.Util;
 using System.Text.Json.Serialization;
 using Privotec.ContextImpl;
-using Privotec.ContextImpl.Misc;
 using Garnonex.DataAccessImpl.Instructure;
 using Garnonex.DataAccessImpl.Instructure.request;
 using System;
@@ -19,7 +14,6 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Privotec.Core.Interfaces.Interface.DataAccess;
 using Privotec.Core.Interfaces.Response;
-using Privotec.DataAccessImpl;
 
 namespace Privotec.Sdk
 {

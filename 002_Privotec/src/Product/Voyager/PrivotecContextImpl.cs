@@ -1,5 +1,4 @@
 using Privotec.Context;
-using Privotec.Context.Decoration;
 using Privotec.Context.Misc;
 using Privotec.Util;
 using Garnonex.DataAccess;

@@ -1,6 +1,4 @@
 using Privotec.Context;
-using Privotec.Context.Decoration;
-using Privotec.Context.Script;
 using Privotec.Util;
 using System;
 using System.Collections.Concurrent;

@@ -1,29 +1,8 @@
-using Privotec.Context.pluginImpl;
 using Privotec.Core;
-using Privotec.Data;
-using Privotec.Financial;
-using Privotec.LayoutManager;
-using Privotec.OptionModel;
-using Privotec.Plugin;
-using Privotec.ServiceImpl;
-using Privotec.Table;
-using Privotec.TableInterface;
-using Privotec.TableModel;
-using Privotec.TableModel.TableModelManager;
-using Privotec.TradeControlManager;
-using Privotec.TradeModel;
-using Privotec.TradeProtocol;
 using Privotec.Util;
 using Privotec.Core.Interfaces;
-using Privotec.UIComponent.Accounts.ViewModel.TradeController;
 using Privotec.Sdk;
 using System.Net.Http;
-using Privotec.TradeController;
-using Privotec.Buffer;
-using Privotec.Chart;
-using Privotec.Widget;
-using Privotec.Platform.Tools;
-using Privotec.Task;
 
 namespace Privotec.Context.Misc
 {

@@ -3,7 +3,6 @@ using Garnonex.DataAccessImpl.Instructure.request;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Privotec.Core;
-using Privotec.Core.ProtocolField;
 using Privotec.Util;
 
 namespace Privotec.Context.Misc

@@ -1,0 +1,12 @@
+namespace Privotec.Context
+{
+    /// <summary>
+    /// Kind of a statistics record.
+    /// </summary>
+    public enum CbasBurying
+    {
+        action,
+        status,
+        show
+    }
+}

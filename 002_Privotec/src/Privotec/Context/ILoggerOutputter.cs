@@ -1,0 +1,10 @@
+namespace Privotec.Context
+{
+    /// <summary>
+    /// Receives every message that passes the level of the context logger.
+    /// </summary>
+    public interface ILoggerOutputter
+    {
+        void Output(LoggerLevel level, string content);
+    }
+}

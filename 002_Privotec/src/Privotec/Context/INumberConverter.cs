@@ -1,0 +1,17 @@
+using System.Globalization;
+
+namespace Privotec.Context
+{
+    /// <summary>
+    /// Numbers to text with a unit (万/亿, K/M/B).
+    /// </summary>
+    public interface INumberConverter : IPrivotecInterface
+    {
+        string ConvertToString(double value, CultureInfo cultureInfo);
+        string ConvertToString(double value, NumberUnit unit);
+        string ConvertToStringByDecimalPlace(double value, int decimalPlace, bool removeEndZero, NumberUnit unit);
+        string ConvertToStringBySignificantDigits(double value, int significantDigits, bool removeEndZero, NumberUnit unit);
+        NumberUnit GetSuitedUnit(double value, CultureInfo cultureInfo);
+        NumberUnit GetSuitedUnit(double minValue, double maxValue, CultureInfo cultureInfo);
+    }
+}

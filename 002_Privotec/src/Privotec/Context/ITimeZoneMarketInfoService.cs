@@ -1,0 +1,22 @@
+using System.Threading.Tasks;
+using Privotec.Core;
+
+namespace Privotec.Context
+{
+    /// <summary>
+    /// Per-security sessions, time zones and trade dates.
+    /// </summary>
+    public interface ITimeZoneMarketInfoService : IPrivotecInterface
+    {
+        void SaveData(Security code, string data);
+        int get_time_zone(Security code);
+        bool get_time_daylights(Security code);
+        string GetSession(Security code);
+        string GetAuctiontimeSession(Security code);
+        string GetTradeDate(Security code);
+        bool IsNewTime(Security code);
+        Task<string> GetPreTradeDate(Security code);
+        TradeTimeSpanCollection GetTradeTime(Security security, bool showExchangeTime = false);
+        TradeTimeSpan GetAuctionTimeSpan(Security sec, bool isClose = false);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Privotec.Context
+{
+    /// <summary>
+    /// Called by the global timer.
+    /// </summary>
+    public interface ITimerCallBackSettable
+    {
+        void TimerElapedCallBack();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Privotec.Context
+{
+    /// <summary>
+    /// Holder of the tool services.
+    /// </summary>
+    public interface IToolSet : IPrivotecInterface
+    {
+        Tools.IXmlHelper XmlHelper { get; }
+        Tools.IJsonHelper JsonHelper { get; }
+    }
+}

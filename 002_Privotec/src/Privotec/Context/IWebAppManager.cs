@@ -1,0 +1,9 @@
+namespace Privotec.Context
+{
+    /// <summary>
+    /// A service slot of the context; nothing in this library implements it, so GetInterface returns null.
+    /// </summary>
+    public interface IWebAppManager : IPrivotecInterface
+    {
+    }
+}

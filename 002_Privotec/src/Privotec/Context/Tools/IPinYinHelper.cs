@@ -1,0 +1,11 @@
+using Privotec.Context;
+
+namespace Privotec.Context.Tools
+{
+    /// <summary>
+    /// A service slot of the context; nothing in this library implements it, so GetInterface returns null.
+    /// </summary>
+    public interface IPinYinHelper : IPrivotecInterface
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Privotec.Context
+{
+    /// <summary>
+    /// The trading spans of a day.
+    /// </summary>
+    public class TradeTimeSpanCollection : List<TradeTimeSpan>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Privotec.Sdk
+{
+    /// <summary>
+    /// Input device of a statistics action.
+    /// </summary>
+    public enum CbasInputDevice
+    {
+        mouse,
+        keyborad,
+        touch_pad,
+        none
+    }
+}
