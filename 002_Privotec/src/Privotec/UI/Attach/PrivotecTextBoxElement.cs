@@ -1,0 +1,23 @@
+using System.Windows;
+
+namespace Privotec.UI.Attach
+{
+    /// <summary>
+    /// Attached options of a text box.
+    /// </summary>
+    public static class PrivotecTextBoxElement
+    {
+        public static readonly DependencyProperty ClearButtonVisibileProperty = DependencyProperty.RegisterAttached(
+            "ClearButtonVisibile", typeof(Visibility), typeof(PrivotecTextBoxElement), new PropertyMetadata(Visibility.Collapsed));
+
+        public static Visibility GetClearButtonVisibile(DependencyObject element)
+        {
+            return (Visibility)element.GetValue(ClearButtonVisibileProperty);
+        }
+
+        public static void SetClearButtonVisibile(DependencyObject element, Visibility value)
+        {
+            element.SetValue(ClearButtonVisibileProperty, value);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Privotec.UI.Controls
+{
+    /// <summary>
+    /// A check box drawn with a border.
+    /// </summary>
+    public class CheckBorderCheckBox : PrivotecCheckBox
+    {
+    }
+}
