@@ -17,15 +17,13 @@ using Color = Privotec.Core.Color;
 
 namespace UIPrefabApp
 {
-    public static class WidgetManager
+    public static partial class WidgetManager
     {
         /// <summary>
         /// Maps the int window handle given to native code back to its window; entries are never
         /// removed here.
         /// </summary>
         private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _hwndToWindow = new ConcurrentDictionary<int, PrivotecWidgetPluginWindow>();
-
-        public static event SelfStockChangedEventHandler SelfStockChanged;
 
         /// <summary>
         /// The instance id arrives as a UTF-8 pointer plus byte length from native code; the return
@@ -176,18 +174,6 @@ namespace UIPrefabApp
                     }
                 }
             }
-        }
-
-        public static void RecvSelfStockChanged()
-        {
-            var eventArgs = new SelfStockChangedEventArgs
-            {
-                Added = new List<Security>(),
-                Removed = new List<Security>(),
-            };
-            // Raised with empty Added and Removed lists, so handlers must reload the watchlist
-            // themselves rather than read a delta.
-            SelfStockChanged?.Invoke(null, eventArgs);
         }
 
         internal class GlobalEventData

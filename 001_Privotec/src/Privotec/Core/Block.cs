@@ -15,5 +15,10 @@ namespace Privotec.Core
         public int id { get; }
 
         public string name { get; }
+
+        /// <summary>
+        /// A block with a negative id stands for no valid block.
+        /// </summary>
+        public bool IsBad => id < 0;
     }
 }

@@ -72,7 +72,7 @@ namespace Privotec.Context
 
             // A null or bad new block gives null and no block is added.
             var newBlock = _blockStock.GetNewBlock(0);
-            if (newBlock.IsNull() || newBlock.IsBad())
+            if (newBlock.IsNull() || newBlock.IsBad)
             {
                 return null;
             }

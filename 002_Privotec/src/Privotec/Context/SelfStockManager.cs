@@ -329,7 +329,7 @@ namespace Privotec.Context
         /// Invalidates the cache, then raises all three events for any change, so order listeners
         /// fire on adds and removes too.
         /// </summary>
-        public void SelfStock_SelfStockChanged(object sender, Garnonex.FsAppEngine.PluginTemplatePrefabLibrary.SelfStockChangedEventArgs args)
+        public void SelfStock_SelfStockChanged(object sender, SelfStockChangedEventArgs args)
         {
             _dirty = true;
             OnSecurityChanged?.Invoke(sender, args.Added, args.Removed);

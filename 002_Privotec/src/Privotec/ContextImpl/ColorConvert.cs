@@ -6,7 +6,6 @@ using Privotec.Util;
 using Privotec.UI;
 using System;
 using System.Collections.Generic;
-using Privotec.Table.BaseModel;
 
 namespace Privotec.ContextImpl
 {

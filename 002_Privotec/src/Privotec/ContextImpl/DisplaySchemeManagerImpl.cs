@@ -18,7 +18,7 @@ namespace Privotec.ContextImpl
 
             // IColorKeyConverter gets a resolver here and again below. Which one GetInterface
             // returns depends on how the factory treats repeated registrations.
-            interfaceFactory.AddInterfaceResolver<Context.DisplayScheme.IColorKeyConverter>(() => Sdk.ModuleModel.ColorConvert.GetInstance());
+            interfaceFactory.AddInterfaceResolver<Context.DisplayScheme.IColorKeyConverter>(() => ContextImpl.ColorConvert.GetInstance());
             interfaceFactory.AddInterfaceResolver<Context.DisplayScheme.IFieldTextConverter>(() => ContextImpl.FieldTextConverter.GetInstance());
             interfaceFactory.AddInterfaceResolver<INumberConverter>(() => ContextImpl.NumberConverter.GetInstance());
             interfaceFactory.AddInterfaceResolver<IAxisScaleAdapter>(() => ContextImpl.AxisScaleAdapter.GetInstance());

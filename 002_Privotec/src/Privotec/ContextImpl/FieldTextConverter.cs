@@ -5,7 +5,6 @@ using Privotec.Sdk.ModuleModel;
 using Privotec.Util;
 using System;
 using System.Collections.Generic;
-using Privotec.Table.BaseModel;
 
 namespace Privotec.ContextImpl
 {

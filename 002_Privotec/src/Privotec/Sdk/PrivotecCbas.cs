@@ -3,8 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using UIPrefabApp.AppMain;
-using UIPrefabApp.AppMain.UtilServices;
+using static UIPrefabApp.AppMain;
 
 namespace Privotec.Sdk
 {
@@ -245,7 +244,7 @@ namespace Privotec.Sdk
             }
             // business is the raw first name, taken before filtering, so it may be an empty
             // string; an empty action_name array throws here.
-            UtilService.Invoke("postcbas", new System.Collections.Generic.Dictionary<string, object>()
+            UtilServices.UtilService.Invoke("postcbas", new System.Collections.Generic.Dictionary<string, object>()
             {
                 { "business", action_name[0] ?? "" }, { "event", mouseinput.ToString() ?? "" }, { "action", action_str.ToString() }
             });
@@ -264,7 +263,7 @@ namespace Privotec.Sdk
                 action_str.Remove(action_str.Length - 1, 1);
             }
             // The event field is the mouse input object's ToString, and a null mouse input throws.
-            UtilService.Invoke("postcbas", new System.Collections.Generic.Dictionary<string, object>()
+            UtilServices.UtilService.Invoke("postcbas", new System.Collections.Generic.Dictionary<string, object>()
             {
                 { "business", action_name[0] ?? "" }, { "event", mouseInput.ToString() ?? "" }, { "action", action_str.ToString() }
             });
@@ -283,7 +282,7 @@ namespace Privotec.Sdk
                 action_str.Remove(action_str.Length - 1, 1);
             }
             // Same fields as StartTask; key input and the log map are accepted but not posted.
-            UtilService.Invoke("postcbas", new System.Collections.Generic.Dictionary<string, object>()
+            UtilServices.UtilService.Invoke("postcbas", new System.Collections.Generic.Dictionary<string, object>()
             {
                 { "business", action_name[0] ?? "" }, { "event", mouseInput.ToString() ?? "" }, { "action", action_str.ToString() }
             });

@@ -219,7 +219,7 @@ namespace Privotec.Sdk
                 else if (kvs[0] == ("tradedate"))
                 {
                     SetTradeDate(code, kvs[1]);
-                    Logger.Info($"{code.Code}:save the timeinfo from {kvs[1]}");
+                    Privotec.Core.Protocols.Logger.Info($"{code.Code}:save the timeinfo from {kvs[1]}");
                 }
             }
             // Auction times run in a second pass so the time zone and daylight flag from this same
@@ -299,7 +299,7 @@ namespace Privotec.Sdk
                 combinecode_to_timeasix = combinecode_to_timeasix.Where(item => item.Key.Market.ToString().IndexOf(market) != 1).ToDictionary(a => a.Key, b => b.Value);
                 combinecode_to_tradedate = combinecode_to_tradedate.Where(item => item.Key.Market.ToString().IndexOf(market) != 1).ToDictionary(a => a.Key, b => b.Value);
                 market_to_timeasix = market_to_timeasix.Where(item => item.Key.ToString().IndexOf(market) != 1).ToDictionary(a => a.Key, b => b.Value);
-                Logger.Info("Clear TimeAxis" + market);
+                Privotec.Core.Protocols.Logger.Info("Clear TimeAxis" + market);
             }
         }
 

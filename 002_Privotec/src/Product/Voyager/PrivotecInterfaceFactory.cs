@@ -15,6 +15,8 @@ namespace Product.Voyager
         private ConcurrentDictionary<Type, Func<IPrivotecInterface>> _interfacesFactory = new ConcurrentDictionary<Type, Func<IPrivotecInterface>>();
         private ConcurrentDictionary<Type, Type> _interfacesSingleTypes = new ConcurrentDictionary<Type, Type>();
 
+        private readonly Lazy<LoggerAbility> _loggerAbility = new Lazy<LoggerAbility>(() => new LoggerAbility(typeof(LoggerAbility).Assembly.GetName().Name));
+
         private PrivotecInterfaceFactory() { }
 
         public void RegisterInterfaces()
@@ -23,6 +25,7 @@ namespace Product.Voyager
             {
                 return Privotec.Context.Logger.GetInstance();
             });
+            AddInterfaceResolver<Privotec.Core.Interfaces.ILogger>(() => _loggerAbility.Value);
         }
 
         public T GetInterface<T>() where T : IPrivotecInterface

@@ -28,10 +28,10 @@ namespace Privotec.Context.Misc
             interfaceFactory?.AddInterfaceResolver<IStockLink>(() => { return StockLinkImpl.GetInstance(); });
             // Registered as an instance rather than a resolver, so callers get this exact object.
             interfaceFactory?.AddInterfaceInstance<IMiscHelper>(this as IMiscHelper);
-            interfaceFactory?.AddInterfaceResolver<ISelfStockManager>(() => { return Singleton<SelfStockManager>.GetInstance(); });
+            interfaceFactory?.AddInterfaceResolver<ISelfStockManager>(() => { return Singleton<Privotec.Context.SelfStockManager>.GetInstance(); });
             // This resolver comes from Privotec.Datas, not the local Privotec.Context.Misc types
             // registered beside it.
-            interfaceFactory?.AddInterfaceResolver<ISelfBlockManager>(() => { return Privotec.Datas.SelfBlockManager.GetInstance(); });
+            interfaceFactory?.AddInterfaceResolver<ISelfBlockManager>(() => { return Privotec.Context.SelfBlockManager.GetInstance(); });
             interfaceFactory?.AddInterfaceResolver<IStockNameCache>(() => { return Singleton<StockNameCache>.GetInstance(); });
 
         }

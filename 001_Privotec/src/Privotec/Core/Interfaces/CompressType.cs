@@ -1,0 +1,11 @@
+namespace Privotec.Core.Interfaces
+{
+    /// <summary>
+    /// Compression format.
+    /// </summary>
+    public enum CompressType
+    {
+        Zlib,
+        Snappy
+    }
+}
