@@ -156,7 +156,7 @@ namespace UIPrefabApp
         }
         public static int GetHostAppDpi()
         {
-            if (PrivotecContext?.AppInfo is Garvitia.NetCore.Engine.PrivotecContext.PrivotecAppContext.AppInfo context)
+            if (PrivotecContext?.AppInfo is Garvitia.NetCore.Engine.PrivotecContext.PrivotecAppContext.AppInfo context && context.AppDPI > 0)
             {
                 return context.AppDPI;
             }

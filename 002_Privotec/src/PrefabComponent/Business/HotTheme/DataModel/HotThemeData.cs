@@ -3,30 +3,30 @@ using System.Text.Json.Serialization;
 namespace PrefabComponent.Business.HotTheme.DataModel
 {
     /// <summary>
-    /// JSON payload model whose property names map to lowercase keys through the attributes, so
-    /// renaming a property leaves the wire format unchanged.
+    /// JSON payload model whose property names map through the attributes to the keys the widget
+    /// controllers send (Method, Data, ...), so renaming a property leaves the wire format unchanged.
     /// </summary>
     class HotThemeData
     {
-        [JsonPropertyName("method")]
+        [JsonPropertyName("Method")]
         public string Method { get; set; }
 
-        [JsonPropertyName("data")]
+        [JsonPropertyName("Data")]
         public string Data { get; set; }
 
-        [JsonPropertyName("code")]
+        [JsonPropertyName("Code")]
         public string Code { get; set; }
 
-        [JsonPropertyName("market")]
+        [JsonPropertyName("Market")]
         public string Market { get; set; }
 
-        [JsonPropertyName("key")]
+        [JsonPropertyName("Key")]
         public string Key { get; set; }
 
-        [JsonPropertyName("value")]
+        [JsonPropertyName("Value")]
         public string Value { get; set; }
 
-        [JsonPropertyName("id")]
+        [JsonPropertyName("Id")]
         public string Id { get; set; }
     }
 }
