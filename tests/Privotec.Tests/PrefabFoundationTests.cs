@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using PrefabComponent.Base;
+using PrefabComponent.Util.Event;
+using Privotec.EventAggragetor;
 using Xunit;
 
 namespace Privotec.Tests
@@ -22,6 +24,27 @@ namespace Privotec.Tests
             list.ReplaceRange(null);
             Assert.Empty(list);
             Assert.Equal(new[] { NotifyCollectionChangedAction.Reset, NotifyCollectionChangedAction.Reset }, changes);
+        }
+    
+
+        [Fact]
+        public void EventAggregatorDeliversByPayloadTypeUntilUnsubscribed()
+        {
+            var aggregator = new EventAggregator();
+            var got = new List<string>();
+            System.Action<string> handler = got.Add;
+            aggregator.Subscribe(handler);
+            aggregator.Subscribe<string>(s => got.Add("long:" + s), s => s.Length > 3);
+            aggregator.Subscribe<int>(i => got.Add("int"));
+
+            Assert.Same(aggregator.GetEvent<PubSubEvent<string>>(), aggregator.GetEvent<PubSubEvent<string>>());
+            aggregator.Publisher("ab");
+            aggregator.Publisher("abcd");
+            Assert.True(aggregator.Contains(handler));
+            aggregator.Unsubscribe(handler);
+            Assert.False(aggregator.Contains(handler));
+            aggregator.Publisher("xyz");
+            Assert.Equal(new[] { "ab", "abcd", "long:abcd" }, got);
         }
     }
 }

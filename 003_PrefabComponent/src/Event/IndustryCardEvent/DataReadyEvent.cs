@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Messaging.Messages;
-using PrefabComponent.Model;
 
 namespace PrefabComponent.Event.IndustryCardEvent
 {
