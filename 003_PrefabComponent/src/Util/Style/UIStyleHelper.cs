@@ -2,7 +2,7 @@
 
 using System.Windows;
 using Privotec.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 using FontFamily = System.Windows.Media.FontFamily;
 
 #endregion
