@@ -1,7 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Privotec.Data.Base;
 using Privotec.UI.Attach;
-using Privotec.UI.Display.Widget;
 using System.Windows;
 using System.Windows.Controls;
 using Privotec.UnifiedControl.Sdk;

@@ -1,5 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 using PrefabComponent.Base;
 using System.Windows;
 

@@ -1,7 +1,5 @@
 using Privotec.UI;
-using Privotec.UnifiedControl.Control;
 using PrefabComponent.Util;
-using PrefabComponent.Util.Algorithm;
 using PrefabComponent.Util.Style;
 using System;
 using System.Windows;

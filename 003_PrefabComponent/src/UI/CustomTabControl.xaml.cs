@@ -1,12 +1,8 @@
-using Privotec.Context.Interface;
 using Privotec.UI.Controls;
-using Privotec.Util;
 using Newtonsoft.Json;
 using PrefabComponent.Base;
-using PrefabComponent.Const;
 using PrefabComponent.Interface;
 using PrefabComponent.Model;
-using PrefabComponent.Utils;
 using PrefabComponent.ViewModel;
 using System;
 using System.Collections.Specialized;

@@ -10,7 +10,6 @@ using PrefabComponent.Base;
 using PrefabComponent.Model.HorizontalBar;
 using Privotec.UI;
 using PrefabComponent.Util.Style;
-using Privotec.UI.Utility;
 
 namespace PrefabComponent.UI;
 

@@ -1,7 +1,4 @@
-using Privotec.Core.DataModel;
 using Privotec.UI;
-using Garnonex.PrefabLibrary.ViewModel;
-using Garnonex.PrefabLibrary.Wrapper.Table;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,7 @@ using Privotec.Core;
 using Privotec.DataModel.Business;
 using Privotec.EventAggragetor.Abstraction;
 using Privotec.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 using PrefabComponent.Base;
 using PrefabComponent.Business.MarketCloudMap;
 using PrefabComponent.Event.NestedTreeMapEvent;

@@ -1,7 +1,5 @@
-using Privotec.DataModel.Interface;
 using Privotec.UI;
 using Privotec.UI.Controls;
-using Privotec.UI.Interfaces;
 using PrefabComponent.Base;
 using PrefabComponent.UI;
 using PrefabComponent.Util;

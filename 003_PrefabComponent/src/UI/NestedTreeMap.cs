@@ -7,8 +7,6 @@ using PrefabComponent.Event.NestedTreeMapEvent;
 using PrefabComponent.Model;
 using PrefabComponent.Util;
 using PrefabComponent.Util.Event;
-using PrefabComponent.Util.Extensions;
-using PrefabComponent.Util.Logger;
 using PrefabComponent.Util.Tools;
 using PrefabComponent.ViewModel;
 using System;

@@ -1,7 +1,5 @@
 using Privotec.UI;
 using Privotec.UI.Controls;
-using Privotec.UI.Interfaces;
-using Privotec.Util;
 using PrefabComponent.ViewModel;
 using System.Linq;
 using System.Windows.Controls;

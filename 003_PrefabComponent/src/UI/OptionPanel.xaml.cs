@@ -1,4 +1,3 @@
-using Privotec.Plugins;
 using PrefabComponent.Base;
 using PrefabComponent.ViewModel;
 using System;

@@ -1,5 +1,4 @@
 using Privotec.UI;
-using Garnonex.PrefabLibrary.Wrapper.Table;
 using System.Windows;
 using System.Windows.Controls;
 using PrefabComponent.Base;

@@ -1,8 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Privotec.Font;
 using Privotec.UI.Attach;
 using PrefabComponent.Base;
-using PrefabComponent.Converter;
 using PrefabComponent.Model;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Privotec.Core.DataModel;
 using Privotec.UI;
 using PrefabComponent.Base;
 using System;

@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using PrefabComponent.Base;
-using PrefabComponent.FactoryPattern;
 using PrefabComponent.Interfaces;
 using PrefabComponent.Model;
 using PrefabComponent.ViewModel.TitleBar;

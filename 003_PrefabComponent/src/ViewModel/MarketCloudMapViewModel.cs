@@ -14,7 +14,7 @@ using Privotec.Core.Interfaces.Model;
 using Privotec.Core.Interfaces.Reponse;
 using Privotec.DataModel.Business;
 using Privotec.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 using Newtonsoft.Json;
 using Privotec.Core.Interfaces.DataAccess.Business;
 using OxyPlot;

@@ -1,14 +1,11 @@
-using Privotec.Font;
 using Privotec.UI.Attach;
 using PrefabComponent.Base;
-using PrefabComponent.Converter;
 using PrefabComponent.Model;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System;
 using System.Windows;
 using CommunityToolkit.Mvvm.ComponentModel;
-using Privotec.UIComponent;
 
 namespace PrefabComponent.ViewModel
 {

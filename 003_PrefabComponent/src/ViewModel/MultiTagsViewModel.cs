@@ -1,6 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Privotec.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 using PrefabComponent.Base;
 using PrefabComponent.Model;
 using System;

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Privotec.EventAggragetor;
 using Privotec.EventAggragetor.Abstraction;
-using PrivotecWuTuGraphic.Base;
 using PrefabComponent.Base;
 using PrefabComponent.Business;
 using PrefabComponent.Business.MarketCloudMap;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using Privotec.Util;
 using Newtonsoft.Json;
 using PrefabComponent.Base;
 using PrefabComponent.Model;

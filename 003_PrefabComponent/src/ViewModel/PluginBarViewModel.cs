@@ -3,7 +3,7 @@ using PrefabComponent.Model;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using PrefabComponent.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 
 namespace PrefabComponent.ViewModel
 {

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using PrivotecWuTuGraphic.Base;
 using PrefabComponent.Base;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
 using PrefabComponent.Base;
-using PrefabComponent.Message;
 using System.Windows;
 
 namespace PrefabComponent.ViewModel

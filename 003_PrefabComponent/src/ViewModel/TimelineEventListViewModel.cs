@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using PrefabComponent.Base;
-using PrefabComponent.Message;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -5,7 +5,6 @@ using OxyPlot.Legends;
 using OxyPlot.Series;
 using PrefabComponent.Prefab.ChartComponent;
 using PrefabComponent.Prefab.Component;
-using PrefabComponent.Prefab.Enum;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Privotec.UI;
-using Privotec.UI.Converter;
 using OxyPlot;
 using OxyPlot.Series;
 using PrefabComponent.Interface;

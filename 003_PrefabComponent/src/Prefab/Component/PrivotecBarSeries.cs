@@ -1,11 +1,9 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Wpf;
 using Privotec.UI;
 using PrefabComponent.Interface;
 using PrefabComponent.Util.Style;
-using PrefabComponent.ViewModels.SettingVM;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,11 +2,9 @@ using OxyPlot;
 using OxyPlot.Series;
 using CommunityToolkit.Mvvm.Messaging;
 using PrefabComponent.Interface;
-using PrefabComponent.Messages;
 using PrefabComponent.Util.Style;
 using System.Collections;
 using System.Linq;
-using OxyPlot.Wpf;
 using System;
 using System.Collections.Generic;
 

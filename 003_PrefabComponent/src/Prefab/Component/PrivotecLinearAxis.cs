@@ -1,6 +1,5 @@
 using System;
 using Privotec.UI;
-using Privotec.UI.Converter;
 using OxyPlot;
 using OxyPlot.Axes;
 

@@ -1,7 +1,6 @@
 using OxyPlot;
 using OxyPlot.Series;
 using PrefabComponent.Interface;
-using PrefabComponent.Util.UI;
 
 namespace PrefabComponent.Prefab.Component
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using OxyPlot.Wpf;
 
 namespace PrefabComponent.Prefab.Component
 {

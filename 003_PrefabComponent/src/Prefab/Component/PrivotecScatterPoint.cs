@@ -1,6 +1,5 @@
 using OxyPlot;
 using OxyPlot.Series;
-using OxyPlot.Wpf;
 using Privotec.UI;
 using PrefabComponent.Util.Style;
 using System.Linq;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Privotec.Context.Interface;
 using PrefabComponent.Base;
 using PrefabComponent.Model.TitleBar;
 using PrefabComponent.Interfaces.TitleBar;

@@ -1,0 +1,11 @@
+namespace PrefabComponent.Model
+{
+    /// <summary>
+    /// Scale of a gradient colour palette: percentages or amounts in millions.
+    /// </summary>
+    public enum GradientColorType
+    {
+        Percentage,
+        Million
+    }
+}

@@ -1,0 +1,8 @@
+namespace PrefabComponent.Model.HorizontalBar;
+
+/// <summary>
+/// One bar of a leftward bar chart.
+/// </summary>
+public class LeftwardBarItemModel : BaseHorizontalBarItemModel
+{
+}
