@@ -5,7 +5,7 @@ using Privotec.Core.DataModel;
 using Privotec.Core;
 using PrefabComponent.Base;
 using PrefabComponent.Business.AigcStockAnalysis;
-using PrefabComponent.Util.PrivotecContextHelper;
+using static PrefabComponent.Util.PrivotecContextHelper;
 using PrefabComponent.ViewModel.TitleBar;
 using PrefabComponent.ViewModel;
 using System;

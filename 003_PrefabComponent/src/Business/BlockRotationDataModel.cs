@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PrefabComponent.Util.PrivotecContextHelper;
+using static PrefabComponent.Util.PrivotecContextHelper;
 using PrefabComponent.Business.BlockRotation;
 using Privotec.Util;
 using Privotec.Core;

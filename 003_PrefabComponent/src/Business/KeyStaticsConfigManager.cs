@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using PrefabComponent.Util.PrivotecContextHelper;
+using static PrefabComponent.Util.PrivotecContextHelper;
 
 namespace PrefabComponent.Business;
 

@@ -19,7 +19,7 @@ namespace Product.Voyager
         public void RegisterInterfaces()
         {
             PrivotecInterfaceFactory.GetInstance().RegisterInterfaces();
-            Privotec.Sdk.PrivotecContextHelper.RegisterInterfaces(InterfaceFactory, PrivotecContext);
+            PrefabComponent.Util.PrivotecContextHelper.RegisterInterfaces(InterfaceFactory, PrivotecContext);
             UserGeneratedContentHelper.Initialize(InterfaceFactory, PrivotecContext);
         }
     }

@@ -1,7 +1,7 @@
 using Privotec.Core.Interfaces;
 using Privotec.Core.Interfaces.DataAccess.Business;
 using PrefabComponent.Business.HotTheme.Model;
-using PrefabComponent.Util.PrivotecContextHelper;
+using static PrefabComponent.Util.PrivotecContextHelper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,5 +1,5 @@
 using PrefabComponent.Business.HotTheme.Model;
-using PrefabComponent.Util.PrivotecContextHelper;
+using static PrefabComponent.Util.PrivotecContextHelper;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;

@@ -7,7 +7,7 @@ using PrefabComponent.Base;
 using PrefabComponent.Business.HotTheme.Model;
 using PrefabComponent.Business.HotTheme.Service;
 using PrefabComponent.Plugin.Interface;
-using PrefabComponent.Util.PrivotecContextHelper;
+using static PrefabComponent.Util.PrivotecContextHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,7 @@ using Privotec.Context.Misc;
 using Privotec.ContextImpl;
 using Privotec.Util;
 
-namespace Privotec.Sdk 
+namespace PrefabComponent.Util
 {
     /// <summary>
     /// Static access point to the context handed over at startup.
@@ -23,7 +23,7 @@ namespace Privotec.Sdk
 
             Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(interfaceFactory);
             Singleton<MiscHelperImpl>.GetInstance().RegisterInterface(interfaceFactory);
-            Singleton<ContextImpl.AppBusinessImpl>.GetInstance().RegisterInterfaces(interfaceFactory);
+            Singleton<AppBusinessImpl>.GetInstance().RegisterInterfaces(interfaceFactory);
             Singleton<AuxiliaryFacilitiesImpl>.GetInstance().RegisterInterfaces(interfaceFactory);
         }
 
