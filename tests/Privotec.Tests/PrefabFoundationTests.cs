@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using PrefabComponent.Base;
+using PrefabComponent.Util.Event;
+using Privotec.EventAggragetor;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The rules of the 003 foundation that the panels rest on and that run without WPF.
+    /// </summary>
+    public class PrefabFoundationTests
+    {
+        [Fact]
+        public void ReplaceRangeSwapsTheItemsWithOneReset()
+        {
+            var list = new BulkObservableCollection<int> { 1, 2 };
+            var changes = new List<NotifyCollectionChangedAction>();
+            list.CollectionChanged += (s, e) => changes.Add(e.Action);
+
+            list.ReplaceRange(new[] { 7, 8, 9 });
+            Assert.Equal(new[] { 7, 8, 9 }, list);
+            list.ReplaceRange(null);
+            Assert.Empty(list);
+            Assert.Equal(new[] { NotifyCollectionChangedAction.Reset, NotifyCollectionChangedAction.Reset }, changes);
+        }
+    
+
+        [Fact]
+        public void EventAggregatorDeliversByPayloadTypeUntilUnsubscribed()
+        {
+            var aggregator = new EventAggregator();
+            var got = new List<string>();
+            System.Action<string> handler = got.Add;
+            aggregator.Subscribe(handler);
+            aggregator.Subscribe<string>(s => got.Add("long:" + s), s => s.Length > 3);
+            aggregator.Subscribe<int>(i => got.Add("int"));
+
+            Assert.Same(aggregator.GetEvent<PubSubEvent<string>>(), aggregator.GetEvent<PubSubEvent<string>>());
+            aggregator.Publisher("ab");
+            aggregator.Publisher("abcd");
+            Assert.True(aggregator.Contains(handler));
+            aggregator.Unsubscribe(handler);
+            Assert.False(aggregator.Contains(handler));
+            aggregator.Publisher("xyz");
+            Assert.Equal(new[] { "ab", "abcd", "long:abcd" }, got);
+        }
+    }
+}
