@@ -1,6 +1,6 @@
 using Privotec.Context;
 using Privotec.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
 using Privotec.Util;
 using System;
 using System.Collections.Generic;
