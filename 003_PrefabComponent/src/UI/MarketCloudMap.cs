@@ -324,7 +324,7 @@ namespace PrefabComponent.UI
         /// </summary>
         private void SubscribeEvent()
         {
-            EventAggregator?.Subscribe<NestedTreeMapEvent.BasicEvent>(HandlerMapEvent);
+            EventAggregator?.Subscribe<BasicEvent>(HandlerMapEvent);
             EventAggregator?.Subscribe<RefreshEvent>(HandlerRefreshEvent);
             EventAggregator?.Subscribe<ShowTipsDataEvent>(HandlerShowTipsEvent);
             EventAggregator?.Subscribe<HideTipsEvent>(HandlerHideTipsEvent);
@@ -335,7 +335,7 @@ namespace PrefabComponent.UI
         /// </summary>
         public void UnSubscribeEvent()
         {
-            EventAggregator?.Unsubscribe<NestedTreeMapEvent.BasicEvent>(HandlerMapEvent);
+            EventAggregator?.Unsubscribe<BasicEvent>(HandlerMapEvent);
             EventAggregator?.Unsubscribe<RefreshEvent>(HandlerRefreshEvent);
             EventAggregator?.Unsubscribe<ShowTipsDataEvent>(HandlerShowTipsEvent);
             EventAggregator?.Unsubscribe<HideTipsEvent>(HandlerHideTipsEvent);
@@ -374,7 +374,7 @@ namespace PrefabComponent.UI
         /// <summary>
         /// Respond to a node selection event on the map and show the selected subtree.
         /// </summary>
-        private void HandlerMapEvent(NestedTreeMapEvent.BasicEvent argEvent)
+        private void HandlerMapEvent(BasicEvent argEvent)
         {
             TreeNode<IconNodeViewModel> selectNodeData = argEvent.SelectNodeData;
             IconNodeModel iconNodeModelData = selectNodeData.Value.NodeModel;

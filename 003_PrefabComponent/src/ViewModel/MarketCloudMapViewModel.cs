@@ -29,7 +29,7 @@ using TextFormattingHelper = PrefabComponent.Util.TextFormattingHelper;
 
 namespace PrefabComponent.ViewModel
 {
-    public class MarketCloudMapViewModel : BaseViewModel, IDisposable
+    public partial class MarketCloudMapViewModel : BaseViewModel, IDisposable
     {
         #region Property
 

@@ -38,7 +38,18 @@ namespace PrefabComponent.Prefab.Component
             var format = "{0:" + (ActualStringFormat ?? StringFormat ?? string.Empty) + "}" + AxisUnit;
             return string.Format(ActualCulture, format, x);
         }
-        public override void RenderArrow(IRenderContext rc, int pass)
+        /// <summary>
+        /// Whether an arrow is drawn at the maximum end of the axis.
+        /// </summary>
+        public bool ShowArrow { get; set; }
+
+        public override void Render(IRenderContext rc, int pass)
+        {
+            base.Render(rc, pass);
+            RenderArrow(rc, pass);
+        }
+
+        public virtual void RenderArrow(IRenderContext rc, int pass)
         {
             // Drawn only on pass 1.
             if (this.ShowArrow && pass == 1)
