@@ -1,0 +1,12 @@
+namespace Privotec.Table.Core.Rendering.Engine
+{
+    /// <summary>
+    /// Base of what a renderer prepares in PreRender and draws in Render.
+    /// </summary>
+    public class CellRenderResult : IRenderResult
+    {
+        public string CellRenderName { get; set; }
+
+        public string Tag { get; set; }
+    }
+}
