@@ -1,9 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Privotec.Core;
-using Privotec.DataModel.Business.HighPerformanceTop5;
 using System;
 using Privotec.Table.Core.Table.DataBase.Cells;
-using Privotec.Table.Core.Attributes;
 
 namespace PrefabComponent.Business.PerformanceForcast.Models
 {

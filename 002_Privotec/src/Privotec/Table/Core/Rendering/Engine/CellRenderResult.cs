@@ -1,3 +1,5 @@
+using System.Windows.Media;
+
 namespace Privotec.Table.Core.Rendering.Engine
 {
     /// <summary>
@@ -8,5 +10,10 @@ namespace Privotec.Table.Core.Rendering.Engine
         public string CellRenderName { get; set; }
 
         public string Tag { get; set; }
+
+        /// <summary>
+        /// The measured text of a text cell; null for cells drawn otherwise.
+        /// </summary>
+        public FormattedText FormattedText { get; set; }
     }
 }

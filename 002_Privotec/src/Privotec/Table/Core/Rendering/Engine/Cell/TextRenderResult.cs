@@ -31,8 +31,6 @@ namespace Privotec.Table.Core.Rendering.Engine.Cell
             }
         }
 
-        public FormattedText FormattedText { get; }
-
         public HorizontalAlignment Alignment { get; }
 
         public double Margin { get; }
