@@ -1,9 +1,10 @@
 using Privotec.Context;
+using Privotec.Context.DisplayScheme;
 
 namespace Privotec.Table
 {
     /// <summary>
-    /// The services the tables use: the context (display schemes for cell text and colours).
+    /// What the tables take from the start: the context and the colour-key converter.
     /// </summary>
     public class TableServiceProvider
     {
@@ -11,9 +12,19 @@ namespace Privotec.Table
 
         public IPrivotecContext PrivotecContext { get; set; }
 
+        public IColorKeyConverter ColorKeyConverter { get; private set; }
+
+        public bool IsInitialized => ColorKeyConverter != null;
+
         /// <summary>
-        /// The display-scheme manager of the context, or null before the context is set.
+        /// The display-scheme manager of the context (cell text by field and format), or null
+        /// before the context is set.
         /// </summary>
         public IDisplaySchemeManager DisplaySchemeManager => PrivotecContext?.GetInterface<IDisplaySchemeManager>();
+
+        public void InitConvert(IColorKeyConverter converter)
+        {
+            ColorKeyConverter = converter;
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace PrefabComponent.ComplexPrefab.FlexiTable
         public override void Apply(CellData cell, RowData row)
         {
             var value = row.GetCellValue(ColumnId);
-            var converter = DisplayScheme?.ColorKeyConverter;
+            var converter = ColorKeyConverter;
             cell.ForegroundKey = Scheme switch
             {
                 ForegroundScheme.Custom => row.GetCellValue("Foreground") as string ?? cell.ForegroundKey,
@@ -36,7 +36,7 @@ namespace PrefabComponent.ComplexPrefab.FlexiTable
             {
                 return BrushKeys.DataUnchanged;
             }
-            return DisplayScheme?.ColorKeyConverter?.GetCompareBaseBrush(value, baseValue)
+            return ColorKeyConverter?.GetCompareBaseBrush(value, baseValue)
                 ?? (value > baseValue ? BrushKeys.DataRise : value < baseValue ? BrushKeys.DataFall : BrushKeys.DataUnchanged);
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Privotec.Context;
+using Privotec.Context.DisplayScheme;
 using Privotec.Core;
 using Privotec.Table;
 using Privotec.Table.Core.Table.DataBase.Conditions;
@@ -28,6 +29,11 @@ namespace PrefabComponent.ComplexPrefab.FlexiTable
         public abstract void Apply(CellData cell, RowData row);
 
         protected static IDisplaySchemeManager DisplayScheme => TableServiceProvider.Instance.DisplaySchemeManager;
+
+        /// <summary>
+        /// The converter the start gives the tables, else the display scheme's.
+        /// </summary>
+        protected static IColorKeyConverter ColorKeyConverter => TableServiceProvider.Instance.ColorKeyConverter ?? DisplayScheme?.ColorKeyConverter;
 
         /// <summary>
         /// The row's security: its "Security" cell.
