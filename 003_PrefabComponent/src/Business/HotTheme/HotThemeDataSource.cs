@@ -204,7 +204,7 @@ namespace PrefabComponent.Business.HotTheme
             return string.Empty;
         }
 
-        public Block GetRowBlock(int row)
+        public Block? GetRowBlock(int row)
         {
             if (HotThemeType == HotThemeType.Block)
             {

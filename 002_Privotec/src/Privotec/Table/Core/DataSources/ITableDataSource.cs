@@ -19,7 +19,5 @@ namespace Privotec.Table.Core.DataSources
         IEnumerable<RowData> GetData(int startIndex, int count);
 
         void SetSort(string columnId, SortDirection direction);
-
-        (string, SortDirection) GetCurrentSort();
     }
 }

@@ -91,12 +91,16 @@ namespace Privotec.Table.Core.ViewModels
             return column;
         }
 
+        /// <summary>
+        /// The sort of the data source, read from its GetCurrentSort (the sources name the tuple's
+        /// elements each their own way, so it is not part of ITableDataSource).
+        /// </summary>
         public (string ColumnId, SortDirection Direction) CurrentSort
         {
             get
             {
-                var (columnId, direction) = DataSource?.GetCurrentSort() ?? (null, SortDirection.None);
-                return (columnId, direction);
+                var sort = DataSource?.GetType().GetMethod("GetCurrentSort", Type.EmptyTypes)?.Invoke(DataSource, null);
+                return sort is ValueTuple<string, SortDirection> current ? current : (null, SortDirection.None);
             }
         }
 

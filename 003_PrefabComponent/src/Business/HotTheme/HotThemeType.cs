@@ -1,0 +1,13 @@
+namespace PrefabComponent.Business.HotTheme
+{
+    /// <summary>
+    /// Which list the hot-theme table shows: the theme's blocks or all its stocks.
+    /// </summary>
+    public enum HotThemeType
+    {
+        AllBlock,
+        AllStock,
+        /// <summary>The data source's name for AllBlock.</summary>
+        Block = AllBlock,
+    }
+}
