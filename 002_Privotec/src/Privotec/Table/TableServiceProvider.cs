@@ -16,6 +16,12 @@ namespace Privotec.Table
 
         public bool IsInitialized => ColorKeyConverter != null;
 
+        /// <summary>
+        /// The display-scheme manager of the context (cell text by field and format), or null
+        /// before the context is set.
+        /// </summary>
+        public IDisplaySchemeManager DisplaySchemeManager => PrivotecContext?.GetInterface<IDisplaySchemeManager>();
+
         public void InitConvert(IColorKeyConverter converter)
         {
             ColorKeyConverter = converter;
