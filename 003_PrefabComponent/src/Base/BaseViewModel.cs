@@ -2,6 +2,9 @@ using System;
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
 using PrefabComponent.Plugin.Interface;
+using PrefabComponent.Util;
+using Privotec.Context;
+using Privotec.Core.Interfaces.Interface.DataAccess;
 
 namespace PrefabComponent.Base
 {
@@ -22,6 +25,17 @@ namespace PrefabComponent.Base
         {
             LoadConfig(pluginSetting?.PluginSetting);
         }
+
+        /// <summary>
+        /// The context handed over at start; the members below read from it and are null before.
+        /// </summary>
+        public IPrivotecContext PrivotecContext => PrivotecContextHelper.PrivotecContext;
+
+        public IDataAccessor DataAccessor => PrivotecContext?.DataAccessor;
+
+        public ILogger PrefabLogger => PrivotecContext?.GetInterface<ILogger>();
+
+        public IPrivotecCbas PrivotecCbas => PrivotecContext?.GetInterface<IPrivotecCbas>();
 
         /// <summary>
         /// Starts the data feed; by default it runs StartAsync without waiting for it.
