@@ -3,6 +3,7 @@ using Privotec.Core.Interfaces;
 using Privotec.Core.Interfaces.Interface.Models;
 using Privotec.Core.Interfaces.Interface.Reponse;
 using Privotec.Core.Interfaces.Reponse;
+using PrefabComponent.AIStock.LimitUpLadder.Models.Entities;
 using PrefabComponent.Interfaces;
 using PrefabComponent.Util.Tools;
 using System;

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using PrefabComponent.AIStock.LimitUpLadder.Models;
 using PrefabComponent.AIStock.LimitUpLadder.Models.Entities;
+using PrefabComponent.Interfaces;
 using PrefabComponent.Orchestrator;
 
 namespace PrefabComponent.Orchestrator

@@ -1,9 +1,13 @@
+using Privotec.Core;
+
 namespace Privotec.Context
 {
     /// <summary>
-    /// A service slot of the context; nothing in this library implements it, so GetInterface returns null.
+    /// The sticky notes on securities; nothing in this library implements it, so GetInterface
+    /// returns null.
     /// </summary>
     public interface IStickyNoteManager : IPrivotecInterface
     {
+        SecurityStickyNote GetStickyNote(Security security);
     }
 }

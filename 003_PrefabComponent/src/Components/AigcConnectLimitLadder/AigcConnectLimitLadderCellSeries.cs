@@ -65,8 +65,8 @@ internal class AigcConnectLimitLadderCellSeries : DrawingVisual
         var context = PrivotecContextHelper.PrivotecContext.GetInterface<IStockWarnManager>();
         WarnRect = new Rect(0, 0, 0, 0);
 
-        if (context.IsWarningListContains(security) || context.IsNotReadWarningListContains(security) ||
-            context.IsCloudWarnContains(security))
+        if (context != null && (context.IsWarningListContains(security) || context.IsNotReadWarningListContains(security) ||
+            context.IsCloudWarnContains(security)))
         {
             // The icon sits at the right edge, vertically centred with a 2-pixel nudge; for a
             // 200x24 cell it is at (186, 6), 12 wide and 14 high.
@@ -119,7 +119,7 @@ internal class AigcConnectLimitLadderCellSeries : DrawingVisual
         if (numberMark != null)
         {
             // The drawing key adds one to the mark value, so a mark of 0 uses NewMarker1.
-            var image1 = Theme.Drawings[$"DrawingGroup.NewMarker{numberMark + 1}"];
+            var image1 = Theme.Drawings[$"DrawingGroup.NewMarker{numberMark.Value + 1}"];
             MarkRect = new Rect(width - 13, (int)(rect.Height - 16) / 2 + 2, 10, 14);
             dc.DrawImage(image1, MarkRect);
             width -= 16;
