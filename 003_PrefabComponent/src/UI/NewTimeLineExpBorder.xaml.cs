@@ -17,6 +17,30 @@ namespace PrefabComponent.UI
         /// Hooks the view model's scroll request to this control whenever the DataContext changes,
         /// so the model can reset the list without holding a reference to the view.
         /// </summary>
+        public static readonly System.Windows.DependencyProperty TextColorProperty =
+            System.Windows.DependencyProperty.Register(nameof(TextColor), typeof(Brush), typeof(NewTimeLineExpBorder));
+
+        public static readonly System.Windows.DependencyProperty LinkColorProperty =
+            System.Windows.DependencyProperty.Register(nameof(LinkColor), typeof(Brush), typeof(NewTimeLineExpBorder));
+
+        /// <summary>
+        /// Brush of the event dates.
+        /// </summary>
+        public Brush TextColor
+        {
+            get => (Brush)GetValue(TextColorProperty);
+            set => SetValue(TextColorProperty, value);
+        }
+
+        /// <summary>
+        /// Brush of the links to the source articles.
+        /// </summary>
+        public Brush LinkColor
+        {
+            get => (Brush)GetValue(LinkColorProperty);
+            set => SetValue(LinkColorProperty, value);
+        }
+
         public NewTimeLineExpBorder()
         {
             InitializeComponent();
@@ -41,6 +65,14 @@ namespace PrefabComponent.UI
         }
         
         
+        private void OnLinkTextClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (sender is TextBlock { Tag: string url })
+            {
+                OnLinkClicked(url);
+            }
+        }
+
         private void OnLinkClicked(string url)
         {
             if (DataContext is TimelineExpViewModel viewModel && viewModel.Items != null)

@@ -119,7 +119,7 @@ namespace PrefabComponent.Business.HotTheme
         /// This only chooses which source is exposed. Changing HotThemeType does not start or stop
         /// any feed; call StartDataFeed and UpdateColumn after switching.
         /// </summary>
-        public ITableDataSource DataSource => HotThemeType == HotThemeType.Block ? _blockDataSource : _stockDataSource;
+        public ITableDataSource DataSource => HotThemeType == HotThemeType.AllBlock ? _blockDataSource : _stockDataSource;
 
         public string ThemeKey
         {
@@ -147,7 +147,7 @@ namespace PrefabComponent.Business.HotTheme
         {
             // The other feed is stopped before this one starts, so only the subscription for the
             // shown list stays live.
-            if (HotThemeType == HotThemeType.Block)
+            if (HotThemeType == HotThemeType.AllBlock)
             {
                 // 关闭股票数据订阅
                 _stockDataSource.StopDataFeed();
@@ -163,7 +163,7 @@ namespace PrefabComponent.Business.HotTheme
 
         public IEnumerable<RowData> GetData(int startIndex, int count)
         {
-            return HotThemeType == HotThemeType.Block
+            return HotThemeType == HotThemeType.AllBlock
                 ? _blockDataSource.GetData(startIndex, count)
                 : _stockDataSource.GetData(startIndex, count);
         }
@@ -191,7 +191,7 @@ namespace PrefabComponent.Business.HotTheme
 
         public string GetRowBlockCode(int row)
         {
-            if (HotThemeType == HotThemeType.Block)
+            if (HotThemeType == HotThemeType.AllBlock)
             {
                 // A row past the end returns no data. That falls through to an empty string, and
                 // so does any row while the stock list is shown.
@@ -206,7 +206,7 @@ namespace PrefabComponent.Business.HotTheme
 
         public Block? GetRowBlock(int row)
         {
-            if (HotThemeType == HotThemeType.Block)
+            if (HotThemeType == HotThemeType.AllBlock)
             {
                 var blockModel = _blockDataSource.GetData(row, 1).FirstOrDefault()?.SourceObject as HotThemeBlockModel;
                 // Only blocks flagged IsThsBlock give a Block. Their BlockCode is read as
@@ -222,7 +222,7 @@ namespace PrefabComponent.Business.HotTheme
 
         public Security GetRowSecurity(int row)
         {
-            if (HotThemeType == HotThemeType.Block)
+            if (HotThemeType == HotThemeType.AllBlock)
             {
                 var blockModel = _blockDataSource.GetData(row, 1).FirstOrDefault()?.SourceObject as HotThemeBlockModel;
                 // A missing row gives Security.BadSecurity instead of null, so callers must check
@@ -287,7 +287,7 @@ namespace PrefabComponent.Business.HotTheme
 
         public void UpdateColumn(FlexiTableViewModel viewModel)
         {
-            if (HotThemeType == HotThemeType.Block)
+            if (HotThemeType == HotThemeType.AllBlock)
             {
                 UpdateAllBlockColumn(viewModel);
             }
@@ -299,7 +299,7 @@ namespace PrefabComponent.Business.HotTheme
 
         public void OnVisibleRowsChanged(object sender, VisibleRowsChangedEventArgs e)
         {
-            if (HotThemeType != HotThemeType.Block)
+            if (HotThemeType != HotThemeType.AllBlock)
             {
                 // Only the stock list asks for fresh data when the visible rows change. The block
                 // list ignores scrolling here.

@@ -7,7 +7,5 @@ namespace PrefabComponent.Business.HotTheme
     {
         AllBlock,
         AllStock,
-        /// <summary>The data source's name for AllBlock.</summary>
-        Block = AllBlock,
     }
 }

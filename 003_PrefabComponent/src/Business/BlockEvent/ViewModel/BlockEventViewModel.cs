@@ -4,12 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Threading.Tasks;
-using DataAccessor.DataProviders; // For HttpProvider
 using PrefabComponent.ViewModel;
 using Privotec.Context;
 using System.Web;
 using PrefabComponent.Business.BlockEvent.Model;
+using PrefabComponent.Business.ThemeEventList.ViewModel;
 using PrefabComponent.Util;
+using Privotec.UI;
 
 namespace PrefabComponent.Business.BlockEvent.ViewModel
 {
@@ -71,6 +72,21 @@ namespace PrefabComponent.Business.BlockEvent.ViewModel
             // 监听外部跳转事件
             TimelineExpViewModel.OnLinkClick += OnLinkClicked;
             _pluginMessageCenter = pluginMessageCenter;
+            if (_pluginMessageCenter != null)
+            {
+                _pluginMessageCenter.MessageReceived += OnMessageReceived;
+            }
+        }
+
+        /// <summary>
+        /// A theme chosen in the theme list of the same group.
+        /// </summary>
+        private void OnMessageReceived(IPluginMessage message)
+        {
+            if (message is ThemeEventListViewModel.ThemeMessage themeMessage)
+            {
+                ThemeName = themeMessage.ThemeName;
+            }
         }
 
         private void OnLinkClicked(TimeLineItem item)
@@ -129,7 +145,7 @@ namespace PrefabComponent.Business.BlockEvent.ViewModel
             var url = $"{BaseUrl}{HttpUtility.UrlEncode(ThemeName)}";
             try
             {
-                var response = await HttpProvider.HttpGetStringAsync(url, []);
+                var response = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, []);
                 var apiResponse = JsonSerializer.Deserialize<BlockEventModel.BlockEventResponse>(response);
                 if (apiResponse?.StatusCode == 0 && apiResponse.Data != null)
                 {

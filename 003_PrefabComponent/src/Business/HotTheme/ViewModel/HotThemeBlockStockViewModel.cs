@@ -1,19 +1,17 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Privotec.Context;
-using Privotec.Context.Interface;
 using Privotec.Core;
 using Privotec.Core.Interfaces.Interface;
 using Privotec.Core.Interfaces.Interface.Models;
-using Privotec.Core.Interfaces.Interface.Parameters;
 using Privotec.Core.Interfaces.Model;
 using Privotec.DataModel.Business;
-using Privotec.Table.Core.Common;
 using Privotec.Table.Core.Events;
 using Privotec.UI;
 using Privotec.UI.Controls;
 using PrefabComponent.Base;
 using PrefabComponent.Business.HotTheme.Model;
 using PrefabComponent.Business.HotTheme.Service;
+using PrefabComponent.Business.ThemeEventList.ViewModel;
 using PrefabComponent.ComplexPrefab.FlexiTable;
 using PrefabComponent.Plugin.Interface;
 using PrefabComponent.UI;
@@ -88,6 +86,21 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
         {
             InitTitleBar();
             InitTable();
+            if (pluginMessageCenter != null)
+            {
+                pluginMessageCenter.MessageReceived += OnMessageReceived;
+            }
+        }
+
+        /// <summary>
+        /// A theme chosen in the theme list of the same group.
+        /// </summary>
+        private void OnMessageReceived(IPluginMessage message)
+        {
+            if (message is ThemeEventListViewModel.ThemeMessage themeMessage && !string.IsNullOrEmpty(themeMessage.ThemeName))
+            {
+                OnThemeChanged(themeMessage.ThemeName);
+            }
         }
 
         /// <summary>
@@ -610,13 +623,8 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
                     {
                         numericValue = double.NaN;
                     }
-                    else if (double.TryParse(jsonElement.GetRawText(), out numericValue))
-                    {
-                        numericValue = double.NaN;
-                    }
                 }
-
-                if (!double.TryParse(value?.ToString(), out numericValue))
+                else if (!double.TryParse(value?.ToString(), out numericValue))
                 {
                     numericValue = double.NaN;
                 }

@@ -1,4 +1,3 @@
-using Privotec.Core.Table;
 
 namespace PrefabComponent.Business.HotTheme.ViewModel
 {

@@ -120,8 +120,8 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
 				string securityName = (await PrivotecContext.DataAccessor.RequestRealtimeDataAsync(request)).GetStringValue(_security, QuoteFields.security_name);
 				StockName = (string.IsNullOrEmpty(securityName) ? "--" : securityName);
 				InterpretResponse result = await InterpretApiService.QueryInterpretAsync(_security);
-				HighlightsText = result?.Data?.Star?.Info ?? "--";
-				_mainProduct = result?.Data?.MainProduct?.Info;
+				HighlightsText = result?.Result?.Data?.Corp?.OptimalBusiness ?? "--";
+				_mainProduct = result?.Result?.Data?.Corp?.Business;
 				// The expand toggle is kept hidden, so the full main-business text is always
 				// shown.
 				MainBusinessExpandVisibility = Visibility.Collapsed;

@@ -8,15 +8,12 @@ using System.Web;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Privotec.Context;
 using Privotec.UI;
-using Privotec.UIComponent.Control.Chart;
-using Privotec.UIComponent.ViewModel;
 using OxyPlot.Series;
-using PrefabComponent.Business.Finance.FinanceIndex.Model;
 using PrefabComponent.Business.HotTheme.Model;
 using PrefabComponent.Util;
-using DataAccessor.DataProviders;
-using PrefabComponent.Business.HotTheme.Util;
 using PrefabComponent.Base;
+using PrefabComponent.Business.ThemeEventList.ViewModel;
+using PrefabComponent.Plugin.Interface;
 using System.Diagnostics;
 using Privotec.Util;
 
@@ -27,7 +24,7 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
         private static ILogger PrefabLogger => PrivotecContextHelper.PrivotecContext?.GetInterface<ILogger>();
 
         private const string BaseUrl = "http://apigate.example/d/platform/event/hot_theme/v1/themes/summary?theme_key=";
-        private const double DefaultRefreshIntervalSeconds = 10.0;
+        private const int DefaultRefreshIntervalSeconds = 10;
 
         [ObservableProperty]
         private ObservableCollection<ThemeSummaryItem> _items = [];
@@ -62,6 +59,25 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
             HasError = true;
         }
 
+        /// <summary>
+        /// The plug-in form: the summary of the theme chosen in the theme list of the same group.
+        /// </summary>
+        public ThemeSummaryViewModel(IPluginSetting config, IFrameMenuCreator frameMenuCreator, IPluginMessageCenter pluginMessageCenter) : this()
+        {
+            if (pluginMessageCenter != null)
+            {
+                pluginMessageCenter.MessageReceived += OnMessageReceived;
+            }
+        }
+
+        private void OnMessageReceived(IPluginMessage message)
+        {
+            if (message is ThemeEventListViewModel.ThemeMessage themeMessage)
+            {
+                ThemeName = themeMessage.ThemeName;
+            }
+        }
+
         private async Task RequestDataAsync()
         {
             if (string.IsNullOrEmpty(ThemeName))
@@ -72,7 +88,7 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
             var url = $"{BaseUrl}{HttpUtility.UrlEncode(ThemeName)}";
             try
             {
-                var result = await HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
+                var result = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
                 var apiResponse = JsonSerializer.Deserialize<ThemeSummaryResponse>(result);
                 // Only a status code of 0 with non-null data counts as success; any other response
                 // clears the list and sets the error flag.

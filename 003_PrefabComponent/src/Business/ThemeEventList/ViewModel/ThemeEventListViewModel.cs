@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Threading; // Added for UI thread operations
 using Privotec.UI;
 using Privotec.Context;
-using DataAccessor.DataProviders; // For HttpProvider
 using PrefabComponent;
 using System.Threading.Tasks;
 using PrefabComponent.Util;
@@ -74,6 +73,7 @@ namespace PrefabComponent.Business.ThemeEventList.ViewModel
             {
                 selectedThemeName = value.ThemeName;
                 ThemeChanged?.Invoke(value.ThemeName);
+                _pluginMessageCenter?.CastMessageToGroup(new ThemeMessage { ThemeName = value.ThemeName });
                 var tabName = CurrentTab == ThemeEventListTabType.Hot ? "热门" : "全部";
                 PrivotecCbas?.SendActionNew(29905, new(), new(), [
                     "热门主题",
@@ -192,7 +192,7 @@ namespace PrefabComponent.Business.ThemeEventList.ViewModel
 
             try
             {
-                var jsonString = await HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
+                var jsonString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
                 var root = JsonSerializer.Deserialize<ThemeEventListResponse>(jsonString);
                 if (root?.StatusCode == 0 && root.Data != null)
                 {
@@ -326,6 +326,7 @@ namespace PrefabComponent.Business.ThemeEventList.ViewModel
 
         private void SetState(ThemeEventListState state)
         {
+            ViewState = state;
             // Only Empty shows a message; every other state clears the text.
             StateText = state switch
             {
