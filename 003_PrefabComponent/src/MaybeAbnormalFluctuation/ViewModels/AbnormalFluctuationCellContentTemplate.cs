@@ -1,14 +1,10 @@
 using Privotec.Context;
 using Privotec.Context.DisplayScheme;
-using Privotec.Context.TimeControl;
-using Privotec.Context.Utils;
-using Privotec.Core.Models;
 using Privotec.Table.Core.ContentProviders;
 using Privotec.Table.Core.Rendering.Cell;
 using Privotec.Table.Core.Rendering.Engine.Cell;
 using Privotec.Table.Core.ViewModels;
 using Privotec.Table.Core.ViewModels.Data;
-using Privotec.Table.Core.ViewModels.Popup;
 using Privotec.UI;
 using MaybeAbnormalFluctuation.Models;
 using PrefabComponent.Util;
