@@ -1,0 +1,58 @@
+using PrefabComponent.Base;
+using PrefabComponent.Business.PerformanceForcast.Configuration;
+using PrefabComponent.Business.PerformanceForcast.Models;
+using PrefabComponent.Business.PerformanceForcast.Services;
+using PrefabComponent.ComplexPrefab.FlexiTable;
+using PrefabComponent.Plugin.Interface;
+using Privotec.Table.Core.DataSources;
+
+namespace PrefabComponent.Business
+{
+    /// <summary>
+    /// The performance-forecast panel: the latest results of the stocks (StockPerformanceModel,
+    /// columns by StockPerformanceTableConfig) over the reports of one stock
+    /// (HistoricalPerformanceModel, columns by HistoricalPerformanceTableConfig). Each table shows
+    /// a data result; a failed result empties it and shows its message. The repo holds no service
+    /// that fetches the results.
+    /// </summary>
+    public class PerformanceForcastViewModel : BaseViewModel
+    {
+        private readonly ModelTableDataSource<StockPerformanceModel> _latestSource = new ModelTableDataSource<StockPerformanceModel>();
+        private readonly ModelTableDataSource<HistoricalPerformanceModel> _historySource = new ModelTableDataSource<HistoricalPerformanceModel>();
+        private string _errorMessage;
+
+        public PerformanceForcastViewModel(IPluginSetting pluginSetting, IFrameMenuCreator frameMenuCreator, IPluginMessageCenter pluginMessageCenter)
+            : base(pluginSetting, frameMenuCreator, pluginMessageCenter)
+        {
+            LatestTable.SetTableData(_latestSource, true);
+            StockPerformanceTableConfig.ConfigureColumns(LatestTable);
+            HistoryTable.SetTableData(_historySource, true);
+            HistoricalPerformanceTableConfig.ConfigureColumns(HistoryTable);
+        }
+
+        public FlexiTableViewModel LatestTable { get; } = new FlexiTableViewModel { AutoSelectFirstRow = true };
+
+        public FlexiTableViewModel HistoryTable { get; } = new FlexiTableViewModel();
+
+        /// <summary>
+        /// The message of the last failed result; null after a success.
+        /// </summary>
+        public string ErrorMessage
+        {
+            get => _errorMessage;
+            private set => SetProperty(ref _errorMessage, value);
+        }
+
+        public void ShowLatest(PerformanceDataResult result)
+        {
+            ErrorMessage = result?.IsSuccess == false ? result.ErrorMessage : null;
+            _latestSource.SetItems(result?.Data);
+        }
+
+        public void ShowHistory(HistoricalPerformanceDataResult result)
+        {
+            ErrorMessage = result?.IsSuccess == false ? result.ErrorMessage : null;
+            _historySource.SetItems(result?.Data);
+        }
+    }
+}
