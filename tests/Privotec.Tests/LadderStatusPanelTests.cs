@@ -1,8 +1,11 @@
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
+using PrefabComponent.Business;
 using PrefabComponent.Components.AigcConnectLimitLadder;
-using PrefabComponent.Util;
+using PrefabComponent.Plugin.Interface;
+using Privotec.Core;
+using Privotec.Util;
 using Xunit;
 
 namespace Privotec.Tests
@@ -15,9 +18,11 @@ namespace Privotec.Tests
     {
         private static string Method(string json) => JsonDocument.Parse(json).RootElement.GetProperty("method").GetString();
 
+        private static JsonElement Sent(string json) => JsonDocument.Parse(json).RootElement;
+
         private static void UseContext()
         {
-            PrivotecContextHelper.PrivotecContext = Product.Voyager.PrivotecContextImpl.GetInstance();
+            Singleton<Product.Voyager.PrivotecInterfaceHelper>.GetInstance().RegisterInterfaces();
         }
 
         [Fact]
@@ -44,6 +49,40 @@ namespace Privotec.Tests
             Assert.Equal("A", viewModel.Levels[0].Items.Single().Name);
             Assert.Equal(new[] { "B", "C" }, viewModel.Levels[1].Items.Select(i => i.Name));
             Assert.Equal("300059", viewModel.Levels[1].Items[0].Security.Code);
+        }
+
+        [Fact]
+        public async Task TradingStatusAsksTheHostForAuctionTradeAndTradeDateOfTheCastSecurity()
+        {
+            UseContext();
+            var host = new TestHost(request =>
+            {
+                var sent = Sent(request);
+                var market = sent.GetProperty("market").GetString();
+                return sent.GetProperty("method").GetString() switch
+                {
+                    "isautiontime" => "{\"Result\":{\"market\":\"" + market + "\",\"code\":\"300033\",\"data\":0}}",
+                    "istradetime" => "{\"Result\":{\"market\":\"" + market + "\",\"code\":\"300033\",\"data\":1}}",
+                    "requestpretradedate" => "{\"ResultList\":[{\"market\":\"" + market + "\",\"code\":\"300033\",\"data\":20240105}]}",
+                    _ => null
+                };
+            });
+            var messages = new MessageCenter();
+            var viewModel = new TradingStatusViewModel(null, null, messages);
+
+            messages.CastMessageToGroup(new CastSecurityMessage(Security.FromString("USZA300033")));
+            await viewModel.RefreshAsync();
+
+            Assert.All(host.Requests, r => Assert.Equal("300033", Sent(r).GetProperty("code").GetString()));
+            Assert.Equal("交易中", viewModel.StatusText);
+            Assert.Equal("20240105", viewModel.TradeDate);
+        }
+
+        private class MessageCenter : IPluginMessageCenter
+        {
+            public event System.Action<IPluginMessage> MessageReceived;
+
+            public void CastMessageToGroup(IPluginMessage message) => MessageReceived?.Invoke(message);
         }
     }
 }
