@@ -78,6 +78,33 @@ namespace Privotec.Tests
             Assert.Equal("20240105", viewModel.TradeDate);
         }
 
+        [Fact]
+        public async Task InterpretationShowsTheProfileOfTheCastStockAndClearsOnAFailedStatus()
+        {
+            UseContext();
+            var reply = "{\"reason\":\"ok\",\"error_code\":0,\"result\":{\"status_code\":0,\"status_msg\":\"\",\"data\":{\"market\":\"SZ\",\"symbol\":\"300033\"," +
+                        "\"corp\":{\"industry_name\":\"Software\",\"optimal_business\":\"Data\",\"business\":\"Terminals\",\"concept_list\":[{\"name\":\"AI\",\"reason\":\"models\"}]}}}}";
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(reply));
+            var messages = new MessageCenter();
+            var viewModel = new AIInterpretationViewModel(null, null, messages);
+
+            messages.CastMessageToGroup(new CastSecurityMessage(Security.FromString("USZA300033")));
+            for (var i = 0; i < 100 && viewModel.Concepts.Count == 0; i++)
+            {
+                await Task.Delay(20);
+            }
+
+            Assert.EndsWith("/info/300033", Sent(host.HttpRequests.Last()).GetProperty("uri").GetString());
+            Assert.Equal("Software", viewModel.IndustryName);
+            Assert.Equal("Terminals", viewModel.Business);
+            Assert.Equal("models", viewModel.Concepts.Single().Reason);
+
+            reply = reply.Replace("\"status_code\":0", "\"status_code\":1");
+            await viewModel.LoadAsync();
+            Assert.Null(viewModel.IndustryName);
+            Assert.Empty(viewModel.Concepts);
+        }
+
         private class MessageCenter : IPluginMessageCenter
         {
             public event System.Action<IPluginMessage> MessageReceived;
