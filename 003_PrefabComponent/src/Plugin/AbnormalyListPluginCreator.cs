@@ -1,6 +1,7 @@
 using Privotec.UI.Controls;
 using PrefabComponent.Plugin;
-using PrefabComponent.Components.AigcYiDongList;
+using MaybeAbnormalFluctuation.ViewModels;
+using MaybeAbnormalFluctuation.Views;
 using System.Windows;
 
 namespace PrefabComponent.Plugin
@@ -9,7 +10,7 @@ namespace PrefabComponent.Plugin
     /// Pairs the list view model with its view; the id string must stay stable because it
     /// identifies the panel.
     /// </summary>
-    internal class AbnormalyListPluginCreator : CommonPluginCreator<CommonViewModelPlugin<AigcYiDongListViewModel,AigcYiDongListView>>
+    internal class AbnormalyListPluginCreator : CommonPluginCreator<CommonViewModelPlugin<MaybeAbnormalFluctuationViewModel, MaybeAbnormalFluctuationView>>
     {
         public override string PluginID => "AIGCAbnormalyListMT";
 
