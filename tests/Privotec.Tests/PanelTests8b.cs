@@ -2,6 +2,8 @@ using System.Linq;
 using MaybeAbnormalFluctuation.Models;
 using MaybeAbnormalFluctuation.ViewModels;
 using Newtonsoft.Json;
+using RiseFallStatistics.Models;
+using RiseFallStatistics.ViewModels;
 using Xunit;
 
 namespace Privotec.Tests
@@ -31,6 +33,21 @@ namespace Privotec.Tests
             Assert.Equal(true, row.GetCellValue("IsRuleTriggered"));
             Assert.Equal("2", model.RuleDescription);
             Assert.DoesNotContain(viewModel.Table.TableViewModel.Columns, c => c.ColumnId == "Market" || c.ColumnId == "DayDeviation");
+        }
+
+        [Fact]
+        public void HongKongRiseFallReplyBecomesBarsWithTheirShares()
+        {
+            var json = "{\"status_code\":0,\"data\":{\"increase_ranges\":[{\"range\":\">5%\",\"count\":30},{\"range\":\"0-5%\",\"count\":20}]," +
+                "\"decline_ranges\":[{\"range\":\"0-5%\",\"count\":40}],\"zero_range\":10}}";
+            var reply = System.Text.Json.JsonSerializer.Deserialize<HkRiseFallResponse>(json);
+            var viewModel = new RiseFallStatisticsViewModel(null, null, null);
+
+            viewModel.ShowHongKong(reply.data);
+
+            Assert.Equal(new[] { "涨", "涨", "平", "跌" }, viewModel.Bars.Select(b => b.Group));
+            Assert.Equal(new[] { 30.0, 20.0, 10.0, 40.0 }, viewModel.Bars.Select(b => b.Percent));
+            Assert.Equal(Privotec.UI.BrushKeys.Green6, viewModel.Bars.Last().BrushKey);
         }
     }
 }

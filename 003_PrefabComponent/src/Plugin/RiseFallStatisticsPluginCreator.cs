@@ -2,7 +2,7 @@ using Privotec.UI.Controls;
 using PrefabComponent.Plugin;
 using System.Windows;
 using RiseFallStatistics.ViewModels;
-using RiseFallStatistics.UI;
+using RiseFallStatistics.Views;
 
 namespace PrefabComponent.Plugin
 {
