@@ -1,6 +1,5 @@
 using Privotec.UI;
 using OxyPlot;
-using OxyPlot.Wpf;
 using PrefabComponent.Model;
 using PrefabComponent.Prefab.Component;
 using System;
