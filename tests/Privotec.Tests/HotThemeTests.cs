@@ -116,6 +116,29 @@ namespace Privotec.Tests
         }
 
         [Fact]
+        public async Task ThemeKeyFeedsTheChosenListAndOnlyTheBlockListGivesBlockCodes()
+        {
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(Uri(request).Contains("/blocks?")
+                ? "{\"status_code\":0,\"data\":{\"blocks\":[{\"name\":\"A\",\"rise_pct\":1.5,\"block_code\":\"USHI:885001\",\"block_type\":\"concept\"}]}}"
+                : "{\"status_code\":0,\"data\":{\"stocks\":[]}}"));
+            var themes = new HotThemeDataSource { GetVisibleRow = () => (0, 10) };
+
+            var change = NextChange(h => themes.DataSource.DataChanged += h);
+            themes.ThemeKey = "AI";
+            await change;
+            Assert.Equal("USHI:885001", themes.GetRowBlockCode(0));
+
+            themes.HotThemeType = HotThemeType.AllStock;
+            change = NextChange(h => themes.DataSource.DataChanged += h);
+            themes.StartDataFeed();
+            await change;
+            themes.StopDataFeed();
+
+            Assert.Equal(new[] { true, false }, host.HttpRequests.Select(r => Uri(r).Contains("/blocks?")));
+            Assert.Equal(string.Empty, themes.GetRowBlockCode(0));
+        }
+
+        [Fact]
         public async Task StockSourceSortsTheThemeStocksByTheHostQuotesAndEmptiesOnAnEmptyReply()
         {
             var rise = new Dictionary<string, double> { { "300033", 2.5 }, { "000001", 9.1 } };
@@ -123,8 +146,12 @@ namespace Privotec.Tests
             var host = new TestHost(
                 request =>
                 {
-                    var codes = JsonDocument.Parse(request).RootElement.GetProperty("codelist").EnumerateArray()
-                        .Select(c => (market: c.GetProperty("market").GetString(), code: c.GetProperty("code").GetString()));
+                    // Quotes only; the other requests (trade time of the source's timer) get no reply.
+                    if (!JsonDocument.Parse(request).RootElement.TryGetProperty("codelist", out var list))
+                    {
+                        return null;
+                    }
+                    var codes = list.EnumerateArray().Select(c => (market: c.GetProperty("market").GetString(), code: c.GetProperty("code").GetString()));
                     return "{\"ResultList\":[" + string.Join(",", codes.Select(c =>
                         $"{{\"market\":\"{c.market}\",\"code\":\"{c.code}\",\"name\":\"n{c.code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[c.code]}}}]}}")) + "]}";
                 },
