@@ -43,9 +43,14 @@ namespace Privotec.Core
         public static readonly Market UZZI = Market.Register("UZZI");
 
         /// <summary>
-        /// Touching this class runs its static initialisers, so that the markets above are
+        /// An explicit static constructor: the type is then initialised on the first call of
+        /// EnsureRegistered, not only on the first read of a field, so the markets above are
         /// registered before any lookup.
         /// </summary>
+        static Markets()
+        {
+        }
+
         internal static void EnsureRegistered()
         {
         }

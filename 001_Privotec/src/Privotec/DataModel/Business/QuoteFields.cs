@@ -67,9 +67,14 @@ namespace Privotec.DataModel.Business
         }
 
         /// <summary>
-        /// Touching this class runs its static initialisers, so that the fields above are
-        /// registered before a data id is resolved.
+        /// An explicit static constructor: the type is then initialised on the first call of
+        /// EnsureRegistered, not only on the first read of a field, so the fields above are
+        /// registered before any lookup.
         /// </summary>
+        static QuoteFields()
+        {
+        }
+
         internal static void EnsureRegistered()
         {
         }
