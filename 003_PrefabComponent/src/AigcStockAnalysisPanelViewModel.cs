@@ -3,6 +3,7 @@ using Privotec.Context.Misc;
 using Privotec.Context;
 using Privotec.Core.DataModel;
 using Privotec.Core;
+using Privotec.DataModel.Business;
 using PrefabComponent.Base;
 using PrefabComponent.Business.AigcStockAnalysis;
 using static PrefabComponent.Util.PrivotecContextHelper;
@@ -16,6 +17,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using PrefabComponent.Plugin.Interface;
 using PrefabComponent.UI.TitleBar;
+using PrefabComponent.Components.AigcStockAnalysis;
 
 namespace PrefabComponent
 {

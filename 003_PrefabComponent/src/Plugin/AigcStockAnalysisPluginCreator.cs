@@ -1,6 +1,7 @@
 using Privotec.UI.Controls;
 using PrefabComponent.Plugin;
 using PrefabComponent.Components.AigcStockAnalysis;
+using PrefabComponent.UI;
 using System.Windows;
 
 namespace PrefabComponent.Plugin

@@ -35,6 +35,15 @@ namespace Privotec.Util
             }
         }
 
+        /// <summary>
+        /// Reads obj from strJson; false (obj default) when the text is empty, not JSON of T, or null.
+        /// </summary>
+        public static bool DeserializeObject<T>(string strJson, out T obj)
+        {
+            obj = default;
+            return !string.IsNullOrEmpty(strJson) && DeserializeObject(strJson, ref obj, null, null, null, null) && obj != null;
+        }
+
         public static string SerializeObjectByModel(object t)
         {
             return JsonSerializer.Serialize(t);

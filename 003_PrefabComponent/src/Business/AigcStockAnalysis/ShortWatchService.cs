@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Privotec.Core;
+using static PrefabComponent.Util.PrivotecContextHelper;
+
+namespace PrefabComponent.Business.AigcStockAnalysis
+{
+    /// <summary>
+    /// Fetches a stock's short profile (hot rank, highlights, business, concepts, controller,
+    /// region) over the host's HTTP provider.
+    /// </summary>
+    public static class ShortWatchService
+    {
+        // The first commit names no endpoint for this request; the path sits beside the
+        // limit-strength service of the same host.
+        private const string URL = "http://quotes.example/fuyao/pc_privotec_ztjj/stock_profile/v1/short_watch";
+
+        /// <summary>
+        /// Null when the reply is empty or not JSON.
+        /// </summary>
+        public static async Task<ShortWatchResponse> FetchShortWatchAsync(Security security)
+        {
+            string url = $"{URL}?market={security.Market.OldIdOrNewMarket}&code={security.Code}";
+            string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
+            try
+            {
+                return PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>().DeserializeObjectByString<ShortWatchResponse>(responseString, null);
+            }
+            catch (System.Text.Json.JsonException)
+            {
+                return null;
+            }
+        }
+    }
+}

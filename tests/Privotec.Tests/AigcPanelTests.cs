@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using PrefabComponent.Business.AigcStockAnalysis;
+using PrefabComponent.Util;
+using Privotec.ContextImpl;
+using Privotec.Core;
+using Privotec.Util;
+using Product.Voyager;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The data paths of the AIGC stock analysis, AIGC stock table, GGT net buy and money-flow
+    /// cloud panels, with the test playing the host. Where a view model builds WPF elements, the
+    /// service or parser it calls is tested instead.
+    /// </summary>
+    public class AigcPanelTests : IDisposable
+    {
+        private static readonly Security Stock = Security.FromString("USZA300033");
+
+        public AigcPanelTests()
+        {
+            Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(PrivotecInterfaceFactory.GetInstance());
+            PrivotecContextHelper.PrivotecContext = PrivotecContextImpl.GetInstance();
+        }
+
+        public void Dispose()
+        {
+            PrivotecContextHelper.PrivotecContext = null;
+        }
+
+        private static string Uri(string sent)
+        {
+            return JsonDocument.Parse(sent).RootElement.GetProperty("uri").GetString();
+        }
+
+        // AigcStockAnalysisPanelViewModel builds its title-bar controls in its constructor, so its
+        // two services are tested here.
+        [Fact]
+        public async Task LimitReasonAsksTheStockAndDateAndReadsTheValueLists()
+        {
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(
+                "{\"data\":{\"reasonKindList\":[{\"valueList\":[\"300033\",\"20240105\",\"AI\"]}],\"reasonrevealedList\":[{\"valueList\":[\"300033\",\"20240105\",\"orders\"]}]}}"));
+
+            var reply = await LimitReasonService.FetchLimitReasonAsync(Stock, "20240105");
+
+            var uri = Uri(host.HttpRequests.Single());
+            Assert.Contains("code=300033", uri);
+            Assert.Contains("date=20240105", uri);
+            Assert.Equal("AI", reply.Data.ReasonKindList.Single().ValueList[2]);
+            Assert.Equal("orders", reply.Data.ReasonRevealedList.Single().ValueList[2]);
+
+            new TestHost();
+            Assert.Null(await LimitReasonService.FetchLimitReasonAsync(Stock, "20240105"));
+            new TestHost(onHttp: request => TestHost.HttpReply("<html>"));
+            Assert.Null(await LimitReasonService.FetchLimitReasonAsync(Stock, "20240105"));
+        }
+
+        [Fact]
+        public async Task ShortWatchReadsEverySectionOfTheProfile()
+        {
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(
+                "{\"data\":{\"hot_rank\":{\"valueList\":[\"300033\",\"x\",12]},\"high_lights\":[{\"value\":\"leader\"}]," +
+                "\"main_business\":{\"main_business\":\"software\"},\"most_profitable_business\":{\"data\":[{\"most_profitable_business\":\"finance IT\"}]}," +
+                "\"concepts\":[{\"concept\":\"AI\"},{\"concept\":\"\"}],\"ultimate_controller\":{\"controller\":\"Yi\"}," +
+                "\"region\":{\"data\":[{\"province\":\"Zhejiang\",\"city\":\"Hangzhou\"}]}}}"));
+
+            var data = (await ShortWatchService.FetchShortWatchAsync(Stock)).Data;
+
+            Assert.Contains("code=300033", Uri(host.HttpRequests.Single()));
+            Assert.Equal("12", data.HotRank.ValueList[2].ToString());
+            Assert.Equal("leader", data.HighLights.Single().Value);
+            Assert.Equal("software", data.MainBusiness.MainBusinessDescription);
+            Assert.Equal("finance IT", data.MostProfitableBusiness.Data.Single().MostProfitableBusiness);
+            Assert.Equal(new[] { "AI", "" }, data.Concepts.Select(c => c.ConceptName));
+            Assert.Equal("Yi", data.UltimateController.Controller);
+            Assert.Equal("Hangzhou", data.Region.Data.Single().City);
+
+            new TestHost(onHttp: request => TestHost.HttpReply("{}"));
+            Assert.Null((await ShortWatchService.FetchShortWatchAsync(Stock)).Data);
+        }
+    }
+}
