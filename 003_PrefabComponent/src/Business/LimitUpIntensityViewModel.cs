@@ -2,7 +2,8 @@ using Privotec.Core.Interfaces.DataAccess.Business;
 using Privotec.Core.Interfaces.Interface.Reponse;
 using Privotec.DataModel.Business;
 using Privotec.UI;
-using Privotec.UI.Theme;
+using static Privotec.UI.Theme;
+using PrefabComponent.Plugin.Interface;
 using PrefabComponent.UI;
 using PrefabComponent.ViewModel;
 using System;
@@ -67,6 +68,13 @@ namespace PrefabComponent.Business
             // Async lambda on an event handler: exceptions after the first await would not reach
             // the timer, which is why RequestLimitUpperAsync catches everything itself.
             _dispatcherTimer.Tick += new EventHandler(async (sender, e) => await RequestLimitUpperAsync());
+        }
+
+        /// <summary>
+        /// The plug-in form of the constructor (the panel keeps no settings).
+        /// </summary>
+        public LimitUpIntensityViewModel(IPluginSetting pluginSetting, IFrameMenuCreator frameMenuCreator, IPluginMessageCenter pluginMessageCenter) : this()
+        {
         }
 
         #endregion Constructors

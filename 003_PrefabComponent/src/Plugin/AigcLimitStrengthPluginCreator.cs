@@ -1,6 +1,7 @@
 using Privotec.UI.Controls;
 using PrefabComponent.Plugin;
-using PrefabComponent.Components.AigcLimitStrength;
+using PrefabComponent.Business;
+using PrefabComponent.UI;
 using System.Windows;
 
 namespace PrefabComponent.Plugin
@@ -9,7 +10,7 @@ namespace PrefabComponent.Plugin
     /// Pairs the limit-strength main view model with its view; the id string identifies this panel
     /// and should stay stable.
     /// </summary>
-    internal class AigcLimitStrengthPluginCreator : CommonPluginCreator<CommonViewModelPlugin<AigcLimitStrengthMainViewModel, AigcLimitStrengthMainView>>
+    internal class AigcLimitStrengthPluginCreator : CommonPluginCreator<CommonViewModelPlugin<LimitUpIntensityViewModel, TwoColumnCardList>>
     {
         public override string PluginID => "AigcLimitStrengthMT";
 

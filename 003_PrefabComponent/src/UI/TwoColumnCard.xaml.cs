@@ -43,8 +43,8 @@ namespace PrefabComponent.UI
         public void InitResource()
         {
             // style在这边需要先定义好，这样在绑定的时候才能修改
-            Resources[nameof(Garnonex.PrefabLibrary.TwoColumnCard.CardBackground)] = Theme.Brushes[BrushKeys.Transparent];
-            Resources[nameof(Garnonex.PrefabLibrary.TwoColumnCard.CardTitleBackground)] = Theme.Brushes[BrushKeys.Transparent];
+            Resources["CardBackground"] = Theme.Brushes[BrushKeys.Transparent];
+            Resources["CardTitleBackground"] = Theme.Brushes[BrushKeys.Transparent];
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ using Privotec.Provider.FuyaoCommon;
 using Privotec.Core;
 using Garnonex.DataAccessImpl.APIs.Sort;
 using System.Collections.Generic;
+using System.Linq;
 using Garvitia.DataAccess.Impl.Instructure;
 
 namespace Garnonex.DataAccess
@@ -88,6 +89,35 @@ namespace Garnonex.DataAccess
             }
             var result = new Result<IQueryTradeDateResponse>() { Value = await DataProviders.TradeDateProvider.QueryTradeDateAsync(parameters) };
             return result;
+        }
+
+        /// <summary>
+        /// Same lazy pattern: the limit-up/limit-down provider is built once and reused.
+        /// </summary>
+        public async Task<IResult<IQueryLimitUpperResponse>> QueryLimitUpperInfoAsync(IQueryLimitUpperParameters parameters)
+        {
+            if (DataProviders.QueryLimitUpperProvider == null)
+            {
+                DataProviders.QueryLimitUpperProvider = new Privotec.Provider.LimitUpper.LimitUpperProvider(this);
+            }
+            var result = new Result<IQueryLimitUpperResponse>() { Value = await DataProviders.QueryLimitUpperProvider.QueryLimitUpperInfoAsync(parameters) };
+            return result;
+        }
+
+        /// <summary>
+        /// The current trade date of the security's market, read from the trade-date service for
+        /// today: today when it is a trading day, else the trading day before it.
+        /// </summary>
+        public async Task<ICodeStatusReplyData> RequestCodeStatusDataAsync(ICodeParameters parameters)
+        {
+            var reply = new CodeStatusReplyData();
+            var tradeDate = (await QueryTradeDateAsync(ParameterFactory.Business.CreateTradeDateParameters(System.DateTime.Today, 0, 1))).Value?.Data;
+            var date = tradeDate?.IsTradingDay == false ? tradeDate.PrevDates?.FirstOrDefault() : tradeDate?.TradeDate;
+            if (long.TryParse(date, out var value))
+            {
+                reply.CodeStatusList.Add(new CodeStatus { Security = parameters?.Security, TradeDate = value });
+            }
+            return reply;
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ using Privotec.Core.Interfaces.Model;
 namespace Privotec.Api.Quotes.Protocols
 {
     /// <summary>
-    /// Candle, Trend, Code, Tick and CallAuction are never assigned here and so are always null.
+    /// Candle, Trend, Tick and CallAuction are never assigned here and so are always null.
     /// </summary>
     class DataParameterFactory : IDataParameterFactory
     {
@@ -17,7 +17,7 @@ namespace Privotec.Api.Quotes.Protocols
 
         public ITrendParameterFactory Trend { get; }
 
-        public ICodeParameterFactory Code { get; }
+        public ICodeParameterFactory Code { get; } = new CodeParameterFactory();
 
         public ITickParameterFactory Tick { get; }
 

@@ -41,5 +41,9 @@ namespace Privotec.Core.Interfaces.Interface.DataAccess
         IPushWrapper<IRealtimeSubScribeData> SubscribeRealtime(IRealtimeQuoteParameters parameters);
 
         Task<IHistorySnapshotReplyData> QueryHistorySnapshotAsync(IHistorySnapshotParameters parameters);
+
+        Task<IResult<IQueryLimitUpperResponse>> QueryLimitUpperInfoAsync(IQueryLimitUpperParameters parameters);
+
+        Task<ICodeStatusReplyData> RequestCodeStatusDataAsync(ICodeParameters parameters);
     }
 }

@@ -1,6 +1,10 @@
+using System.Threading.Tasks;
+using Privotec.Core.Interfaces.DataAccess.Business;
+
 namespace Privotec.Core.Interfaces.DataAccess.DataFetch.DataProviders
 {
     public interface IQueryLimitUpperProvider
     {
+        Task<IQueryLimitUpperResponse> QueryLimitUpperInfoAsync(IQueryLimitUpperParameters parameters);
     }
 }

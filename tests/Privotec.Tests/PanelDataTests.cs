@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Garnonex.DataAccess;
+using PrefabComponent.Business;
+using Privotec.Core.Interfaces.DataAccess.Business;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The data paths of the panels of issue 8 (part a), with the test playing the host.
+    /// </summary>
+    public class PanelDataTests
+    {
+        private static string Uri(string request)
+        {
+            return JsonDocument.Parse(request).RootElement.GetProperty("uri").GetString();
+        }
+
+        [Fact]
+        public async Task LimitUpStatisticsAskTheLimitStrengthServiceAndReadBothSides()
+        {
+            var body = "{\"status_code\":0,\"status_msg\":\"\",\"data\":{"
+                + "\"up\":{\"today\":{\"num\":85,\"rate\":0.85,\"open_num\":12},\"yesterday\":{\"num\":71,\"rate\":0.71,\"open_num\":9}},"
+                + "\"down\":{\"today\":{\"num\":3,\"rate\":0.5,\"open_num\":1},\"yesterday\":{\"num\":4,\"rate\":0.6,\"open_num\":2}}}}";
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(body));
+            var accessor = new DataAccessImpl();
+
+            var result = await accessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS", "ST" }, Date = new DateTime(2024, 1, 5) });
+
+            var uri = Uri(host.HttpRequests.Single());
+            Assert.Contains("/focus_limit_up/v1/limit_strength?", uri);
+            Assert.Contains("filter=HS,ST", uri);
+            Assert.Contains("date=20240105", uri);
+            Assert.Equal(ResultCode.Completed, result.InvokeCode);
+            var data = result.Value.Data;
+            Assert.Equal(85, data.LimitUpInfo.Today.ToLimitPriceCount);
+            Assert.Equal(0.71, data.LimitUpInfo.Yesterday.lockingRate);
+            Assert.Equal(1, data.LimitDownInfo.Today.FaledLimitCount);
+            Assert.Equal(4, data.LimitDownInfo.Yesterday.ToLimitPriceCount);
+
+            body = "{\"status_code\":-1,\"status_msg\":\"closed\"}";
+            result = await accessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS" } });
+            Assert.Null(result.Value.Data);
+            Assert.Equal("closed", result.Value.ErrorMsg);
+        }
+
+        [Fact]
+        public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
+        {
+            var body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240104\"],\"is_tradingday\":true,\"trade_date\":\"20240105\"}}";
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(body));
+            var accessor = new DataAccessImpl();
+            var parameters = accessor.ParameterFactory.Code.Create(Privotec.DataModel.Business.RelatedSecurities.ShIndex);
+
+            Assert.Equal(20240105, (await accessor.RequestCodeStatusDataAsync(parameters)).CodeStatusList.Single().TradeDate);
+
+            body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240105\"],\"is_tradingday\":false,\"trade_date\":\"20240106\"}}";
+            Assert.Equal(20240105, (await accessor.RequestCodeStatusDataAsync(parameters)).CodeStatusList.Single().TradeDate);
+            Assert.Contains("next=0&prev=1", Uri(host.HttpRequests.Last()));
+        }
+    }
+}
