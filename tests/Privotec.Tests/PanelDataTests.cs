@@ -48,6 +48,40 @@ namespace Privotec.Tests
             Assert.Equal("closed", result.Value.ErrorMsg);
         }
 
+        /// <summary>
+        /// Runs the test with the program's context set, as the start sets it, and unsets it after.
+        /// </summary>
+        private static async Task WithContext(Func<Task> test)
+        {
+            PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
+            try
+            {
+                await test();
+            }
+            finally
+            {
+                PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = null;
+            }
+        }
+
+        [Fact]
+        public Task LimitUpDataPanelShowsTheLimitUpSideOfItsBoardType()
+        {
+            return WithContext(async () =>
+            {
+                var host = new TestHost(onHttp: request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"up\":{\"today\":{\"num\":40,\"rate\":0.8,\"open_num\":10},\"yesterday\":{\"num\":30,\"rate\":0.75,\"open_num\":10}},\"down\":{}}}"));
+                var viewModel = new LimitUpDataViewModel(null, null, null);
+                viewModel.LoadConfig("{\"LimitUpType\":\"LimitUpData.SecondBoard\"}");
+
+                Assert.True(await viewModel.RequestDataAsync());
+
+                Assert.Contains("filter=HS", Uri(host.HttpRequests.Single()));
+                Assert.Equal(40, viewModel.LimitUpInfo.Today.ToLimitPriceCount);
+                Assert.Equal(0.75, viewModel.LimitUpInfo.Yesterday.lockingRate);
+                Assert.Contains("LimitUpData.SecondBoard", viewModel.SaveConfig());
+            });
+        }
+
         [Fact]
         public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
         {
