@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using PrefabComponent.Business.AigcStockAnalysis;
+using PrefabComponent.Components.AigcAShareBlockTableMini;
+using PrefabComponent.Plugin.Interface;
 using PrefabComponent.Util;
 using Privotec.ContextImpl;
 using Privotec.Core;
@@ -30,6 +33,24 @@ namespace Privotec.Tests
         public void Dispose()
         {
             PrivotecContextHelper.PrivotecContext = null;
+        }
+
+        private sealed class MessageCenter : IPluginMessageCenter
+        {
+            public List<IPluginMessage> Cast { get; } = new List<IPluginMessage>();
+
+            public event Action<IPluginMessage> MessageReceived;
+
+            public void CastMessageToGroup(IPluginMessage message)
+            {
+                Cast.Add(message);
+                MessageReceived?.Invoke(message);
+            }
+        }
+
+        private static string Method(string sent)
+        {
+            return JsonDocument.Parse(sent).RootElement.GetProperty("method").GetString();
         }
 
         private static string Uri(string sent)
@@ -81,6 +102,46 @@ namespace Privotec.Tests
 
             new TestHost(onHttp: request => TestHost.HttpReply("{}"));
             Assert.Null((await ShortWatchService.FetchShortWatchAsync(Stock)).Data);
+        }
+
+        // AigcStockTableContainerViewModel builds its title bar's controls; its table view model
+        // runs here.
+        [Fact]
+        public async Task StockTableShowsTheLeadersOfTheBlockAndLinksTheFirstRow()
+        {
+            var sort = "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"value\":9.9},{\"market\":\"17\",\"code\":\"600000\",\"value\":3.2}]}";
+            // The realtime quotes are asked once per market; only 300033 has them.
+            var host = new TestHost(request => Method(request) == "requestsort" ? sort
+                : !request.Contains("300033") ? "{\"ResultList\":[]}"
+                : "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"name\":\"Tonghuashun\",\"data\":[{\"dataid\":10,\"value\":120.5},{\"dataid\":199112,\"value\":9.9}]}]}");
+            var center = new MessageCenter();
+            var table = new AigcAShareBlockTableMiniViewModel(null, center);
+            Security linked = null;
+            table.LinkSecuirtyChanged = s => linked = s;
+
+            Assert.True(await table.RequestDataAsync());
+
+            var sent = JsonDocument.Parse(host.Requests.First()).RootElement;
+            Assert.Equal("descend", sent.GetProperty("sort").GetString());
+            Assert.Equal(AigcAShareBlockTableMiniViewModel.RowCount, sent.GetProperty("count").GetInt32());
+            Assert.Equal(new[] { "300033", "600000" }, table.CurrentSecurities.Select(s => s.Code));
+            var grid = table.QuotationTableVM.TableViewModel;
+            grid.SetVisibleRows(0, 5);
+            var rows = grid.GetVisibleRows();
+            Assert.Equal("Tonghuashun", rows[0].GetCellValue("Name"));
+            Assert.Equal(120.5, rows[0].GetCellValue("Latest"));
+            Assert.Equal("600000", rows[1].GetCellValue("Name"));
+            Assert.True(double.IsNaN((double)rows[1].GetCellValue("Latest")));
+            Assert.Equal("300033", linked.Code);
+            Assert.Same(linked, table.QuotationTableVM.ConfigurationProperties.LinkSecurity);
+            Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(center.Cast)).CastSecurity);
+
+            sort = "{}";
+            Assert.False(await table.RequestDataAsync());
+            Assert.Equal(2, table.CurrentSecurities.Count);
+            sort = "{\"ResultList\":[]}";
+            Assert.True(await table.RequestDataAsync());
+            Assert.Empty(table.CurrentSecurities);
         }
     }
 }

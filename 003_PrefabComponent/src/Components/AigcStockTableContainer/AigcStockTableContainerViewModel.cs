@@ -145,7 +145,7 @@ namespace PrefabComponent.Components.AigcStockTableContainer
                         
                         foreach (var security in currentSecurities)
                         {
-                            var name = ((IQuerySecurityData)response).GetStringValue(security, QuoteFields.security_name);
+                            var name = ((IQuoteReplyReader)response).GetStringValue(security, QuoteFields.security_name);
                             // Empty names are not stored, so the lookup below misses and the code
                             // is used as the name instead.
                             if (!string.IsNullOrEmpty(name))
@@ -165,7 +165,7 @@ namespace PrefabComponent.Components.AigcStockTableContainer
                         
                         var response = await DataAccessor.RequestRealtimeDataAsync(parameters);
                         
-                        var name = ((IQuerySecurityData)response).GetStringValue(linkSecurity, QuoteFields.security_name);
+                        var name = ((IQuoteReplyReader)response).GetStringValue(linkSecurity, QuoteFields.security_name);
                         if (!string.IsNullOrEmpty(name))
                         {
                             dict[linkSecurity] = name;
@@ -187,15 +187,17 @@ namespace PrefabComponent.Components.AigcStockTableContainer
                     });
                 }
                 
-                // If linkSecurity is null, TryGetValue throws on the null key and
-                // linkSecurity.Code is dereferenced; either exception lands in the catch below and
-                // the whole result reports failure, not just a missing linked stock.
-                stockNamesDict.TryGetValue(linkSecurity, out var linkStockName);
+                // Without a linked stock the linked entry is empty, and the stock list still goes out.
+                string linkStockName = null;
+                if (linkSecurity != null)
+                {
+                    stockNamesDict.TryGetValue(linkSecurity, out linkStockName);
+                }
                 var linkStockJObject = new JObject
                 {
-                    ["code"] = linkSecurity.Code?.ToString() ?? "",
+                    ["code"] = linkSecurity?.Code?.ToString() ?? "",
                     ["name"] = string.IsNullOrEmpty(linkStockName) ? "" : linkStockName,
-                    ["market"] = linkSecurity.Market?.ToString() ?? ""
+                    ["market"] = linkSecurity?.Market?.ToString() ?? ""
                 };
                 
                 return new JObject

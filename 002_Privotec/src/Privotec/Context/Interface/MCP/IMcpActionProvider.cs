@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace Privotec.Context.Interface.MCP
+{
+    /// <summary>
+    /// A component that offers actions to the assistant (MCP): their names, their schemas, and
+    /// running one with JSON parameters to a JSON result.
+    /// </summary>
+    public interface IMcpActionProvider
+    {
+        /// <summary>
+        /// Names the component by its type.
+        /// </summary>
+        string ComponentType { get; }
+
+        List<string> GetSupportedActions();
+
+        /// <summary>
+        /// Null for an action the component does not support.
+        /// </summary>
+        ActionSchema GetActionSchema(string action);
+
+        JObject ExecuteMcpAction(string action, JObject parameters);
+    }
+}
