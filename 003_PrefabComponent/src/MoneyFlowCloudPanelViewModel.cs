@@ -39,7 +39,7 @@ namespace PrefabComponent
             SystemMenu = frameMenu;
             Config = config;
 
-            LoadConfig(config.PluginSetting);
+            LoadConfig(config?.PluginSetting);
 
             // LoadConfig must run first. Both child view models share this one settings instance,
             // so a change made through either is visible to the other and to SaveConfig.

@@ -1,10 +1,8 @@
 using System;
 using CommunityToolkit.Mvvm.ComponentModel;
 using PrefabComponent.Base;
-using PrefabComponent.Helper;
 using PrefabComponent.Model;
 using PrefabComponent.Plugin.Interface;
-using PrefabComponent.Resources.Languages;
 using PrefabComponent.UI.TitleBar;
 using PrefabComponent.ViewModel;
 using PrefabComponent.ViewModel.TitleBar;

@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using Privotec.Context;
-using Privotec.UnifiedControl.Share.ThemeResources;
 using PrefabComponent.Base;
 using PrefabComponent.Util;
 

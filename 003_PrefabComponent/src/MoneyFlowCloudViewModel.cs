@@ -498,6 +498,14 @@ public class MoneyFlowCloudViewModel : BaseViewModel
         }
         catch (Exception ex) { PrefabLogger?.Error($"Start: {ex.Message}"); }
     }
+
+    /// <summary>
+    /// Stops the polling; Start loads again and restarts it.
+    /// </summary>
+    public override void Stop()
+    {
+        _pollingTimer.Stop();
+    }
 }
 
 /// <summary>

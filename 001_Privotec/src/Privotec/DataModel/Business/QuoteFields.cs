@@ -33,6 +33,8 @@ namespace Privotec.DataModel.Business
         public static readonly QuoteField jzcsyl = Register(new QuoteField(1006, "jzcsyl", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField rise_per_five_minutes = Register(new QuoteField(48, "rise_per_five_minutes", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField upperlim = Register(new QuoteField(69, "upperlim", FieldDataType.Double, TradeClass.Realtime));
+        public static readonly QuoteField lowerlim = Register(new QuoteField(70, "lowerlim", FieldDataType.Double, TradeClass.Realtime));
+        public static readonly QuoteField bid_price_1 = Register(new QuoteField(24, "bid_price_1", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField ask_price_1 = Register(new QuoteField(30, "ask_price_1", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField m_nflag = Register(new QuoteField(1007, "m_nflag", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField RiseLimitState = Register(new QuoteField(1008, "RiseLimitState", FieldDataType.Double, TradeClass.Realtime));
@@ -52,6 +54,7 @@ namespace Privotec.DataModel.Business
         public static readonly QuoteField ZHANGDIFU_5D = Register(new QuoteField(1022, "ZHANGDIFU_5D", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField ZHANGDIFU_10D = Register(new QuoteField(1023, "ZHANGDIFU_10D", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField ZHANGDIFU_20D = Register(new QuoteField(1024, "ZHANGDIFU_20D", FieldDataType.Double, TradeClass.Realtime));
+        public static readonly QuoteField stop_brand = Register(new QuoteField(1025, "stop_brand", FieldDataType.String, TradeClass.Realtime));
         public static readonly QuoteField BIGBUYMONEY1 = Register(new QuoteField(1031, "BIGBUYMONEY1", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField BIGBUYMONEY2 = Register(new QuoteField(1032, "BIGBUYMONEY2", FieldDataType.Double, TradeClass.Realtime));
         public static readonly QuoteField BIGBUYMONEY3 = Register(new QuoteField(1033, "BIGBUYMONEY3", FieldDataType.Double, TradeClass.Realtime));
