@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using OxyPlot;
+using OxyPlot.Axes;
+using Privotec.UI;
+
+namespace PrefabComponent.Prefab.Component
+{
+    /// <summary>
+    /// A column chart: categories ("x") along the bottom, values ("y") on the left; bar series
+    /// are added with AddPrivotecBarSeries, whose default axis keys match.
+    /// </summary>
+    public class PrivotecSimpleBarChartViewModel : PrivotecSimpleChartViewModel
+    {
+        public PrivotecSimpleBarChartViewModel()
+        {
+            XAxis = new CategoryAxis
+            {
+                Key = "x",
+                Position = AxisPosition.Bottom,
+                TickStyle = TickStyle.None,
+                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
+                Font = PrivotecBarChartInfo.DefaultFont,
+                FontSize = PrivotecBarChartInfo.DefaultFontSize
+            };
+            YAxis = new LinearAxis
+            {
+                Key = "y",
+                Position = AxisPosition.Left,
+                TickStyle = TickStyle.None,
+                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
+                MajorGridlineColor = Theme.Brushes[BrushKeys.L1].ToOxyColor(),
+                MajorGridlineStyle = LineStyle.Solid,
+                Font = PrivotecBarChartInfo.DefaultFont,
+                FontSize = PrivotecBarChartInfo.DefaultFontSize
+            };
+            PlotModel.Axes.Add(XAxis);
+            PlotModel.Axes.Add(YAxis);
+        }
+
+        public CategoryAxis XAxis { get; }
+
+        public LinearAxis YAxis { get; }
+
+        /// <summary>
+        /// Shows these category labels, a tick every step of them.
+        /// </summary>
+        public void UpdateXLabels(List<string> labels, int step)
+        {
+            XAxis.ItemsSource = labels;
+            XAxis.MajorStep = step > 0 ? step : 1;
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using CommunityToolkit.Mvvm.ComponentModel;
+using OxyPlot;
+using OxyPlot.Axes;
+using OxyPlot.Series;
+using Privotec.UI;
+
+namespace PrefabComponent.Prefab.Component
+{
+    /// <summary>
+    /// A chart over one plot model: its series (kept in the plot), legend, tracker rows and the
+    /// value ("y") axis range. PrivotecSimpleChart draws it.
+    /// </summary>
+    public class PrivotecSimpleChartViewModel : ObservableObject
+    {
+        public PrivotecSimpleChartViewModel()
+        {
+            SeriesCollection = new SeriesCollection(PlotModel);
+            SeriesCollection.CollectionChanged += (s, e) =>
+            {
+                foreach (var removed in e.RemovedItems)
+                {
+                    PlotModel.Series.Remove(removed);
+                }
+                foreach (var added in e.AddedItems)
+                {
+                    PlotModel.Series.Add(added);
+                }
+            };
+            Legend = new PrivotecChartLegend(PlotModel);
+        }
+
+        public PrivotecPlotModel PlotModel { get; } = new PrivotecPlotModel();
+
+        public SeriesCollection SeriesCollection { get; }
+
+        public PrivotecChartLegend Legend { get; }
+
+        /// <summary>
+        /// One tracker row per visible series: its title and its value at the hit index.
+        /// </summary>
+        public List<TrackerDataSource> MakeDefaultTrackerSource(TrackerHitResult args)
+        {
+            var index = (int)args.Index;
+            var rows = new List<TrackerDataSource>();
+            foreach (var series in PlotModel.Series.Where(s => s.IsVisible))
+            {
+                double? value = series switch
+                {
+                    DataPointSeries line when index >= 0 && index < line.Points.Count => line.Points[index].Y,
+                    BarSeries bar when index >= 0 && index < bar.Items.Count => bar.Items[index].Value,
+                    _ => null
+                };
+                if (value.HasValue)
+                {
+                    rows.Add(new TrackerDataSource
+                    {
+                        Key = new TrackerDataItem { Text = series.Title, ForegroundKey = BrushKeys.C1 },
+                        Value = new TrackerDataItem { Text = value.Value.ToString(), ForegroundKey = BrushKeys.C1 }
+                    });
+                }
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// Replaces the points (line series) or items (bar series) of the series at this index.
+        /// </summary>
+        public void UpdateSeries<T>(IEnumerable items, int index) where T : Series
+        {
+            if (index < 0 || index >= SeriesCollection.Count || SeriesCollection[index] is not T series)
+            {
+                return;
+            }
+            switch (series)
+            {
+                case DataPointSeries line:
+                    line.Points.Clear();
+                    line.Points.AddRange(items.Cast<DataPoint>());
+                    break;
+                case BarSeries bar:
+                    bar.Items.Clear();
+                    bar.Items.AddRange(items.Cast<BarItem>());
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Sets the value axis ("y") range and tick step.
+        /// </summary>
+        public void UpdateYLabels(double min, double max, double interval)
+        {
+            SetRange(PlotModel.Axes.FirstOrDefault(a => a.Key == "y"), min, max, interval);
+        }
+
+        public void InvalidatePlot(bool updateData)
+        {
+            PlotModel.InvalidatePlot(updateData);
+        }
+
+        protected static void SetRange(Axis axis, double min, double max, double step)
+        {
+            if (axis == null)
+            {
+                return;
+            }
+            axis.Minimum = min;
+            axis.Maximum = max;
+            axis.MajorStep = step > 0 ? step : double.NaN;
+        }
+    }
+}
