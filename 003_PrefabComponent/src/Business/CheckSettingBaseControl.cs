@@ -1,7 +1,6 @@
 using Privotec.Context;
 using Privotec.Core;
 using Privotec.DataModel.Business;
-using Privotec.UIComponent;
 using PrefabComponent.Util;
 using System;
 using System.Collections.Generic;

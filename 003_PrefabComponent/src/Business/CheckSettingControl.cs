@@ -5,13 +5,11 @@ using System.Linq;
 using Privotec.Context;
 using System.Runtime.CompilerServices;
 using Privotec.UI.Controls;
-using PrefabComponent.Wpf.Controls;
 using Privotec.Core;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Privotec.UI;
-using Privotec.Util.Extensions;
 
 namespace PrefabComponent.Business
 {

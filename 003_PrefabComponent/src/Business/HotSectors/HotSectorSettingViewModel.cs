@@ -1,7 +1,5 @@
-using Privotec.UI.MVVM;
 using System;
 using System.Runtime.CompilerServices;
-using System.Windows.Forms.VisualStyles;
 
 namespace PrefabComponent.Business.HotSectors
 {

@@ -1,0 +1,9 @@
+namespace PrefabComponent.Business.AuctionLimitBoard
+{
+    /// <summary>
+    /// One value of an index in LimitBoardData.Values; no member of it is read yet.
+    /// </summary>
+    class IndexValue
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrefabComponent.Business
+{
+    /// <summary>
+    /// The notice attached to a merger item; no member of it is read yet.
+    /// </summary>
+    internal class NoticeItem
+    {
+    }
+}

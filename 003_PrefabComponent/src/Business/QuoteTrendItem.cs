@@ -1,0 +1,9 @@
+namespace PrefabComponent.Business
+{
+    /// <summary>
+    /// One point of a merger item's quote trend; no member of it is read yet.
+    /// </summary>
+    internal class QuoteTrendItem
+    {
+    }
+}
