@@ -1,5 +1,4 @@
 using Privotec.Core;
-using Privotec.Core.Diagnostics;
 
 namespace PrefabComponent
 {

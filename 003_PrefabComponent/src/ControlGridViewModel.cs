@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using Privotec.TableAPI.Enums;
 using PrefabComponent.Base;
 using System;
 using System.Collections;
@@ -11,7 +10,7 @@ namespace PrefabComponent
     /// <summary>
     /// Holds a data grid's columns, data, sort functions and appearance settings.
     /// </summary>
-    public class ControlGridViewModel : BaseViewModel
+    public partial class ControlGridViewModel : BaseViewModel
     {
         /// <summary>
         /// The toolkit generates a notifying property from each annotated field. Assigning the

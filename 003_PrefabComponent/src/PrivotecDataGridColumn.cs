@@ -1,6 +1,5 @@
 using Privotec.UI;
 using Privotec.UI.Controls;
-using Privotec.UI.Elements;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,4 @@
 using Privotec;
-using PrefabComponent.Localize;
 using System.Windows;
 
 namespace PrefabComponent

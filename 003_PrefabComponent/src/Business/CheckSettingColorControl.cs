@@ -115,7 +115,7 @@ namespace PrefabComponent.Business
             Panel.SetZIndex(path, 1);
             
             
-            var quickLabel = MarkHelper.CreateQuickLabel(path, 0, ToolsonButton.ThicknessHelper.zero, HorizontalAlignment.Center, VerticalAlignment.Center);
+            var quickLabel = MarkHelper.CreateQuickLabel(path, 0, Privotec.UI.ToolsonButton.ThicknessHelper.zero, HorizontalAlignment.Center, VerticalAlignment.Center);
             quickLabel.Tag = colorMark;
             panel.Children.Add(quickLabel);
             // The cancel swatch gets an extra glyph drawn over the blank color shape.

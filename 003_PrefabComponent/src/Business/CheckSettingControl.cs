@@ -134,7 +134,7 @@ namespace PrefabComponent.Business
         private Border MakeItemBorder(string resourceKey)
         {
             Border border = new Border() { Margin = new Thickness(12, 8, 0, 8), HorizontalAlignment = HorizontalAlignment.Stretch, MinWidth = 68 };
-            var label = MarkHelper.CreateResourceLabel(MarkHelper.ResourceProvider.GetMenuTextKey(resourceKey), 0, ToolsonButton.ThicknessHelper.zero);
+            var label = MarkHelper.CreateResourceLabel(MarkHelper.ResourceProvider.GetMenuTextKey(resourceKey), 0, Privotec.UI.ToolsonButton.ThicknessHelper.zero);
             // Hover recolors only the text, not the border.
             label.MouseEnter += (sender, e) =>
                                 {

@@ -128,7 +128,7 @@ namespace PrefabComponent.Business
             VisBtnAndTextBoxColumnModel.Security = security;
         }
 
-        internal void SetTextColumn(Security item, QuoteField Field, IDictionary<QuoteField, object> data, string textFormat)
+        internal void SetTextColumn(Security item, QuoteField Field, IDictionary<QuoteField, object> data, string textFormat = null)
         {
 
             // Keys are cast with as, so a key that is not a Privotec.Core.Field becomes null and

@@ -1,7 +1,7 @@
 namespace PrefabComponent.Business
 {
     /// <summary>标注网格管理ViewModel</summary>
-    public class MarkGridManagementStyleModel
+    public partial class MarkGridManagementStyleModel
     {
         /// <summary>
         /// Plain properties without change notification, so a bound view does not pick up later

@@ -1,7 +1,5 @@
 using Privotec.Core;
 using Privotec.Core.Interfaces.Reponse;
-using Privotec.DataModel.Business.Columns;
-using Privotec.Measurablity.Interface;
 using PrefabComponent.Util;
 using System;
 using System.Collections;
@@ -64,7 +62,7 @@ namespace PrefabComponent.Business
                                 ShowNumberPop(sender, e, columnTempalte);
                             };
                             break;
-                        case nameof(PrivotecFixPathIconConstColumn):
+                        case ControlGridColumnFactory.FixPathIconConstColumn:
                             //颜色标记
                             tempColumnModel.ColumnHeaderKey = markResource?.GetColumnHeader("MarkManagerment.ColorMark");
                             (markGridColumn as IconColumnCreate).ContentMouseUp += (sender, e, columnTempalte) =>
@@ -159,7 +157,7 @@ namespace PrefabComponent.Business
     /// <summary>
     /// 标记管理所需要的标头
     /// </summary>
-    public class MarkGridManagementStyleModel
+    public partial class MarkGridManagementStyleModel
     {
         public string GridHeaderBackgroundKey { get; set; } = string.Empty;
         public string GridBackgroundKey { get; set; } = string.Empty;

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using PrefabComponent.Util;
 using System.Windows.Shapes;
 using System.Collections.Generic;
-using Privotec.UnifiedControl.Controls;
 using Privotec.UI;
 using Privotec.Context;
 using Privotec.UI.Controls;
@@ -110,7 +109,7 @@ namespace PrefabComponent.Business
                 Children = { _Path, Text }
             };
         }
-        internal static Label CreateQuickLabel(object content, double height, Thickness th, HorizontalAlignment hor_type, VerticalAlignment ver_type)
+        internal static Label CreateQuickLabel(object content, double height, Thickness th, HorizontalAlignment hor_type = HorizontalAlignment.Left, VerticalAlignment ver_type = VerticalAlignment.Center)
         {
             var l = new Label
             {
@@ -120,7 +119,7 @@ namespace PrefabComponent.Business
             return l;
         }
 
-        internal static Label CreateResourceLabel(string resource_key, double height, Thickness th, HorizontalAlignment hor_type, VerticalAlignment ver_type)
+        internal static Label CreateResourceLabel(string resource_key, double height, Thickness th, HorizontalAlignment hor_type = HorizontalAlignment.Left, VerticalAlignment ver_type = VerticalAlignment.Center)
         {
             var l = new Label();
             l.SetContentKey(resource_key);
@@ -129,7 +128,7 @@ namespace PrefabComponent.Business
             return l;
         }
 
-        private static void CreateLabel(ref Label label, double height, Thickness th, HorizontalAlignment hor_type, VerticalAlignment ver_type)
+        private static void CreateLabel(ref Label label, double height, Thickness th, HorizontalAlignment hor_type = HorizontalAlignment.Left, VerticalAlignment ver_type = VerticalAlignment.Center)
         {
             // A height of zero or less leaves the label sized by its content.
             if (height > 0)

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Privotec.Core;
+
+namespace Privotec.Context
+{
+    /// <summary>
+    /// The sticky note of a security: a title shown in lists and the notes themselves.
+    /// </summary>
+    public class SecurityStickyNote
+    {
+        public Security Security { get; set; }
+        public string Title { get; set; }
+        public bool TitleVisible { get; set; }
+        public List<string> StickyNotes { get; set; } = new List<string>();
+    }
+}
