@@ -1,11 +1,14 @@
+using System.Xml;
 using Privotec.Context;
 
 namespace Privotec.Context.Tools
 {
     /// <summary>
-    /// A service slot of the context; nothing in this library implements it, so GetInterface returns null.
+    /// A service slot of the context: loads the XML files of the terminal's config folders. Nothing
+    /// in this library implements it, so GetInterface returns null.
     /// </summary>
     public interface IXmlHelper : IPrivotecInterface
     {
+        XmlDocument LoadXml(string directory, string fileName);
     }
 }
