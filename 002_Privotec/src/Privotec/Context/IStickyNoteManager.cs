@@ -5,8 +5,8 @@ using Privotec.Core;
 namespace Privotec.Context
 {
     /// <summary>
-    /// A service slot of the context: the sticky notes of securities. Nothing in this library
-    /// implements it, so GetInterface returns null.
+    /// The sticky notes on securities; nothing in this library implements it, so GetInterface
+    /// returns null.
     /// </summary>
     public interface IStickyNoteManager : IPrivotecInterface
     {

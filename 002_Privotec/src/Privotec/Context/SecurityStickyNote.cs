@@ -4,13 +4,16 @@ using Privotec.Core;
 namespace Privotec.Context
 {
     /// <summary>
-    /// The sticky note of a security: a title shown in lists and the notes themselves.
+    /// The sticky note of a security: its title, whether the title shows, and the notes' texts.
     /// </summary>
     public class SecurityStickyNote
     {
         public Security Security { get; set; }
+
         public string Title { get; set; }
+
         public bool TitleVisible { get; set; }
+
         public List<string> StickyNotes { get; set; } = new List<string>();
     }
 }
