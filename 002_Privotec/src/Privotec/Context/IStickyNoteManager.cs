@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Privotec.Core;
 
 namespace Privotec.Context
@@ -8,6 +10,14 @@ namespace Privotec.Context
     /// </summary>
     public interface IStickyNoteManager : IPrivotecInterface
     {
+        event Action<IReadOnlyList<Security>> StickyNoteChanged;
+
         SecurityStickyNote GetStickyNote(Security security);
+
+        IReadOnlyList<SecurityStickyNote> GetAllStickyNote();
+
+        void SetStickyNoteTitle(Security security, string title, bool titleVisible, bool notify = true);
+
+        void Save();
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Privotec.Core;
 
 namespace Privotec.Context
 {
@@ -7,6 +8,8 @@ namespace Privotec.Context
     /// </summary>
     public class SecurityStickyNote
     {
+        public Security Security { get; set; }
+
         public string Title { get; set; }
 
         public bool TitleVisible { get; set; }
