@@ -161,5 +161,27 @@ namespace Privotec.Tests
                 Assert.Null(setting);
             }
         }
+
+        // GgtNetBuyViewModel builds its charts (theme brushes) in its constructor; its interval
+        // query is tested with the data access, and its value axis rule runs here.
+        [Fact]
+        public void NetBuyAxisWidensTheRangeSnapsToRoundTicksAndThinsThemToFitTheHeight()
+        {
+            var rule = new PrefabComponent.Business.YAxisScaleRule { IsFullRangeOccupied = true };
+            rule.LowerBound = -2.0e8;
+            rule.UpperBound = 6.0e8;
+
+            rule.CalcAxis(400);
+            Assert.Equal(-3e8, rule.MinAxixValue);
+            Assert.Equal(7e8, rule.MaxAxixValue);
+            Assert.Equal(1e8, rule.Interval);
+
+            rule.CalcAxis(200);
+            Assert.Equal(2e8, rule.Interval);
+
+            rule.UpperBound = double.NaN;
+            rule.CalcAxis(200);
+            Assert.Equal(0, rule.Interval);
+        }
     }
 }

@@ -1,7 +1,7 @@
 using Privotec.UI.Controls;
 using PrefabComponent.Plugin;
-using PrefabComponent.ViewModel;
-using PrefabComponent.UI;
+using GgtNetBuy.ViewModels;
+using GgtNetBuy.Views;
 using System.Windows;
 
 namespace PrefabComponent.Plugin

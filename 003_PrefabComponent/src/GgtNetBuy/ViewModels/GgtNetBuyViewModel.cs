@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
-using GgtNetBuy.Models;
+using PrefabComponent.Plugin.Interface;
 using Privotec.Context;
 using OxyPlot.Axes;
 using OxyPlot.Series;
@@ -23,7 +23,6 @@ using Privotec.UI;
 using System.Globalization;
 using PrefabComponent.Util;
 using Privotec.Context.Misc;
-using Privotec.Context.Misc.Exchange;
 
 namespace GgtNetBuy.ViewModels;
 #region 注释区域
@@ -115,12 +114,12 @@ public partial class GgtNetBuyViewModel : BaseViewModel, ITimerCallBackSettable
     [ObservableProperty]
     public PluginDropdownBarViewModel pluginBarModel = new();
 
-    public GgtNetBuyViewModel(IPluginSetting config)
+    public GgtNetBuyViewModel(IPluginSetting config, IFrameMenuCreator frameMenuCreator, IPluginMessageCenter pluginMessageCenter)
     {
         Config = config;
         // LoadConfig runs before NetBuyData and the bar model are set up. It only touches the
         // chart and ConfigModel.
-        LoadConfig(config.PluginSetting);
+        LoadConfig(config?.PluginSetting);
         NetBuyData = new ObservableCollection<GgtNetBuyModel>();
         InitBarModel();
     }
@@ -139,7 +138,7 @@ public partial class GgtNetBuyViewModel : BaseViewModel, ITimerCallBackSettable
         polylineChart.YAxis.IsAxisVisible = true;
         polylineChart.Legend.IsLegendVisible = true;
         polylineChart.PlotModel.PlotMargins = new OxyThickness(double.NaN, 0, double.NaN, 16);
-        polylineChart.Legend.Mode = Legend.LegendDisplayMode.LeftRight;
+        polylineChart.Legend.Mode = LegendDisplayMode.LeftRight;
         // Axis labels, legend and tracker all go through the same scale rule, so a number reads
         // alike in every place once CalcAxis has set the unit.
         polylineChart.YAxis.LabelFormatter = value => _yAxisScaleRule.FormatYScale(value);
@@ -213,7 +212,7 @@ public partial class GgtNetBuyViewModel : BaseViewModel, ITimerCallBackSettable
         barChart.YAxis.IsAxisVisible = true;
         barChart.Legend.IsLegendVisible = true;
         barChart.PlotModel.PlotMargins = new OxyThickness(double.NaN, 0, double.NaN, 16);
-        barChart.Legend.Mode = Legend.LegendDisplayMode.LeftRight;
+        barChart.Legend.Mode = LegendDisplayMode.LeftRight;
         barChart.Legend.FormatLegendValue = (value, seriesName) =>
             _yAxisScaleRule.FormatYScale(value);
         List<string> dateList = GetHkStockHistoryTimeAxis();

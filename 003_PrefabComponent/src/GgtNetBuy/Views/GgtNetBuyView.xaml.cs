@@ -1,7 +1,5 @@
 using Privotec.Core.Interfaces;
 using Privotec.DataModel;
-using Privotec.DataModel.DataSource;
-using Privotec.DataModel.Enums;
 using Privotec.Table;
 using Privotec.UI;
 using PrefabComponent.Base;
