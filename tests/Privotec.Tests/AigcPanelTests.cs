@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using PrefabComponent.Business.AigcStockAnalysis;
+using PrefabComponent.Components.AigcAShareBlockTableMini;
+using PrefabComponent.Plugin.Interface;
+using PrefabComponent.Util;
+using Privotec.ContextImpl;
+using Privotec.Core;
+using Privotec.Util;
+using Product.Voyager;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The data paths of the AIGC stock analysis, AIGC stock table, GGT net buy and money-flow
+    /// cloud panels, with the test playing the host. Where a view model builds WPF elements, the
+    /// service or parser it calls is tested instead.
+    /// </summary>
+    public class AigcPanelTests : IDisposable
+    {
+        private static readonly Security Stock = Security.FromString("USZA300033");
+
+        public AigcPanelTests()
+        {
+            Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(PrivotecInterfaceFactory.GetInstance());
+            PrivotecContextHelper.PrivotecContext = PrivotecContextImpl.GetInstance();
+        }
+
+        public void Dispose()
+        {
+            PrivotecContextHelper.PrivotecContext = null;
+        }
+
+        private sealed class MessageCenter : IPluginMessageCenter
+        {
+            public List<IPluginMessage> Cast { get; } = new List<IPluginMessage>();
+
+            public event Action<IPluginMessage> MessageReceived;
+
+            public void CastMessageToGroup(IPluginMessage message)
+            {
+                Cast.Add(message);
+                MessageReceived?.Invoke(message);
+            }
+        }
+
+        private static string Method(string sent)
+        {
+            return JsonDocument.Parse(sent).RootElement.GetProperty("method").GetString();
+        }
+
+        private static string Uri(string sent)
+        {
+            return JsonDocument.Parse(sent).RootElement.GetProperty("uri").GetString();
+        }
+
+        // AigcStockAnalysisPanelViewModel builds its title-bar controls in its constructor, so its
+        // two services are tested here.
+        [Fact]
+        public async Task LimitReasonAsksTheStockAndDateAndReadsTheValueLists()
+        {
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(
+                "{\"data\":{\"reasonKindList\":[{\"valueList\":[\"300033\",\"20240105\",\"AI\"]}],\"reasonrevealedList\":[{\"valueList\":[\"300033\",\"20240105\",\"orders\"]}]}}"));
+
+            var reply = await LimitReasonService.FetchLimitReasonAsync(Stock, "20240105");
+
+            var uri = Uri(host.HttpRequests.Single());
+            Assert.Contains("code=300033", uri);
+            Assert.Contains("date=20240105", uri);
+            Assert.Equal("AI", reply.Data.ReasonKindList.Single().ValueList[2]);
+            Assert.Equal("orders", reply.Data.ReasonRevealedList.Single().ValueList[2]);
+
+            new TestHost();
+            Assert.Null(await LimitReasonService.FetchLimitReasonAsync(Stock, "20240105"));
+            new TestHost(onHttp: request => TestHost.HttpReply("<html>"));
+            Assert.Null(await LimitReasonService.FetchLimitReasonAsync(Stock, "20240105"));
+        }
+
+        [Fact]
+        public async Task ShortWatchReadsEverySectionOfTheProfile()
+        {
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(
+                "{\"data\":{\"hot_rank\":{\"valueList\":[\"300033\",\"x\",12]},\"high_lights\":[{\"value\":\"leader\"}]," +
+                "\"main_business\":{\"main_business\":\"software\"},\"most_profitable_business\":{\"data\":[{\"most_profitable_business\":\"finance IT\"}]}," +
+                "\"concepts\":[{\"concept\":\"AI\"},{\"concept\":\"\"}],\"ultimate_controller\":{\"controller\":\"Yi\"}," +
+                "\"region\":{\"data\":[{\"province\":\"Zhejiang\",\"city\":\"Hangzhou\"}]}}}"));
+
+            var data = (await ShortWatchService.FetchShortWatchAsync(Stock)).Data;
+
+            Assert.Contains("code=300033", Uri(host.HttpRequests.Single()));
+            Assert.Equal("12", data.HotRank.ValueList[2].ToString());
+            Assert.Equal("leader", data.HighLights.Single().Value);
+            Assert.Equal("software", data.MainBusiness.MainBusinessDescription);
+            Assert.Equal("finance IT", data.MostProfitableBusiness.Data.Single().MostProfitableBusiness);
+            Assert.Equal(new[] { "AI", "" }, data.Concepts.Select(c => c.ConceptName));
+            Assert.Equal("Yi", data.UltimateController.Controller);
+            Assert.Equal("Hangzhou", data.Region.Data.Single().City);
+
+            new TestHost(onHttp: request => TestHost.HttpReply("{}"));
+            Assert.Null((await ShortWatchService.FetchShortWatchAsync(Stock)).Data);
+        }
+
+        // AigcStockTableContainerViewModel builds its title bar's controls; its table view model
+        // runs here.
+        [Fact]
+        public async Task StockTableShowsTheLeadersOfTheBlockAndLinksTheFirstRow()
+        {
+            var sort = "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"value\":9.9},{\"market\":\"17\",\"code\":\"600000\",\"value\":3.2}]}";
+            // The realtime quotes are asked once per market; only 300033 has them.
+            var host = new TestHost(request => Method(request) == "requestsort" ? sort
+                : !request.Contains("300033") ? "{\"ResultList\":[]}"
+                : "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"name\":\"Tonghuashun\",\"data\":[{\"dataid\":10,\"value\":120.5},{\"dataid\":199112,\"value\":9.9}]}]}");
+            var center = new MessageCenter();
+            var table = new AigcAShareBlockTableMiniViewModel(null, center);
+            Security linked = null;
+            table.LinkSecuirtyChanged = s => linked = s;
+
+            Assert.True(await table.RequestDataAsync());
+
+            var sent = JsonDocument.Parse(host.Requests.First()).RootElement;
+            Assert.Equal("descend", sent.GetProperty("sort").GetString());
+            Assert.Equal(AigcAShareBlockTableMiniViewModel.RowCount, sent.GetProperty("count").GetInt32());
+            Assert.Equal(new[] { "300033", "600000" }, table.CurrentSecurities.Select(s => s.Code));
+            var grid = table.QuotationTableVM.TableViewModel;
+            grid.SetVisibleRows(0, 5);
+            var rows = grid.GetVisibleRows();
+            Assert.Equal("Tonghuashun", rows[0].GetCellValue("Name"));
+            Assert.Equal(120.5, rows[0].GetCellValue("Latest"));
+            Assert.Equal("600000", rows[1].GetCellValue("Name"));
+            Assert.True(double.IsNaN((double)rows[1].GetCellValue("Latest")));
+            Assert.Equal("300033", linked.Code);
+            Assert.Same(linked, table.QuotationTableVM.ConfigurationProperties.LinkSecurity);
+            Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(center.Cast)).CastSecurity);
+
+            sort = "{}";
+            Assert.False(await table.RequestDataAsync());
+            Assert.Equal(2, table.CurrentSecurities.Count);
+            sort = "{\"ResultList\":[]}";
+            Assert.True(await table.RequestDataAsync());
+            Assert.Empty(table.CurrentSecurities);
+        }
+
+        // The money-flow cloud's view models hold a DispatcherTimer and title-bar controls, so
+        // only the settings they load run here; the stock-analysis and GGT panels load theirs alike.
+        [Fact]
+        public void PanelSettingsLoadFromTheirJsonAndFallBackOnNothingUsable()
+        {
+            Assert.True(JsonHelper.DeserializeObject("{\"IndexType\":\"Top40\",\"DataMode\":\"板块资金\"}", out PrefabComponent.MoneyFlowCloudSettingViewModel setting));
+            Assert.Equal("Top40", setting.IndexType);
+            Assert.Equal("板块资金", setting.DataMode);
+            Assert.True(JsonHelper.DeserializeObject("{}", out setting));
+            Assert.Equal(PrefabComponent.MoneyFlowCloudConstants.TopN_20, setting.IndexType);
+
+            foreach (var text in new[] { null, "", "null", "not json" })
+            {
+                Assert.False(JsonHelper.DeserializeObject(text, out setting));
+                Assert.Null(setting);
+            }
+        }
+
+        // GgtNetBuyViewModel builds its charts (theme brushes) in its constructor; its interval
+        // query is tested with the data access, and its value axis rule runs here.
+        [Fact]
+        public void NetBuyAxisWidensTheRangeSnapsToRoundTicksAndThinsThemToFitTheHeight()
+        {
+            var rule = new PrefabComponent.Business.YAxisScaleRule { IsFullRangeOccupied = true };
+            rule.LowerBound = -2.0e8;
+            rule.UpperBound = 6.0e8;
+
+            rule.CalcAxis(400);
+            Assert.Equal(-3e8, rule.MinAxixValue);
+            Assert.Equal(7e8, rule.MaxAxixValue);
+            Assert.Equal(1e8, rule.Interval);
+
+            rule.CalcAxis(200);
+            Assert.Equal(2e8, rule.Interval);
+
+            rule.UpperBound = double.NaN;
+            rule.CalcAxis(200);
+            Assert.Equal(0, rule.Interval);
+        }
+    }
+}
