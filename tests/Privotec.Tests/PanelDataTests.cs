@@ -83,6 +83,29 @@ namespace Privotec.Tests
         }
 
         [Fact]
+        public Task IndexHeatmapSortsTheBlocksMembersAndNamesItsTiles()
+        {
+            return WithContext(async () =>
+            {
+                // The sort answers two members; the names are asked per market and only one is known.
+                var host = new TestHost(request => JsonDocument.Parse(request).RootElement.GetProperty("method").GetString() == "requestsort"
+                    ? "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"value\":2.5},{\"market\":\"17\",\"code\":\"600000\",\"value\":-1.5}]}"
+                    : request.Contains("300033") ? "{\"ResultList\":[{\"market\":\"" + JsonDocument.Parse(request).RootElement.GetProperty("codelist")[0].GetProperty("market").GetString() + "\",\"code\":\"300033\",\"name\":\"Stock A\",\"data\":[]}]}" : "{\"ResultList\":[]}");
+                var viewModel = new IndexTreeViewModel(null, null, null);
+
+                Assert.True(await viewModel.RequestDataAsync());
+
+                var sort = JsonDocument.Parse(host.Requests.First()).RootElement;
+                Assert.Equal(Privotec.DataModel.Business.Blocks.ths_hszs_bk.id, sort.GetProperty("blockid").GetInt32());
+                var nodes = viewModel.NodeData.TreeNodeCollection.Select(n => n.TreeNodeModel).ToList();
+                Assert.Equal(new[] { "Stock A", "600000" }, nodes.Select(n => n.Name));
+                Assert.Equal(new[] { 2.5, -1.5 }, nodes.Select(n => n.NodeValue));
+                Assert.Equal(1.5, nodes[1].NodeWeight);
+                Assert.Equal("600000", Privotec.Core.Security.FromString(nodes[1].Extension).Code);
+            });
+        }
+
+        [Fact]
         public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
         {
             var body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240104\"],\"is_tradingday\":true,\"trade_date\":\"20240105\"}}";

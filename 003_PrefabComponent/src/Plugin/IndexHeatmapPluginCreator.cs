@@ -9,7 +9,7 @@ namespace PrefabComponent.Plugin
     /// <summary>
     /// Pairs the index tree view model with the tree view; the id names a heatmap panel.
     /// </summary>
-    internal class IndexHeatmapPluginCreator : CommonPluginCreator<CommonViewModelPlugin<IndexTreeViewModel, IndexTreeView>>
+    internal class IndexHeatmapPluginCreator : CommonPluginCreator<CommonViewModelPlugin<IndexTreeViewModel, HeatMap>>
     {
         public override string PluginID => "IndexHeatmapMT";
 
