@@ -106,6 +106,34 @@ namespace Privotec.Tests
         }
 
         [Fact]
+        public Task BonusRankingRanksTheIndustriesByDividendYieldAndFillsItsColumns()
+        {
+            return WithContext(async () =>
+            {
+                var host = new TestHost(request => JsonDocument.Parse(request).RootElement.GetProperty("method").GetString() == "requestsort"
+                    ? "{\"ResultList\":[{\"market\":\"48\",\"code\":\"881001\",\"value\":3.1},{\"market\":\"48\",\"code\":\"881002\",\"value\":2.4}]}"
+                    : "{\"ResultList\":[{\"market\":\"" + JsonDocument.Parse(request).RootElement.GetProperty("codelist")[0].GetProperty("market").GetString()
+                        + "\",\"code\":\"881001\",\"name\":\"Banks\",\"data\":[{\"dataid\":199112,\"value\":1.25}]}]}");
+                var viewModel = new IndustryBonusRankingViewModel(null, null, null);
+
+                Assert.True(await viewModel.RequestDataAsync());
+
+                var sort = JsonDocument.Parse(host.Requests.First()).RootElement;
+                Assert.Equal(Privotec.DataModel.Business.Blocks.ths_hszs_bk.id, sort.GetProperty("blockid").GetInt32());
+                Assert.Equal("descend", sort.GetProperty("sort").GetString());
+                var rows = viewModel.DataSource.GetData(0, 10).ToList();
+                Assert.Equal(new[] { "881001", "881002" }, rows.Select(r => r.GetCellValue("Code")));
+                Assert.Equal("Banks", rows[0].GetCellValue("Name"));
+                Assert.Equal(1.25, rows[0].GetCellValue("ChangePercent"));
+                Assert.Equal("--", rows[1].GetCellValue("ChangePercent"));
+                Assert.Equal("881002", viewModel.Table.GetSecurity(1, 0).Code);
+
+                viewModel.DataSource.SetSort("ChangePercent", Privotec.Table.Core.Table.Sorting.SortDirection.Ascending);
+                Assert.Equal("881001", viewModel.DataSource.GetData(0, 1).Single().GetCellValue("Code"));
+            });
+        }
+
+        [Fact]
         public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
         {
             var body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240104\"],\"is_tradingday\":true,\"trade_date\":\"20240105\"}}";
