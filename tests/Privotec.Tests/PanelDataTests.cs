@@ -134,6 +134,27 @@ namespace Privotec.Tests
         }
 
         [Fact]
+        public Task RankFrequencyOrdersTopAndBottomRanksAndColoursTheMostFrequent()
+        {
+            return WithContext(async () =>
+            {
+                var top = "{\"status_code\":0,\"data\":{\"rank_blocks\":[{\"market\":\"48\",\"code\":\"881002\",\"name\":\"B\",\"rank\":2,\"on_board_num\":3},{\"market\":\"48\",\"code\":\"881001\",\"name\":\"A\",\"rank\":1,\"on_board_num\":5}]}}";
+                var bottom = "{\"status_code\":0,\"data\":{\"rank_blocks\":[{\"market\":\"48\",\"code\":\"881009\",\"name\":\"Z\",\"rank\":99,\"on_board_num\":4},{\"market\":\"48\",\"code\":\"881008\",\"name\":\"Y\",\"rank\":98,\"on_board_num\":1}]}}";
+                var host = new TestHost(onHttp: request => TestHost.HttpReply(Uri(request).Contains("block_num=-10") ? bottom : top));
+                var service = new PrefabComponent.Business.BlockRotation.RankFrequencyDataService();
+
+                await service.RequestRankFrequencyDataAsync("industry_level_2", "zf", 5, 10, -10);
+
+                Assert.All(host.HttpRequests, r => Assert.Contains("/hotspot/v1/on_board?type=industry_level_2&field=zf&days=5", Uri(r)));
+                Assert.Equal(new[] { "881001", "881002", "881009", "881008" }, service.Rankings.Select(row => row.Single().Code));
+                Assert.Equal(new[] { 1, 2, 99, 98 }, service.RankList);
+                var cells = Enumerable.Range(0, 4).Select(i => (PrefabComponent.Business.RankFrequencyCellData)service.GetComparisonTableCellData(service.Rankings[i][0], null, i, 0)).ToList();
+                Assert.Equal(new[] { Privotec.UI.BrushKeys.Red5, Privotec.UI.BrushKeys.Red4, Privotec.UI.BrushKeys.Green4, Privotec.UI.BrushKeys.Green3 }, cells.Select(c => c.RankFrequencyBackground));
+                Assert.Equal("--", ((Privotec.Table.ComparisonTable.ComparisonCellTextData)service.GetComparisonTableCellData(null, null, 0, 1)).Text);
+            });
+        }
+
+        [Fact]
         public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
         {
             var body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240104\"],\"is_tradingday\":true,\"trade_date\":\"20240105\"}}";

@@ -6,8 +6,6 @@ using static PrefabComponent.Util.PrivotecContextHelper;
 using PrefabComponent.Business.BlockRotation;
 using Privotec.Util;
 using Privotec.Core;
-using Privotec.Business;
-using Privotec.UnifiedControl;
 using PrefabComponent;
 using System.Windows;
 

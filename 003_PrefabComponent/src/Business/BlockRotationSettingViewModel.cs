@@ -4,7 +4,7 @@ namespace PrefabComponent.Business
 {
     public class BlockRotationSettingViewModel
     {
-        public BlockRotation.BlockRotationBlockType DefaultBlock { get; set; }
+        public PrefabComponent.UI.BlockRotation.BlockRotationBlockType DefaultBlock { get; set; }
         /// <summary>
         /// Index 1 picks the second period entry, so RankPeriodMenuConfigs must hold at least two
         /// items or construction throws.

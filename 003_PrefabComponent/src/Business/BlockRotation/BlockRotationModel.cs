@@ -1,5 +1,4 @@
 using Privotec.Core;
-using Privotec.UnifiedControl.UICommon.DataSource.Model;
 using System;
 using System.Collections.Generic;
 using System.Web;

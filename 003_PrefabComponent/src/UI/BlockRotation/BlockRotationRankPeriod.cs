@@ -1,0 +1,13 @@
+namespace PrefabComponent.UI.BlockRotation
+{
+    /// <summary>
+    /// The days over which the rank frequency is counted.
+    /// </summary>
+    public enum BlockRotationRankPeriod
+    {
+        FiveDays,
+        TenDays,
+        TwentyDays,
+        ThirdtyDays,
+    }
+}
