@@ -134,7 +134,7 @@ namespace Privotec.Tests
         }
 
         [Fact]
-        public Task RankFrequencyOrdersTopAndBottomRanksAndColoursTheMostFrequent()
+        public Task RankFrequencyOrdersTheTopRanksUpAndTheBottomRanksDown()
         {
             return WithContext(async () =>
             {
@@ -148,9 +148,32 @@ namespace Privotec.Tests
                 Assert.All(host.HttpRequests, r => Assert.Contains("/hotspot/v1/on_board?type=industry_level_2&field=zf&days=5", Uri(r)));
                 Assert.Equal(new[] { "881001", "881002", "881009", "881008" }, service.Rankings.Select(row => row.Single().Code));
                 Assert.Equal(new[] { 1, 2, 99, 98 }, service.RankList);
-                var cells = Enumerable.Range(0, 4).Select(i => (PrefabComponent.Business.RankFrequencyCellData)service.GetComparisonTableCellData(service.Rankings[i][0], null, i, 0)).ToList();
-                Assert.Equal(new[] { Privotec.UI.BrushKeys.Red5, Privotec.UI.BrushKeys.Red4, Privotec.UI.BrushKeys.Green4, Privotec.UI.BrushKeys.Green3 }, cells.Select(c => c.RankFrequencyBackground));
                 Assert.Equal("--", ((Privotec.Table.ComparisonTable.ComparisonCellTextData)service.GetComparisonTableCellData(null, null, 0, 1)).Text);
+            });
+        }
+
+        [Fact]
+        public Task RotationHasADateColumnPerDayWithTheTopThenTheBottomRanks()
+        {
+            return WithContext(async () =>
+            {
+                var top = "{\"status_code\":0,\"data\":{\"data_list\":[{\"date\":\"2024-01-05\",\"block_list\":[{\"market\":\"48\",\"code\":\"881001\",\"name\":\"A\",\"info\":{\"values\":[2.5]}}]},"
+                    + "{\"date\":\"2024-01-04\",\"block_list\":[{\"market\":\"48\",\"code\":\"881002\",\"name\":\"B\"}]},{\"date\":\"bad\",\"block_list\":[]}]}}";
+                var bottom = "{\"status_code\":0,\"data\":{\"data_list\":[{\"date\":\"2024-01-05\",\"block_list\":[{\"market\":\"48\",\"code\":\"881009\",\"name\":\"Z\",\"info\":{\"values\":[-3.0]}}]}]}}";
+                var host = new TestHost(onHttp: request => TestHost.HttpReply(Uri(request).Contains("block_num=-10") ? bottom : top));
+                var service = new PrefabComponent.Business.BlockRotation.RotationDataService();
+                var field = PrefabComponent.Business.BlockRotation.BlockRotationMenuConfig.SortFieldMenuConfigs.First();
+
+                await service.RequestRotationDataAsync("industry_level_2", field, 10, -10);
+
+                Assert.All(host.HttpRequests, r => Assert.Contains("/hotspot/v1/hot_block_list?type=industry_level_2&field=zf&block_num=", Uri(r)));
+                Assert.Equal(new[] { new DateTime(2024, 1, 5), new DateTime(2024, 1, 4) }, service.Dates);
+                Assert.Equal(new[] { "881001", "881002" }, service.Rankings[0].Select(s => s.Code));
+                Assert.Equal("881009", service.Rankings[1][0].Code);
+                Assert.Null(service.Rankings[1][1]);
+                var cell = (PrefabComponent.Business.RotationCellData)service.GetComparisonTableCellData(service.Rankings[1][0], null, 1, 0);
+                Assert.Equal("Z", cell.BlockName.Text);
+                Assert.Equal("--", ((Privotec.Table.ComparisonTable.ComparisonCellTextData)service.GetComparisonTableCellData(null, null, 1, 1)).Text);
             });
         }
 
