@@ -49,10 +49,12 @@ namespace Privotec.Tests
         }
 
         /// <summary>
-        /// Runs the test with the program's context set, as the start sets it, and unsets it after.
+        /// Runs the test with the program's context set, as the start sets it, and puts back the
+        /// one before after.
         /// </summary>
         private static async Task WithContext(Func<Task> test)
         {
+            var previous = PrefabComponent.Util.PrivotecContextHelper.PrivotecContext;
             PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
             try
             {
@@ -60,7 +62,7 @@ namespace Privotec.Tests
             }
             finally
             {
-                PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = null;
+                PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = previous;
             }
         }
 
