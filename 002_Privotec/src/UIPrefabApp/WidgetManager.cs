@@ -1,7 +1,6 @@
 using Privotec.Context;
 using Privotec.Core;
 using Privotec.Table;
-using Privotec.Table.UIEnums;
 using Privotec.Util;
 using Garvitia.NetCore.Engine.Base;
 using System;
@@ -12,8 +11,8 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Windows;
 using System.Windows.Interop;
+using System.Threading;
 using System.Windows.Threading;
-using Color = Privotec.Core.Color;
 
 namespace UIPrefabApp
 {
@@ -21,9 +20,11 @@ namespace UIPrefabApp
     {
         /// <summary>
         /// Maps the int window handle given to native code back to its window; entries are never
-        /// removed here.
+        /// removed here. Made on first use, so that the watch-list event (WidgetManager.SelfStock.cs)
+        /// does not load the window type.
         /// </summary>
-        private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _hwndToWindow = new ConcurrentDictionary<int, PrivotecWidgetPluginWindow>();
+        private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _windows;
+        private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _hwndToWindow => LazyInitializer.EnsureInitialized(ref _windows);
 
         /// <summary>
         /// The instance id arrives as a UTF-8 pointer plus byte length from native code; the return

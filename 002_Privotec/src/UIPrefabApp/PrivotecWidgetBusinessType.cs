@@ -1,0 +1,14 @@
+namespace UIPrefabApp
+{
+    /// <summary>
+    /// The business widgets the host creates by type; each member names its controller
+    /// (member + "Controller" in UIPrefabApp.Widget).
+    /// </summary>
+    public enum PrivotecWidgetBusinessType
+    {
+        HotThemeList,
+        BlockEvent,
+        BlockStock,
+        StockDetail,
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.Metadata.Ecma335;
+using System.Reflection.PortableExecutable;
+using System.Runtime.InteropServices;
+using System.Text;
+using PrefabComponent.Plugin.Interface;
+using Privotec.Core;
+using UIPrefabApp.Widget;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The widget window's rules that run without WPF: the plug-in creator lookup by PluginID, the
+    /// message center and the host's stock change.
+    /// </summary>
+    public class WidgetTests
+    {
+        private abstract class FakeCreator<T>
+        {
+            public abstract string PluginID { get; }
+        }
+
+        private abstract class HalfCreator : FakeCreator<long>
+        {
+        }
+
+        private class AlphaCreator : FakeCreator<int>
+        {
+            public override string PluginID => "AlphaMT";
+        }
+
+        private class BetaCreator : HalfCreator
+        {
+            public override string PluginID => "BetaMT";
+        }
+
+        [Fact]
+        public void LookupFindsEachCreatorByItsPluginIdAndNothingForAnUnknownName()
+        {
+            // The real creators derive from WPF types and cannot load here: the same lookup runs
+            // over stand-in creator classes of this assembly.
+            var lookup = new PluginCreatorLookup(PluginCreatorLookup.LoadableTypes(GetType().Assembly), typeof(FakeCreator<>));
+
+            Assert.Equal(new[] { "AlphaMT", "BetaMT" }, lookup.PluginIds.OrderBy(i => i));
+            Assert.IsType<AlphaCreator>(lookup.Find("AlphaMT"));
+            Assert.IsType<BetaCreator>(lookup.Find("BetaMT"));
+            Assert.Null(lookup.Find("NoSuchMT"));
+            Assert.Null(lookup.Find(null));
+        }
+
+        [Fact]
+        public void EveryCreatorOfTheBuildHasItsOwnPluginId()
+        {
+            // Read from the metadata: each non-abstract subclass of CommonPluginCreator`1 and the
+            // string its PluginID getter returns (ldstr). Two creators with one ID would leave one
+            // unreachable.
+            var assembly = typeof(PluginCreatorLookup).Assembly;
+            using var pe = new PEReader(File.OpenRead(assembly.Location));
+            var md = pe.GetMetadataReader();
+            var ids = new List<string>();
+            foreach (var type in md.TypeDefinitions.Select(md.GetTypeDefinition))
+            {
+                if ((type.Attributes & TypeAttributes.Abstract) != 0 || type.BaseType.Kind != HandleKind.TypeSpecification)
+                {
+                    continue;
+                }
+                var blob = md.GetBlobReader(md.GetTypeSpecification((TypeSpecificationHandle)type.BaseType).Signature);
+                if (blob.ReadSignatureTypeCode() != SignatureTypeCode.GenericTypeInstance || blob.ReadSignatureTypeCode() != SignatureTypeCode.TypeHandle)
+                {
+                    continue;
+                }
+                var generic = blob.ReadTypeHandle();
+                if (generic.Kind != HandleKind.TypeDefinition || md.GetString(md.GetTypeDefinition((TypeDefinitionHandle)generic).Name) != "CommonPluginCreator`1")
+                {
+                    continue;
+                }
+                var getter = type.GetProperties().Select(md.GetPropertyDefinition).Single(p => md.GetString(p.Name) == "PluginID").GetAccessors().Getter;
+                var il = pe.GetMethodBody(md.GetMethodDefinition(getter).RelativeVirtualAddress).GetILBytes();
+                Assert.Equal(0x72, il[0]);
+                ids.Add(md.GetUserString(MetadataTokens.UserStringHandle(BitConverter.ToInt32(il, 1) & 0xFFFFFF)));
+            }
+            Assert.All(ids, id => Assert.False(string.IsNullOrEmpty(id)));
+            Assert.Equal(ids.Count, ids.Distinct(StringComparer.Ordinal).Count());
+        }
+
+        [Fact]
+        public void MessageCenterDeliversACastMessageToEveryPluginOfTheGroup()
+        {
+            var center = new PrefabPluginMessageCenter();
+            var first = new List<IPluginMessage>();
+            var second = new List<IPluginMessage>();
+            center.MessageReceived += first.Add;
+            center.MessageReceived += second.Add;
+            var message = new CastSecurityMessage(new Security("USZA", "300033"));
+
+            center.CastMessageToGroup(message);
+            center.CastMessageToGroup(null);
+
+            Assert.Equal(new IPluginMessage[] { message }, first);
+            Assert.Equal(new IPluginMessage[] { message }, second);
+        }
+
+        [Fact]
+        public void StockChangeReadsMarketAndCodeFromTheHostsJson()
+        {
+            var bytes = Encoding.UTF8.GetBytes("{\"market\":\"USZA\",\"code\":\"300033\"}");
+            var ptr = Marshal.AllocHGlobal(bytes.Length);
+            try
+            {
+                Marshal.Copy(bytes, 0, ptr, bytes.Length);
+                Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, bytes.Length));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+            Assert.Equal(Market.ParseFromOldID(33), StockChangeReader.Parse("{\"market\":\"33\",\"code\":\"300033\"}").Market);
+            Assert.Same(Security.BadSecurity, StockChangeReader.Parse("{\"market\":\"USZA\"}"));
+            Assert.Same(Security.BadSecurity, StockChangeReader.Parse("not json"));
+            Assert.Same(Security.BadSecurity, StockChangeReader.Read(IntPtr.Zero, 0));
+        }
+    }
+}
