@@ -42,7 +42,7 @@ namespace UIPrefabApp.Widget
         }
         public override void StockChange(IntPtr stockinfo, int nsize)
         {
-
+            _viewModel.Security = StockChangeReader.Read(stockinfo, nsize);
         }
 
         /// <summary>
