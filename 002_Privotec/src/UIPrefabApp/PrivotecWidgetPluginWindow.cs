@@ -16,9 +16,14 @@ namespace UIPrefabApp
     /// </summary>
     public class PrivotecWidgetPluginWindow : Window
     {
+        /// <summary>
+        /// The panels of all widget windows form one group (the host names none): a theme chosen
+        /// in one window reaches the panels of the others, and so does a stock change.
+        /// </summary>
+        private static readonly PrefabPluginMessageCenter _messageCenter = new PrefabPluginMessageCenter();
+
         private readonly PrivotecWidgetBusinessType? _widgetType;
         private readonly string _instanceId;
-        private readonly PrefabPluginMessageCenter _messageCenter = new PrefabPluginMessageCenter();
         private WidgetController _controller;
         private PluginBase _plugin;
 
@@ -86,7 +91,7 @@ namespace UIPrefabApp
         }
 
         /// <summary>
-        /// A controller reads the stock itself; a panel gets it as a CastSecurityMessage.
+        /// A controller reads the stock itself; the panels get it as a CastSecurityMessage.
         /// </summary>
         public void StockChange(nint stock, int length)
         {

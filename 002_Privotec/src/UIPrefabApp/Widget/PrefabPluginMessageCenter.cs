@@ -4,8 +4,8 @@ using PrefabComponent.Plugin.Interface;
 namespace UIPrefabApp.Widget
 {
     /// <summary>
-    /// The message center of one widget window: the plug-ins that listen to it form the group, and
-    /// a cast message reaches each of them.
+    /// The message center of the widget windows' plug-ins: the plug-ins that listen to it form the
+    /// group, and a cast message reaches each of them.
     /// </summary>
     internal class PrefabPluginMessageCenter : IPluginMessageCenter
     {
