@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Garnonex.DataAccess;
+using PrefabComponent.Business;
+using Privotec.Core.Interfaces.DataAccess.Business;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The data paths of the panels of issue 8 (part a), with the test playing the host.
+    /// </summary>
+    public class PanelDataTests
+    {
+        private static string Uri(string request)
+        {
+            return JsonDocument.Parse(request).RootElement.GetProperty("uri").GetString();
+        }
+
+        [Fact]
+        public async Task LimitUpStatisticsAskTheLimitStrengthServiceAndReadBothSides()
+        {
+            var body = "{\"status_code\":0,\"status_msg\":\"\",\"data\":{"
+                + "\"up\":{\"today\":{\"num\":85,\"rate\":0.85,\"open_num\":12},\"yesterday\":{\"num\":71,\"rate\":0.71,\"open_num\":9}},"
+                + "\"down\":{\"today\":{\"num\":3,\"rate\":0.5,\"open_num\":1},\"yesterday\":{\"num\":4,\"rate\":0.6,\"open_num\":2}}}}";
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(body));
+            var accessor = new DataAccessImpl();
+
+            var result = await accessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS", "ST" }, Date = new DateTime(2024, 1, 5) });
+
+            var uri = Uri(host.HttpRequests.Single());
+            Assert.Contains("/focus_limit_up/v1/limit_strength?", uri);
+            Assert.Contains("filter=HS,ST", uri);
+            Assert.Contains("date=20240105", uri);
+            Assert.Equal(ResultCode.Completed, result.InvokeCode);
+            var data = result.Value.Data;
+            Assert.Equal(85, data.LimitUpInfo.Today.ToLimitPriceCount);
+            Assert.Equal(0.71, data.LimitUpInfo.Yesterday.lockingRate);
+            Assert.Equal(1, data.LimitDownInfo.Today.FaledLimitCount);
+            Assert.Equal(4, data.LimitDownInfo.Yesterday.ToLimitPriceCount);
+
+            body = "{\"status_code\":-1,\"status_msg\":\"closed\"}";
+            result = await accessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS" } });
+            Assert.Null(result.Value.Data);
+            Assert.Equal("closed", result.Value.ErrorMsg);
+        }
+
+        /// <summary>
+        /// Runs the test with the program's context set, as the start sets it, and unsets it after.
+        /// </summary>
+        private static async Task WithContext(Func<Task> test)
+        {
+            PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
+            try
+            {
+                await test();
+            }
+            finally
+            {
+                PrefabComponent.Util.PrivotecContextHelper.PrivotecContext = null;
+            }
+        }
+
+        [Fact]
+        public Task LimitUpDataPanelShowsTheLimitUpSideOfItsBoardType()
+        {
+            return WithContext(async () =>
+            {
+                var host = new TestHost(onHttp: request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"up\":{\"today\":{\"num\":40,\"rate\":0.8,\"open_num\":10},\"yesterday\":{\"num\":30,\"rate\":0.75,\"open_num\":10}},\"down\":{}}}"));
+                var viewModel = new LimitUpDataViewModel(null, null, null);
+                viewModel.LoadConfig("{\"LimitUpType\":\"LimitUpData.SecondBoard\"}");
+
+                Assert.True(await viewModel.RequestDataAsync());
+
+                Assert.Contains("filter=HS", Uri(host.HttpRequests.Single()));
+                Assert.Equal(40, viewModel.LimitUpInfo.Today.ToLimitPriceCount);
+                Assert.Equal(0.75, viewModel.LimitUpInfo.Yesterday.lockingRate);
+                Assert.Contains("LimitUpData.SecondBoard", viewModel.SaveConfig());
+            });
+        }
+
+        [Fact]
+        public Task IndexHeatmapSortsTheBlocksMembersAndNamesItsTiles()
+        {
+            return WithContext(async () =>
+            {
+                // The sort answers two members; the names are asked per market and only one is known.
+                var host = new TestHost(request => JsonDocument.Parse(request).RootElement.GetProperty("method").GetString() == "requestsort"
+                    ? "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"value\":2.5},{\"market\":\"17\",\"code\":\"600000\",\"value\":-1.5}]}"
+                    : request.Contains("300033") ? "{\"ResultList\":[{\"market\":\"" + JsonDocument.Parse(request).RootElement.GetProperty("codelist")[0].GetProperty("market").GetString() + "\",\"code\":\"300033\",\"name\":\"Stock A\",\"data\":[]}]}" : "{\"ResultList\":[]}");
+                var viewModel = new IndexTreeViewModel(null, null, null);
+
+                Assert.True(await viewModel.RequestDataAsync());
+
+                var sort = JsonDocument.Parse(host.Requests.First()).RootElement;
+                Assert.Equal(Privotec.DataModel.Business.Blocks.ths_hszs_bk.id, sort.GetProperty("blockid").GetInt32());
+                var nodes = viewModel.NodeData.TreeNodeCollection.Select(n => n.TreeNodeModel).ToList();
+                Assert.Equal(new[] { "Stock A", "600000" }, nodes.Select(n => n.Name));
+                Assert.Equal(new[] { 2.5, -1.5 }, nodes.Select(n => n.NodeValue));
+                Assert.Equal(1.5, nodes[1].NodeWeight);
+                Assert.Equal("600000", Privotec.Core.Security.FromString(nodes[1].Extension).Code);
+            });
+        }
+
+        [Fact]
+        public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
+        {
+            var body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240104\"],\"is_tradingday\":true,\"trade_date\":\"20240105\"}}";
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(body));
+            var accessor = new DataAccessImpl();
+            var parameters = accessor.ParameterFactory.Code.Create(Privotec.DataModel.Business.RelatedSecurities.ShIndex);
+
+            Assert.Equal(20240105, (await accessor.RequestCodeStatusDataAsync(parameters)).CodeStatusList.Single().TradeDate);
+
+            body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240105\"],\"is_tradingday\":false,\"trade_date\":\"20240106\"}}";
+            Assert.Equal(20240105, (await accessor.RequestCodeStatusDataAsync(parameters)).CodeStatusList.Single().TradeDate);
+            Assert.Contains("next=0&prev=1", Uri(host.HttpRequests.Last()));
+        }
+    }
+}
