@@ -1,8 +1,8 @@
 namespace UIPrefabApp
 {
     /// <summary>
-    /// The business widgets the host creates by type; each member names its controller
-    /// (member + "Controller" in UIPrefabApp.Widget).
+    /// The business widgets the host creates by type; each member but IndexTree (IndexTreeWidget)
+    /// names its controller (member + "Controller" in UIPrefabApp.Widget).
     /// </summary>
     public enum PrivotecWidgetBusinessType
     {
@@ -10,5 +10,6 @@ namespace UIPrefabApp
         BlockEvent,
         BlockStock,
         StockDetail,
+        IndexTree,
     }
 }

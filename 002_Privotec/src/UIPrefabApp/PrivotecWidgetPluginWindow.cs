@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Interop;
+using PrefabComponent.Base;
 using PrefabComponent.Plugin;
 using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
@@ -26,6 +27,7 @@ namespace UIPrefabApp
         private readonly string _instanceId;
         private WidgetController _controller;
         private PluginBase _plugin;
+        private BaseViewModel _viewModel;
 
         /// <summary>
         /// The controller is made when the window gets its handle (EnsureHandle in WidgetManager),
@@ -65,7 +67,12 @@ namespace UIPrefabApp
         protected override void OnSourceInitialized(EventArgs e)
         {
             base.OnSourceInitialized(e);
-            if (_widgetType.HasValue && _controller == null)
+            if (_widgetType == PrivotecWidgetBusinessType.IndexTree && Content == null)
+            {
+                Content = IndexTreeWidget.Create();
+                _viewModel = (Content as FrameworkElement)?.DataContext as BaseViewModel;
+            }
+            else if (_widgetType.HasValue && _controller == null)
             {
                 var type = typeof(WidgetController).Assembly.GetType(typeof(WidgetController).Namespace + "." + _widgetType.Value + "Controller");
                 if (type == null)
@@ -81,12 +88,14 @@ namespace UIPrefabApp
         public void Start()
         {
             _controller?.Start();
+            _viewModel?.Start();
             (_plugin as IDataFeedControl)?.StartDataFeed();
         }
 
         public void Stop()
         {
             _controller?.Stop();
+            _viewModel?.Stop();
             (_plugin as IDataFeedControl)?.StopDataFeed();
         }
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Media;
-using Garvitia.NetCore.Interface.ExternalDep;
 using PrefabComponent;
 using PrefabComponent.Business;
 using PrefabComponent.Model;
@@ -26,6 +25,7 @@ namespace UIPrefabApp.Widget
             };
             Block target = Blocks.ths_hszs_bk;
             viewModel.SetBlock(target);
+            viewModel.NodeClicked += ViewModel_NodeClicked;
             heatMap.DataContext = viewModel;
             return heatMap;
         }
@@ -38,16 +38,16 @@ namespace UIPrefabApp.Widget
             string extension = obj.ItemData.Extension;
             switch (obj.ClickType)
             {
-                case TreeMapNodeClickType.DbClick:
+                case TreeMapNodeClickType.DoubleClick:
                     {
                         if (!string.IsNullOrEmpty(extension))
                         {
                             Security sec = Security.FromString(extension);
-                            // This event carries the market's ParentOldId and has no widget_handle
+                            // This event carries the market (old id or name) and has no widget_handle
                             // entry, unlike the controllers' "switchcode" calls.
                             AppMain.Services.EventService.InvokeEvnet("switchcode", new System.Collections.Generic.Dictionary<string, object>()
                                 {
-                                    { "market",string.Format("{0}",sec.Market.ParentOldId)},
+                                    { "market",string.Format("{0}",sec.Market.OldIdOrNewMarket)},
                                     { "code",sec.Code.ToString()},
                                 });
                         }
