@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using CommunityToolkit.Mvvm.ComponentModel;
+using OxyPlot.Axes;
+using PrefabComponent.Base;
+using PrefabComponent.Model;
+using PrefabComponent.Plugin.Interface;
+using PrefabComponent.Prefab.Component;
+using PrefabComponent.Service;
+using Privotec.UI;
+using Privotec.Util;
+
+namespace PrefabComponent.ViewModel
+{
+    /// <summary>
+    /// Indicators over dates: the series ChartDataService knows, the ones chosen (kept in the
+    /// plug-in settings as an IndicatorSelectionConfig), and the charts ChartDataConverter builds
+    /// from a ChartDataResult: one per series, or overlaid, one per data format. The repo names no
+    /// source of the indicator data, so the charts show only a result handed to Show.
+    /// </summary>
+    public partial class MultiIndicatorOverlayAnalysisViewModel : BaseViewModel
+    {
+        private readonly IPluginSetting _pluginSetting;
+        private List<ProcessedDataPoint> _dataPoints = new List<ProcessedDataPoint>();
+
+        [ObservableProperty]
+        private bool isOverlaid;
+
+        [ObservableProperty]
+        private string message;
+
+        public MultiIndicatorOverlayAnalysisViewModel(IPluginSetting pluginSetting, IFrameMenuCreator frameMenuCreator, IPluginMessageCenter pluginMessageCenter)
+            : base(pluginSetting, frameMenuCreator, pluginMessageCenter)
+        {
+            _pluginSetting = pluginSetting;
+        }
+
+        public List<ChartSeriesConfig> Indicators => ChartDataService.SeriesConfigs;
+
+        public IndicatorSelectionConfig Selection { get; private set; } = new IndicatorSelectionConfig();
+
+        public ObservableCollection<PrivotecPolylineChartViewModel<DateTimeAxis>> Charts { get; } = new ObservableCollection<PrivotecPolylineChartViewModel<DateTimeAxis>>();
+
+        /// <summary>
+        /// Without saved settings every known series is chosen.
+        /// </summary>
+        public override void LoadConfig(string config)
+        {
+            if (!JsonHelper.DeserializeObject(config, out IndicatorSelectionConfig selection))
+            {
+                selection = new IndicatorSelectionConfig();
+                selection.SelectedIndicators.AddRange(ChartDataService.SeriesConfigs.Select(c => new IndicatorConfigItem { SeriesName = c.SeriesName, FieldName = c.FieldName }));
+            }
+            Selection = selection;
+        }
+
+        public override string SaveConfig()
+        {
+            var config = JsonHelper.SerializeObjectByModel(Selection);
+            if (_pluginSetting != null)
+            {
+                _pluginSetting.PluginSetting = config;
+            }
+            return config;
+        }
+
+        public bool IsSelected(ChartSeriesConfig config)
+        {
+            return Selection.SelectedIndicators.Any(i => i.SeriesName == config.SeriesName);
+        }
+
+        /// <summary>
+        /// Chooses or drops a series, keeps the choice and redraws.
+        /// </summary>
+        public void ChangeSelection(IndicatorSelectionChangedEventArgs e)
+        {
+            Selection.SelectedIndicators.RemoveAll(i => i.SeriesName == e.SeriesName);
+            if (e.IsSelected)
+            {
+                Selection.SelectedIndicators.Add(new IndicatorConfigItem { SeriesName = e.SeriesName, FieldName = e.FieldName });
+            }
+            Selection.LastUpdated = System.DateTime.Now;
+            SaveConfig();
+            Redraw();
+        }
+
+        /// <summary>
+        /// Shows a loaded result: its points, or its error text.
+        /// </summary>
+        public void Show(ChartDataResult result)
+        {
+            Message = result?.State == DataLoadingState.Error ? result.ErrorMessage : null;
+            _dataPoints = result?.State == DataLoadingState.Success ? result.DataPoints ?? new List<ProcessedDataPoint>() : new List<ProcessedDataPoint>();
+            Redraw();
+        }
+
+        partial void OnIsOverlaidChanged(bool value)
+        {
+            Redraw();
+        }
+
+        private void Redraw()
+        {
+            Charts.Clear();
+            var chosen = _dataPoints.Where(p => Selection.SelectedIndicators.Any(i => i.SeriesName == p.SeriesName)).ToList();
+            foreach (var item in ChartDataConverter.ConvertToChartItems(chosen, !IsOverlaid))
+            {
+                Charts.Add(MakeChart(item));
+            }
+        }
+
+        /// <summary>
+        /// A line chart over dates titled after the item, one line per legend item.
+        /// </summary>
+        private static PrivotecPolylineChartViewModel<DateTimeAxis> MakeChart(ChartItemModel item)
+        {
+            var chart = new PrivotecPolylineChartViewModel<DateTimeAxis>();
+            chart.PlotModel.Title = item.Title;
+            chart.PlotModel.TextColor = Theme.Brushes[BrushKeys.C1].ToOxyColor();
+            chart.XAxis.StringFormat = "MM-dd";
+            chart.YAxis.LabelFormatter = item.YAxisLabelFormatter;
+            chart.Legend.IsLegendVisible = item.LegendItems.Count > 1;
+            foreach (var legend in item.LegendItems)
+            {
+                var line = chart.SeriesCollection.AddLineSeries(legend.LegendName);
+                line.Title = legend.LegendName;
+                line.Color = legend.Color;
+                line.Points.AddRange(legend.DataPoints);
+            }
+            return chart;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PrefabComponent.Model;
+using PrefabComponent.Service;
+using Xunit;
+
+namespace Privotec.Tests
+{
+    /// <summary>
+    /// The rules of ChartDataConverter that the multi-indicator panel draws from (series without a
+    /// colour key, so no theme brush is read).
+    /// </summary>
+    public class ChartDataTests : IDisposable
+    {
+        private static readonly DateTime Day = new DateTime(2024, 1, 2);
+
+        public ChartDataTests()
+        {
+            ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("up", "Up", null, DataFormat.Integer));
+            ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("rate", "Rate", null, DataFormat.Percentage));
+            ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("down", "Down", null, DataFormat.Integer));
+        }
+
+        public void Dispose()
+        {
+            ChartDataService.SeriesConfigs.Clear();
+        }
+
+        private static ProcessedDataPoint Point(string series, int day, double value, DataFormat format)
+        {
+            return new ProcessedDataPoint { SeriesName = series, Date = Day.AddDays(day), Value = value, Format = format };
+        }
+
+        private static readonly List<ProcessedDataPoint> Points = new List<ProcessedDataPoint>
+        {
+            Point("Up", 1, 12, DataFormat.Integer),
+            Point("Up", 0, 10, DataFormat.Integer),
+            Point("Rate", 0, 1.5, DataFormat.Percentage),
+            Point("Unknown", 0, 7, DataFormat.Integer),
+            Point("Down", 0, 3, DataFormat.Integer),
+        };
+
+        [Fact]
+        public void EachKnownSeriesGetsItsOwnChartWithPointsInDateOrder()
+        {
+            var charts = ChartDataConverter.ConvertToChartItems(Points);
+
+            Assert.Equal(new[] { "Up", "Rate", "Down" }, charts.Select(c => c.Title));
+            Assert.Equal(new[] { 1, 2, 3 }, charts.Select(c => c.LegendItems.Single().GroupOrder));
+            Assert.Equal(new[] { 10.0, 12.0 }, charts[0].LegendItems[0].DataPoints.Select(p => p.Y));
+            Assert.True(charts[0].LegendItems[0].DataPoints[0].X < charts[0].LegendItems[0].DataPoints[1].X);
+        }
+
+        [Fact]
+        public void OverlaidSeriesShareOneChartPerFormat()
+        {
+            var charts = ChartDataConverter.ConvertToChartItems(Points, groupBySeries: false);
+
+            Assert.Equal(2, charts.Count);
+            Assert.Equal(new[] { "Up", "Down" }, charts[0].LegendItems.Select(l => l.LegendName));
+            Assert.Equal("Rate", charts[1].LegendItems.Single().LegendName);
+            Assert.Equal("3.00%", charts[1].YAxisLabelFormatter(3));
+            Assert.Empty(ChartDataConverter.ConvertToChartItems(new List<ProcessedDataPoint>()));
+        }
+
+        [Fact]
+        public void LabelsFollowTheDataFormat()
+        {
+            Assert.Equal("3", ChartDataConverter.CreateLabelFormatter(DataFormat.Integer)(3.4));
+            Assert.Equal("3.46%", ChartDataConverter.CreateLabelFormatter(DataFormat.Percentage)(3.456));
+        }
+    }
+}
