@@ -7,7 +7,6 @@ using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Legends;
 using OxyPlot.Series;
-using PrefabComponent.Business.SplitChart;
 using System.Linq;
 using System;
 

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Privotec.UnifiedControl.Component;
-using Privotec.UnifiedControl.Component.ChartForm;
 using PrefabComponent.Business;
 using PrefabComponent.Prefab.Component;
 

@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System.Collections;
+using System.Linq;
 using OxyPlot;
 using OxyPlot.Axes;
 using Privotec.UI;
@@ -42,9 +43,19 @@ namespace PrefabComponent.Prefab.Component
         public LinearAxis YAxis { get; }
 
         /// <summary>
-        /// Shows these category labels, a tick every step of them.
+        /// The chart-wide tracker text.
         /// </summary>
-        public void UpdateXLabels(List<string> labels, int step)
+        public PrivotecBarChartInfo ChartInfo { get; } = new PrivotecBarChartInfo();
+
+        /// <summary>
+        /// The first bar series, one being added when the chart has none.
+        /// </summary>
+        public new PrivotecBarSeries DefaultSeries => SeriesCollection.OfType<PrivotecBarSeries>().FirstOrDefault() ?? SeriesCollection.AddPrivotecBarSeries("Default");
+
+        /// <summary>
+        /// Shows these category labels (strings, or items written as text), a tick every step of them.
+        /// </summary>
+        public void UpdateXLabels(IEnumerable labels, int step)
         {
             XAxis.ItemsSource = labels;
             XAxis.MajorStep = step > 0 ? step : 1;

@@ -1,10 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using CommunityToolkit.Mvvm.ComponentModel;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using PrefabComponent.Interface;
 using Privotec.UI;
 
 namespace PrefabComponent.Prefab.Component
@@ -39,6 +41,24 @@ namespace PrefabComponent.Prefab.Component
         public PrivotecChartLegend Legend { get; }
 
         /// <summary>
+        /// The first line series of the chart; null when it has none.
+        /// </summary>
+        public virtual LineSeries DefaultSeries => SeriesCollection.OfType<LineSeries>().FirstOrDefault();
+
+        /// <summary>
+        /// On a theme change: the series that take their colours from the theme replot, then the
+        /// chart redraws.
+        /// </summary>
+        public virtual void RaiseThemeColorChanged(object sender, PropertyChangedEventArgs e)
+        {
+            foreach (var series in SeriesCollection.OfType<IThemeColorChanged>())
+            {
+                series.Replot();
+            }
+            InvalidatePlot(false);
+        }
+
+        /// <summary>
         /// One tracker row per visible series: its title and its value at the hit index.
         /// </summary>
         public List<TrackerDataSource> MakeDefaultTrackerSource(TrackerHitResult args)
@@ -66,9 +86,10 @@ namespace PrefabComponent.Prefab.Component
         }
 
         /// <summary>
-        /// Replaces the points (line series) or items (bar series) of the series at this index.
+        /// Replaces the points (line series), items (bar series) or slices (pie series) of
+        /// the series at this index; a title that is not empty renames it.
         /// </summary>
-        public void UpdateSeries<T>(IEnumerable items, int index) where T : Series
+        public void UpdateSeries<T>(IEnumerable items, int index = 0, string title = null) where T : Series
         {
             if (index < 0 || index >= SeriesCollection.Count || SeriesCollection[index] is not T series)
             {
@@ -84,6 +105,17 @@ namespace PrefabComponent.Prefab.Component
                     bar.Items.Clear();
                     bar.Items.AddRange(items.Cast<BarItem>());
                     break;
+                case PieSeries pie:
+                    pie.Slices.Clear();
+                    foreach (PieSlice slice in items)
+                    {
+                        pie.Slices.Add(slice);
+                    }
+                    break;
+            }
+            if (!string.IsNullOrEmpty(title))
+            {
+                series.Title = title;
             }
         }
 
