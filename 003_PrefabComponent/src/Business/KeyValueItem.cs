@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using PrefabComponent.Base;
-using PrefabComponent.Util.Tools.Extensions;
 
 namespace PrefabComponent.Business
 {

@@ -207,9 +207,8 @@ namespace PrefabComponent.UI
             SetBinding(FeatureIconKeyProperty, "FeatureIconKey", vm, BindingMode.Default);
             SetBinding(FeatureIconWidthProperty, "FeatureIconWidth", vm, BindingMode.Default);
             SetBinding(FeatureIconHeighProperty, "FeatureIconHeigh", vm, BindingMode.Default);
-            // This binds to the view-model member DisplayLine, singular, while the property here
-            // is DisplayLines.
-            SetBinding(DisplayLinesProperty, "DisplayLine", vm, BindingMode.Default);            
+            // Binds the view-model member DisplayLines (the same name as the property here).
+            SetBinding(DisplayLinesProperty, "DisplayLines", vm, BindingMode.Default);
         }
 
         private static void OnDataChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -217,7 +217,7 @@ namespace PrefabComponent.UI
                 SubscribeEvent();
             }
 
-            SetBinding("DataModel.TreeData", TreeMapNodeDataProperty, this, BindingMode.OneWay);
+            SetBinding(TreeMapNodeDataProperty, "DataModel.TreeData", e.NewValue, BindingMode.OneWay);
         }
 
         #endregion

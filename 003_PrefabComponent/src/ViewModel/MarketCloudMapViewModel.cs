@@ -26,6 +26,7 @@ using PrefabComponent.Prefab.Component;
 using PrefabComponent.Util;
 using PrefabComponent.Util.Event;
 using TextFormattingHelper = PrefabComponent.Util.TextFormattingHelper;
+using IEventAggregator = Privotec.EventAggragetor.Abstraction.IEventAggregator;
 
 namespace PrefabComponent.ViewModel
 {
