@@ -210,6 +210,30 @@ namespace Privotec.Tests
             Assert.Equal("Banks", result.Value.Data.Data.Single().Name);
         }
 
+        // The block cloud (MarketCloudMapViewModel.ParseData) walks blocks → sub-industries →
+        // stocks ("market:code"), values by position with gaps as null; it accepts only status 0.
+        [Fact]
+        public async Task CloudMapReplyKeepsItsLevelsAndGapsAndAFailedStatusBringsNoData()
+        {
+            var reply = "{\"StatusCode\":0,\"Data\":{\"Indicators\":[\"price_change_ratio_pct\",\"main_net_inflow\"],\"Data\":[{\"BlockId\":\"881101\",\"Name\":\"Banks\",\"Value\":[1.5,null],"
+                + "\"SubIndustry\":[{\"Code\":\"48:881102\",\"Name\":\"Big banks\",\"Value\":[0.5,-2.0],\"SubStock\":[{\"Code\":\"17:601398\",\"Name\":null,\"Value\":[null,3.0]}]}]}]}}";
+            var host = new TestHost(onHttp: request => TestHost.HttpReply(reply));
+            var accessor = new DataAccessImpl();
+
+            var result = await accessor.QueryCloudMapInfoAsync(new CloudMapParameters());
+
+            var block = result.Value.Data.Data.Single();
+            Assert.Equal(new double?[] { 1.5, null }, block.Value);
+            var stock = block.SubIndustry.Single().SubStock.Single();
+            Assert.Equal("17:601398", stock.Code);
+            Assert.Equal(new double?[] { null, 3.0 }, stock.Value);
+
+            reply = "{\"StatusCode\":5,\"StatusMsg\":\"busy\"}";
+            result = await accessor.QueryCloudMapInfoAsync(new CloudMapParameters());
+            Assert.Equal(BussinessResponseCode.DataException, result.Value.ErrorCode);
+            Assert.Null(result.Value.Data);
+        }
+
         [Fact]
         public async Task FuyaoIntervalDataIsPostedAndAFailedStatusIsReported()
         {
