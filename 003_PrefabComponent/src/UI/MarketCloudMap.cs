@@ -42,11 +42,10 @@ namespace PrefabComponent.UI
         public IEventAggregator EventAggregator { get; set; }
 
         /// <summary>
-        /// The property is registered with NestedTreeMap as the owner type, but it is read through
-        /// this control. Its default tip size is 220 by 40.
+        /// Size of the floating tip; 220 by 40 by default.
         /// </summary>
         public static readonly DependencyProperty TipsSizeProperty =
-            DependencyProperty.Register("TipsSize", typeof(Size), typeof(NestedTreeMap), new PropertyMetadata(new Size(220, 40)));
+            DependencyProperty.Register("TipsSize", typeof(Size), typeof(MarketCloudMap), new PropertyMetadata(new Size(220, 40)));
 
         public Size TipsSize
         {
@@ -109,15 +108,14 @@ namespace PrefabComponent.UI
                 // 2. 容器变化 → 重新创建（如切换 Tab 回来）
                 if (_overlayLayer != currentDecoratorLayer || _wrapOverlay == null)
                 {
-                    _overlayLayer = currentDecoratorLayer;
-
-                    // At this point _overlayLayer already refers to the new layer, so this Remove
-                    // targets the new layer and not the one the adorner was added to.
+                    // The old adorner is removed from the layer it was added to.
                     if (_wrapOverlay != null)
                     {
-                        _overlayLayer.Remove(_wrapOverlay);
+                        _overlayLayer?.Remove(_wrapOverlay);
                         _wrapOverlay = null;
                     }
+
+                    _overlayLayer = currentDecoratorLayer;
 
                     // The floating panel is created only once and keeps its DataContext. Later
                     // passes only detach it from any Panel parent so the new adorner can host it.
