@@ -179,6 +179,41 @@ namespace Privotec.Tests
         }
 
         [Fact]
+        public async Task StockSourceSubscribesTheVisibleRowsAndFollowsAScroll()
+        {
+            var rise = new Dictionary<string, double> { { "300033", 2.5 }, { "000001", 9.1 }, { "600000", 1.0 } };
+            var host = new TestHost(
+                request =>
+                {
+                    if (!JsonDocument.Parse(request).RootElement.TryGetProperty("codelist", out var list))
+                    {
+                        return null;
+                    }
+                    return "{\"ResultList\":[" + string.Join(",", list.EnumerateArray().Select(c => c.GetProperty("code").GetString()).Select(code =>
+                        $"{{\"market\":\"USZA\",\"code\":\"{code}\",\"name\":\"n{code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[code]}}}]}}")) + "]}";
+                },
+                request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"stocks\":[\"USZA:300033\",\"USZA:000001\",\"USZA:600000\"]}}"));
+            var window = (0, 2);
+            var source = new HotThemeStockDataSource { ThemeKey = "AI", GetVisibleRow = () => window };
+            Func<string[]> subscribed = () => JsonDocument.Parse(host.Pushes.Last(p => p.Contains("\"subscriberealtime\""))).RootElement
+                .GetProperty("codelist").EnumerateArray().Select(c => c.GetProperty("code").GetString()).ToArray();
+
+            var change = NextChange(h => source.DataChanged += h);
+            source.StartDataFeed();
+            await change;
+            var first = subscribed();
+            window = (1, 2);
+            change = NextChange(h => source.DataChanged += h);
+            source.OnVisibleRowsChanged(this, null);
+            await change;
+            source.StopDataFeed();
+
+            Assert.Equal(new[] { "000001", "300033" }, first);
+            Assert.Equal(new[] { "300033", "600000" }, subscribed());
+            Assert.Contains(host.Pushes, p => p.Contains("unsubscriberealtime"));
+        }
+
+        [Fact]
         public void ThemeListSummaryAndEventRepliesReadIntoWhatThePanelsShow()
         {
             var list = JsonSerializer.Deserialize<ThemeEventListResponse>(

@@ -66,7 +66,7 @@ namespace Privotec.Tests
         }
 
         [Fact]
-        public void HoldStocksComeFromTheHostAndTheirChangeIsAnnounced()
+        public void HoldStocksComeFromTheHostAndTheGlobalEventAnnouncesTheirChange()
         {
             new TestHost(request => request.Contains("GetAllPrivotecHoldStock")
                 ? "{\"ResultList\":[{\"code\":\"300033\",\"market\":\"USZA\"},{\"code\":\"600000\",\"market\":\"USHA\"}]}"
@@ -76,7 +76,7 @@ namespace Privotec.Tests
             manager.SecurityListChanged += () => announced++;
 
             var held = manager.GetSecurities();
-            manager.RecvHoldStockChaneged();
+            WithUtf8("{\"data\":\"{\\\"method\\\":\\\"HoldStockChaneged\\\"}\"}", WidgetManager.RecvSyncGlobalEvent);
 
             Assert.Equal(new[] { Security.FromString("USZA300033"), Security.FromString("USHA600000") }, held);
             Assert.Equal(1, announced);

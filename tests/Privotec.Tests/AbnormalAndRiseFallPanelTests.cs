@@ -12,7 +12,7 @@ namespace Privotec.Tests
     /// The data paths of the panels of issue 8b that run without WPF: a reply as the models parse
     /// it, to the rows the panel shows.
     /// </summary>
-    public class PanelTests8b
+    public class AbnormalAndRiseFallPanelTests
     {
         [Fact]
         public void AbnormalFluctuationReplyBecomesTableRows()
