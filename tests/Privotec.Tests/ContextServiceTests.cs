@@ -85,6 +85,17 @@ namespace Privotec.Tests
         }
 
         [Fact]
+        public void NumberConverterPicksTheUnitOfTheCultureAndCutsToSignificantDigits()
+        {
+            var converter = NumberConverter.GetInstance();
+            var chinese = new System.Globalization.CultureInfo("zh-CN");
+            Assert.Equal("12.3456万", converter.ConvertToString(123456, chinese));
+            Assert.Equal("1.234567M", converter.ConvertToString(1234567, new System.Globalization.CultureInfo("en-US")));
+            Assert.Equal("-1.23亿", converter.ConvertToStringBySignificantDigits(-123456789, 3, true, converter.GetSuitedUnit(-123456789, chinese)));
+            Assert.Equal("0.012", converter.ConvertToStringBySignificantDigits(0.012345, 2, true, converter.GetSuitedUnit(0.012345, chinese)));
+        }
+
+        [Fact]
         public void AxisScaleAdapterSplitsARangeIntoRoundTicks()
         {
             var result = AxisScaleAdapter.GetInstance().GetAxisScale(3, 97, null);
