@@ -1,17 +1,11 @@
 using Privotec.Core;
-using Privotec.Core.DataModel.Chart;
 using Privotec.Core.Interfaces.DataAccess.Business;
-using Privotec.Core.Interfaces.DataAccess.Common;
-using Privotec.Measurability.Interface.Query;
 using Privotec.UI;
-using Privotec.Util.Logger;
-using MethodDecorator.Fody.Interfaces;
 using OxyPlot;
 using OxyPlot.Axes;
 using PrefabComponent.Business;
 using PrefabComponent.Interface;
 using PrefabComponent.Prefab.Component;
-using PrefabComponent.Util.Pools;
 using PrefabComponent.Util.Tools.Helpers;
 using PrefabComponent.ViewModel;
 using System;
@@ -96,7 +90,7 @@ namespace PrefabComponent.Business
                     .AddIntervalIndexinfo(currIndicator)
                     .Build();
                 var param = DataAccessor.ParameterFactory.FuyaoBuilders.CreateIntervalParameters(timeRange, new List<IntervalIndex> { intervalIndex });
-                var data = await DataAccessor.QueryFuyaoIntervalDataAsync(param, sourceidExtraDictionary: _sourceIdDic);
+                var data = await DataAccessor.QueryFuyaoIntervalDataAsync(param, headerParams: _sourceIdDic);
                 // The request runs asynchronously, so the security or indicator may have changed
                 // while it was awaited; a stale result is dropped here so an older response never
                 // overwrites the chart for the newer selection.

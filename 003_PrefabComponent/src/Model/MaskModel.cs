@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Privotec.UI.Attach;
 using System.Windows;
 using System.Windows.Controls;
-using Privotec.UnifiedControl.Sdk;
 using Privotec.UI;
 using PrefabComponent.Base;
 

@@ -73,10 +73,10 @@ namespace PrefabComponent.UI
 
         private void SetupBindings(object newDataContext)
         {
-            SetBinding(TitleForegroundKeyProperty, $"{nameof(TitleModel)}.{"TitleForegroundKey"}", newDataContext, System.Windows.Data.BindingMode.Default);
+            SetBinding(TitleForegroundKeyProperty, $"{nameof(ViewModel.ContentBoxTitleViewModel.TitleModel)}.{"TitleForegroundKey"}", newDataContext, System.Windows.Data.BindingMode.Default);
             // The gap reads IntervalValue from the title model, while the property here is named
             // ImageAndTitleInterval.
-            SetBinding(ImageAndTitleIntervalProperty, $"{nameof(TitleModel)}.{"IntervalValue"}", newDataContext, System.Windows.Data.BindingMode.Default);
+            SetBinding(ImageAndTitleIntervalProperty, $"{nameof(ViewModel.ContentBoxTitleViewModel.TitleModel)}.{"IntervalValue"}", newDataContext, System.Windows.Data.BindingMode.Default);
         }
 
         public ContentBoxTitle()
@@ -110,7 +110,7 @@ namespace PrefabComponent.UI
                 TitleTextBlockMarginBinding = new Binding()
                 {
                     ElementName = TitleImage.Name,
-                    Path = new PropertyPath("(ha:PrivotecIconElement.Dock)"),
+                    Path = new PropertyPath(Privotec.UI.Attach.PrivotecIconElement.DockProperty),
                     ConverterParameter = ImageAndTitleInterval,
                     Converter = new Dock2MarginConverter()
                 };

@@ -47,7 +47,7 @@ namespace PrefabComponent.UI
         {
             // The binding path is TitleModel.TitleForegroundKey on the new data context, rebuilt
             // each time it changes.
-            SetBinding(TitleForegroundKeyProperty, $"{nameof(TitleModel)}.{"TitleForegroundKey"}", newDataContext, System.Windows.Data.BindingMode.Default);
+            SetBinding(TitleForegroundKeyProperty, $"{nameof(ViewModel.ContentBoxTitleViewModel.TitleModel)}.{"TitleForegroundKey"}", newDataContext, System.Windows.Data.BindingMode.Default);
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using OxyPlot;
 using OxyPlot.Axes;
+using PrefabComponent.Interface;
 using Privotec.UI;
 
 namespace PrefabComponent.Prefab.Component
@@ -10,7 +11,7 @@ namespace PrefabComponent.Prefab.Component
     /// A column chart: categories ("x") along the bottom, values ("y") on the left; bar series
     /// are added with AddPrivotecBarSeries, whose default axis keys match.
     /// </summary>
-    public class PrivotecSimpleBarChartViewModel : PrivotecSimpleChartViewModel
+    public class PrivotecSimpleBarChartViewModel : PrivotecSimpleChartViewModel, IPrivotecBarChartViewModel
     {
         public PrivotecSimpleBarChartViewModel()
         {
