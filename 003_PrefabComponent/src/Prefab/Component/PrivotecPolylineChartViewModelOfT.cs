@@ -22,17 +22,7 @@ namespace PrefabComponent.Prefab.Component
                 Font = PrivotecBarChartInfo.DefaultFont,
                 FontSize = PrivotecBarChartInfo.DefaultFontSize
             };
-            YAxis = new LinearAxis
-            {
-                Key = "y",
-                Position = AxisPosition.Left,
-                TickStyle = TickStyle.None,
-                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
-                MajorGridlineColor = Theme.Brushes[BrushKeys.L1].ToOxyColor(),
-                MajorGridlineStyle = LineStyle.Solid,
-                Font = PrivotecBarChartInfo.DefaultFont,
-                FontSize = PrivotecBarChartInfo.DefaultFontSize
-            };
+            YAxis = CreateValueAxis();
             PlotModel.Axes.Add(XAxis);
             PlotModel.Axes.Add(YAxis);
         }

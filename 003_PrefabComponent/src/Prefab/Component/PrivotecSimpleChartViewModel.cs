@@ -17,6 +17,24 @@ namespace PrefabComponent.Prefab.Component
     /// </summary>
     public class PrivotecSimpleChartViewModel : ObservableObject
     {
+        /// <summary>
+        /// The value axis ("y", left, solid grid lines) of the bar and line charts.
+        /// </summary>
+        protected static LinearAxis CreateValueAxis()
+        {
+            return new LinearAxis
+            {
+                Key = "y",
+                Position = AxisPosition.Left,
+                TickStyle = TickStyle.None,
+                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
+                MajorGridlineColor = Theme.Brushes[BrushKeys.L1].ToOxyColor(),
+                MajorGridlineStyle = LineStyle.Solid,
+                Font = PrivotecBarChartInfo.DefaultFont,
+                FontSize = PrivotecBarChartInfo.DefaultFontSize
+            };
+        }
+
         public PrivotecSimpleChartViewModel()
         {
             SeriesCollection = new SeriesCollection(PlotModel);
