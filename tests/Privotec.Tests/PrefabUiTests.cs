@@ -1,4 +1,6 @@
+using System;
 using PrefabComponent.UI;
+using PrefabComponent.Util.Tools.Helpers;
 using Privotec.UI;
 using Xunit;
 
@@ -19,6 +21,16 @@ namespace Privotec.Tests
         public void OutputSchemeGivesItsTextColourKey(TextBlockOutputScheme scheme, string brushKey)
         {
             Assert.Equal(brushKey, scheme.GetBrushKey());
+        }
+
+        [Fact]
+        public void HelperFormatsUsPricesAndUnitsAndKeepsTheEastEightEpoch()
+        {
+            Assert.Equal(("0.5000", "3.200", "12.00"), (PrivotecHelper.UsPriceRule(-0.5), PrivotecHelper.UsPriceRule(3.2), PrivotecHelper.UsPriceRule(12)));
+            Assert.Equal(("2.50K", "-3.00M", "999.00", "--"), (PrivotecHelper.GetUsUnit(2500), PrivotecHelper.GetUsUnit(-3000000), PrivotecHelper.GetUsUnit(999.7), PrivotecHelper.GetUsUnit(double.NaN)));
+            var date = PrivotecHelper.UnixTimeStampToDateTime(0);
+            Assert.Equal(new DateTime(1970, 1, 1, 8, 0, 0), date);
+            Assert.Equal(1704412800, PrivotecHelper.DateTimeToUnixTimeStamp(PrivotecHelper.UnixTimeStampToDateTime(1704412800)));
         }
     }
 }
