@@ -1,22 +1,28 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using PrefabComponent.Model;
 using PrefabComponent.Service;
+using PrefabComponent.Util;
+using PrefabComponent.ViewModel;
 using Xunit;
 
 namespace Privotec.Tests
 {
     /// <summary>
-    /// The rules of ChartDataConverter that the multi-indicator panel draws from (series without a
-    /// colour key, so no theme brush is read).
+    /// The multi-indicator panel's data path, and the rules of ChartDataConverter that it draws
+    /// from (series without a colour key, so no theme brush is read).
     /// </summary>
     public class ChartDataTests : IDisposable
     {
         private static readonly DateTime Day = new DateTime(2024, 1, 2);
 
+        private readonly Privotec.Context.IPrivotecContext _previous = PrivotecContextHelper.PrivotecContext;
+
         public ChartDataTests()
         {
+            PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
             ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("up", "Up", null, DataFormat.Integer));
             ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("rate", "Rate", null, DataFormat.Percentage));
             ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("down", "Down", null, DataFormat.Integer));
@@ -24,7 +30,26 @@ namespace Privotec.Tests
 
         public void Dispose()
         {
-            ChartDataService.SeriesConfigs.Clear();
+            ChartDataService.SeriesConfigs.RemoveAll(c => c.ColorKey == null);
+            PrivotecContextHelper.PrivotecContext = _previous;
+        }
+
+        [Fact]
+        public async Task MultiIndicatorPanelAsksItsDaysAndReadsAPointPerDayAndKnownSeries()
+        {
+            var host = new TestHost(onHttp: request => TestHost.HttpReply("{\"code\":0,\"data\":[{\"date\":\"20240105\",\"limitUp\":40,\"closeRatio\":75.5},{\"date\":\"bad\"}]}"));
+            var viewModel = new MultiIndicatorOverlayAnalysisViewModel(null, null, null);
+
+            var result = await viewModel.RequestDataAsync();
+
+            var uri = System.Text.Json.JsonDocument.Parse(host.HttpRequests.Single()).RootElement.GetProperty("uri").GetString();
+            Assert.Contains("/market_statistic/v1/chart_data?start_date=" + DateTime.Today.AddDays(-60).ToString("yyyyMMdd"), uri);
+            Assert.Equal(DataLoadingState.Success, result.State);
+            Assert.Equal(9, result.DataPoints.Count);
+            Assert.All(result.DataPoints, p => Assert.Equal(new DateTime(2024, 1, 5), p.Date));
+            Assert.Equal((40.0, DataFormat.Integer), result.DataPoints.Where(p => p.SeriesName == "涨停数").Select(p => (p.Value, p.Format)).Single());
+            Assert.Equal((75.5, DataFormat.Percentage), result.DataPoints.Where(p => p.SeriesName == "封板率").Select(p => (p.Value, p.Format)).Single());
+            Assert.All(result.DataPoints, p => Assert.Contains(viewModel.Selection.SelectedIndicators, i => i.SeriesName == p.SeriesName));
         }
 
         private static ProcessedDataPoint Point(string series, int day, double value, DataFormat format)

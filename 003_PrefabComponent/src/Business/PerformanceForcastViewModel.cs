@@ -1,10 +1,13 @@
+using System.Threading.Tasks;
 using PrefabComponent.Base;
 using PrefabComponent.Business.PerformanceForcast.Configuration;
 using PrefabComponent.Business.PerformanceForcast.Models;
 using PrefabComponent.Business.PerformanceForcast.Services;
 using PrefabComponent.ComplexPrefab.FlexiTable;
 using PrefabComponent.Plugin.Interface;
+using Privotec.Context;
 using Privotec.Table.Core.DataSources;
+using Privotec.Table.Core.Events;
 
 namespace PrefabComponent.Business
 {
@@ -12,10 +15,11 @@ namespace PrefabComponent.Business
     /// The performance-forecast panel: the latest results of the stocks (StockPerformanceModel,
     /// columns by StockPerformanceTableConfig) over the reports of one stock
     /// (HistoricalPerformanceModel, columns by HistoricalPerformanceTableConfig). Each table shows
-    /// a data result; a failed result empties it and shows its message. The repo holds no service
-    /// that fetches the results.
+    /// a data result of PerformanceDataService; a failed result empties it and shows its message.
+    /// The latest results refresh every 60 s by the global timer; selecting one of them loads that
+    /// stock's reports.
     /// </summary>
-    public class PerformanceForcastViewModel : BaseViewModel
+    public class PerformanceForcastViewModel : BaseViewModel, ITimerCallBackSettable
     {
         private readonly ModelTableDataSource<StockPerformanceModel> _latestSource = new ModelTableDataSource<StockPerformanceModel>();
         private readonly ModelTableDataSource<HistoricalPerformanceModel> _historySource = new ModelTableDataSource<HistoricalPerformanceModel>();
@@ -28,6 +32,7 @@ namespace PrefabComponent.Business
             StockPerformanceTableConfig.ConfigureColumns(LatestTable);
             HistoryTable.SetTableData(_historySource, true);
             HistoricalPerformanceTableConfig.ConfigureColumns(HistoryTable);
+            LatestTable.SelectionChanged += OnLatestSelectionChanged;
         }
 
         public FlexiTableViewModel LatestTable { get; } = new FlexiTableViewModel { AutoSelectFirstRow = true };
@@ -53,6 +58,36 @@ namespace PrefabComponent.Business
         {
             ErrorMessage = result?.IsSuccess == false ? result.ErrorMessage : null;
             _historySource.SetItems(result?.Data);
+        }
+
+        public void TimerElapedCallBack()
+        {
+            _ = LoadLatestAsync();
+        }
+
+        public override void Start()
+        {
+            _ = LoadLatestAsync();
+            PrivotecContext?.GetInterface<IGlobalTimer>()?.Registry(this, 60);
+        }
+
+        public override void Stop()
+        {
+            PrivotecContext?.GetInterface<IGlobalTimer>()?.UnRegistry(this);
+        }
+
+        private async Task LoadLatestAsync()
+        {
+            ShowLatest(await PerformanceDataService.QueryLatestAsync());
+        }
+
+        private async void OnLatestSelectionChanged(object sender, TableSelectionChangedEventArgs e)
+        {
+            var rows = _latestSource.Items;
+            if (e.TriggerRow is int row && row < rows.Count)
+            {
+                ShowHistory(await PerformanceDataService.QueryHistoryAsync(rows[row].Security));
+            }
         }
     }
 }

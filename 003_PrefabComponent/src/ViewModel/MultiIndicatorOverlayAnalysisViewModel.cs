@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
 using OxyPlot.Axes;
 using PrefabComponent.Base;
@@ -8,6 +10,7 @@ using PrefabComponent.Model;
 using PrefabComponent.Plugin.Interface;
 using PrefabComponent.Prefab.Component;
 using PrefabComponent.Service;
+using Privotec.Context;
 using Privotec.UI;
 using Privotec.Util;
 
@@ -16,11 +19,13 @@ namespace PrefabComponent.ViewModel
     /// <summary>
     /// Indicators over dates: the series ChartDataService knows, the ones chosen (kept in the
     /// plug-in settings as an IndicatorSelectionConfig), and the charts ChartDataConverter builds
-    /// from a ChartDataResult: one per series, or overlaid, one per data format. The repo names no
-    /// source of the indicator data, so the charts show only a result handed to Show.
+    /// from a ChartDataResult: one per series, or overlaid, one per data format. The result is
+    /// ChartDataService's for the last RangeDays days, refreshed every 60 s by the global timer.
     /// </summary>
-    public partial class MultiIndicatorOverlayAnalysisViewModel : BaseViewModel
+    public partial class MultiIndicatorOverlayAnalysisViewModel : BaseViewModel, ITimerCallBackSettable
     {
+        private const int RangeDays = 60;
+
         private readonly IPluginSetting _pluginSetting;
         private List<ProcessedDataPoint> _dataPoints = new List<ProcessedDataPoint>();
 
@@ -93,6 +98,39 @@ namespace PrefabComponent.ViewModel
             Message = result?.State == DataLoadingState.Error ? result.ErrorMessage : null;
             _dataPoints = result?.State == DataLoadingState.Success ? result.DataPoints ?? new List<ProcessedDataPoint>() : new List<ProcessedDataPoint>();
             Redraw();
+        }
+
+        /// <summary>
+        /// Asks ChartDataService for the days from RangeDays ago to today.
+        /// </summary>
+        internal Task<ChartDataResult> RequestDataAsync()
+        {
+            return ChartDataService.LoadAsync(new ChartDataRequest(DateTime.Today.AddDays(-RangeDays), DateTime.Today));
+        }
+
+        /// <summary>
+        /// The charts read theme brushes, so the result is shown on the UI thread.
+        /// </summary>
+        private async Task RefreshAsync()
+        {
+            var result = await RequestDataAsync();
+            System.Windows.Application.Current?.Dispatcher.BeginInvoke(new Action(() => Show(result)));
+        }
+
+        public void TimerElapedCallBack()
+        {
+            _ = RefreshAsync();
+        }
+
+        public override void Start()
+        {
+            _ = RefreshAsync();
+            PrivotecContext?.GetInterface<IGlobalTimer>()?.Registry(this, 60);
+        }
+
+        public override void Stop()
+        {
+            PrivotecContext?.GetInterface<IGlobalTimer>()?.UnRegistry(this);
         }
 
         partial void OnIsOverlaidChanged(bool value)
