@@ -136,12 +136,38 @@ namespace Privotec.Tests
             Assert.Same(linked, table.QuotationTableVM.ConfigurationProperties.LinkSecurity);
             Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(center.Cast)).CastSecurity);
 
+            // The user picks and scrolls to 600000; a refresh that moves it keeps both, casting nothing.
+            grid.Select(1);
+            grid.SetVisibleRows(1, 1);
+            sort = "{\"ResultList\":[{\"market\":\"33\",\"code\":\"000001\",\"value\":9.9},{\"market\":\"33\",\"code\":\"300033\",\"value\":5},{\"market\":\"17\",\"code\":\"600000\",\"value\":3.2}]}";
+            Assert.True(await table.RequestDataAsync());
+            Assert.Equal((2, 1, 2), (grid.SelectedRows.Single(), grid.FirstVisibleRowIndex, center.Cast.Count));
+            Assert.Equal("600000", linked.Code);
+
             sort = "{}";
             Assert.False(await table.RequestDataAsync());
-            Assert.Equal(2, table.CurrentSecurities.Count);
+            Assert.Equal(3, table.CurrentSecurities.Count);
             sort = "{\"ResultList\":[]}";
             Assert.True(await table.RequestDataAsync());
             Assert.Empty(table.CurrentSecurities);
+        }
+
+        // The money-flow cloud's double-click (MoneyFlowCloudViewModel.OnWordDoubleClicked) asks
+        // the context for the page command, as the start registers it.
+        [Fact]
+        public void QuotationPageOfTheMainScreenSendsTheHostASwitchCode()
+        {
+            Singleton<PrivotecInterfaceHelper>.GetInstance().RegisterInterfaces();
+            var sent = new List<string>();
+            PrivotecContextImpl.GetInstance().EventService.RegesterEventCallBack(ptr => sent.Add(System.Runtime.InteropServices.Marshal.PtrToStringUTF8(ptr)));
+
+            PrivotecContextHelper.PrivotecContext.GetInterface<Privotec.Context.IPageCommand>().MainScreen
+                .GotoPage(Privotec.Context.PageLocations.QuotationPage, new Dictionary<string, object> { ["Security"] = Stock });
+
+            var sentEvent = JsonDocument.Parse(sent.Single()).RootElement;
+            Assert.Equal("switchcode", sentEvent.GetProperty("method").GetString());
+            Assert.Equal(Stock.Market.OldIdOrNewMarket, sentEvent.GetProperty("parameters").GetProperty("market").GetString());
+            Assert.Equal("300033", sentEvent.GetProperty("parameters").GetProperty("code").GetString());
         }
 
         // The money-flow cloud's view models hold a DispatcherTimer and title-bar controls, so

@@ -63,10 +63,9 @@ namespace Privotec.Tests
                 {
                     "isautiontime" => "{\"Result\":{\"market\":\"" + market + "\",\"code\":\"300033\",\"data\":0}}",
                     "istradetime" => "{\"Result\":{\"market\":\"" + market + "\",\"code\":\"300033\",\"data\":1}}",
-                    "requestpretradedate" => "{\"ResultList\":[{\"market\":\"" + market + "\",\"code\":\"300033\",\"data\":20240105}]}",
                     _ => null
                 };
-            });
+            }, request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"is_tradingday\":true,\"trade_date\":\"20240105\"}}"));
             var messages = new MessageCenter();
             var viewModel = new TradingStatusViewModel(null, null, messages);
 

@@ -71,13 +71,16 @@ namespace Privotec.Tests
         {
             return WithContext(async () =>
             {
-                var host = new TestHost(onHttp: request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"up\":{\"today\":{\"num\":40,\"rate\":0.8,\"open_num\":10},\"yesterday\":{\"num\":30,\"rate\":0.75,\"open_num\":10}},\"down\":{}}}"));
+                // Asked on a Saturday: the trade-date service names the Friday before.
+                var host = new TestHost(onHttp: request => TestHost.HttpReply(!Uri(request).Contains("limit_strength")
+                    ? "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240105\"],\"is_tradingday\":false,\"trade_date\":\"20240106\"}}"
+                    : "{\"status_code\":0,\"data\":{\"up\":{\"today\":{\"num\":40,\"rate\":0.8,\"open_num\":10},\"yesterday\":{\"num\":30,\"rate\":0.75,\"open_num\":10}},\"down\":{}}}"));
                 var viewModel = new LimitUpDataViewModel(null, null, null);
                 viewModel.LoadConfig("{\"LimitUpType\":\"LimitUpData.SecondBoard\"}");
 
                 Assert.True(await viewModel.RequestDataAsync());
 
-                Assert.Contains("filter=HS", Uri(host.HttpRequests.Single()));
+                Assert.Contains("filter=HS&date=20240105", Uri(host.HttpRequests.Last()));
                 Assert.Equal(40, viewModel.LimitUpInfo.Today.ToLimitPriceCount);
                 Assert.Equal(0.75, viewModel.LimitUpInfo.Yesterday.lockingRate);
                 Assert.Contains("LimitUpData.SecondBoard", viewModel.SaveConfig());

@@ -83,7 +83,9 @@ namespace PrefabComponent.Business
 
         public void TimerElapedCallBack()
         {
-            _ = RequestDataAsync();
+            // The global timer calls on a thread-pool thread: the request starts on the UI thread,
+            // so the rows and cells are replaced there, where ComparisonTable draws them.
+            System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => _ = RequestDataAsync()));
         }
 
         public override void Start()

@@ -53,15 +53,16 @@ namespace PrefabComponent.Business
         }
 
         /// <summary>
-        /// Replaces the rows and shows them in the current sort.
+        /// Replaces the rows and shows them in the current sort; without reset the table keeps its
+        /// scroll and selected row.
         /// </summary>
-        public void SetRows(IEnumerable<RowData> rows)
+        public void SetRows(IEnumerable<RowData> rows, bool reset = true)
         {
             lock (_lock)
             {
                 _rows = Sorted(rows?.ToList() ?? new List<RowData>());
             }
-            DataChanged?.Invoke(this, new DataChangedEventArgs(DataChangeType.Reset, 0, GetTotalCount()));
+            DataChanged?.Invoke(this, new DataChangedEventArgs(reset ? DataChangeType.Reset : DataChangeType.Update, 0, GetTotalCount()));
         }
 
         private List<RowData> Sorted(List<RowData> rows)

@@ -77,7 +77,15 @@ namespace PrefabComponent.Business
                     row.SetCellValue("Name", reply?.GetStringValue(security, QuoteFields.security_name));
                     rows.Add(row);
                 }
-                _source.SetRows(rows);
+                // A reload that still holds the selected block keeps the scroll and that block's
+                // row selected; otherwise the table starts anew.
+                var selected = Table.TableViewModel.SelectedRows.Select(r => Table.GetSecurity(r, 0)).FirstOrDefault();
+                var refresh = securities.Contains(selected);
+                _source.SetRows(rows, !refresh);
+                if (refresh)
+                {
+                    Table.TableViewModel.Select(_source.GetData(0, rows.Count).ToList().FindIndex(r => selected.Equals(r.SourceObject)));
+                }
                 return true;
             }
             catch (Exception ex)

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
 using PrefabComponent.Base;
 using PrefabComponent.Plugin.Interface;
 using Privotec.Context;
 using Privotec.Core.Interfaces.DataAccess.Business;
+using Privotec.DataModel.Business;
 using Privotec.Util;
 using static Privotec.UI.Theme;
 
@@ -52,8 +54,8 @@ namespace PrefabComponent.Business
         }
 
         /// <summary>
-        /// Asks for the Shanghai/Shenzhen ("HS") statistics of today; an answer without data
-        /// leaves the shown values as they were.
+        /// Asks for the Shanghai/Shenzhen ("HS") statistics of the trade date (today when none is
+        /// known); an answer without data leaves the shown values as they were.
         /// </summary>
         public async Task<bool> RequestDataAsync()
         {
@@ -63,7 +65,14 @@ namespace PrefabComponent.Business
             }
             try
             {
-                var result = await DataAccessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS" } });
+                var query = new QueryLimitUpperParam { Filter = new List<string> { "HS" } };
+                // The trade date first, as LimitUpIntensityViewModel asks for it.
+                var status = await DataAccessor.RequestCodeStatusDataAsync(DataAccessor.ParameterFactory.Code.Create(RelatedSecurities.ShIndex));
+                if (status?.CodeStatusList.Count > 0)
+                {
+                    query.Date = DateTime.ParseExact(status.CodeStatusList[0].TradeDate.ToString(), "yyyyMMdd", CultureInfo.InvariantCulture);
+                }
+                var result = await DataAccessor.QueryLimitUpperInfoAsync(query);
                 if (result?.InvokeCode == ResultCode.Completed && result.Value?.Data?.LimitUpInfo != null)
                 {
                     LimitUpInfo = result.Value.Data.LimitUpInfo;

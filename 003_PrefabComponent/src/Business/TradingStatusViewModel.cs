@@ -12,7 +12,7 @@ namespace PrefabComponent.Business
     /// The trading status of a market: whether the security standing for it (the Shanghai index
     /// until a security is cast to the panel's group) is in its call auction, in trading or
     /// closed at the server time, and its trade date. Built on IMarketTimeManager and
-    /// ITimeZoneMarketInfoService.
+    /// IDataAccessor.RequestCodeStatusDataAsync.
     /// </summary>
     public partial class TradingStatusViewModel : BaseViewModel, ITimerCallBackSettable
     {
@@ -56,8 +56,8 @@ namespace PrefabComponent.Business
         }
 
         /// <summary>
-        /// Asks the host for the auction and trade state at the server time and for the trade date
-        /// the time-zone service holds (else the previous one the host names).
+        /// Asks the host for the auction and trade state at the server time, and the trade date as
+        /// the other panels get it (RequestCodeStatusDataAsync).
         /// </summary>
         internal async Task RefreshAsync()
         {
@@ -75,8 +75,8 @@ namespace PrefabComponent.Business
             StatusText = isInAuction ? "集合竞价" : isInTrade ? "交易中" : "休市";
             Time = now.ToString("HH:mm:ss");
 
-            var date = await (PrivotecContext.GetInterface<ITimeZoneMarketInfoService>()?.GetPreTradeDate(security) ?? Task.FromResult<string>(null));
-            TradeDate = string.IsNullOrEmpty(date) ? "--" : date;
+            var status = await dataAccessor.RequestCodeStatusDataAsync(dataAccessor.ParameterFactory.Code.Create(security));
+            TradeDate = status?.CodeStatusList.Count > 0 ? status.CodeStatusList[0].TradeDate.ToString() : "--";
         }
 
         private void OnMessageReceived(IPluginMessage message)

@@ -26,6 +26,7 @@ namespace Product.Voyager
                 return Privotec.Context.Logger.GetInstance();
             });
             AddInterfaceResolver<Privotec.Core.Interfaces.ILogger>(() => _loggerAbility.Value);
+            AddInterfaceSingleton<IPageCommand, Privotec.ContextImpl.PageCommandImpl>();
         }
 
         public T GetInterface<T>() where T : IPrivotecInterface

@@ -100,7 +100,15 @@ namespace PrefabComponent.Components.AigcAShareBlockTableMini
                     }
                 }
             }
-            _dataSource.SetItems(rows);
+            // A refresh that still holds the linked stock keeps the scroll and that stock's row
+            // selected (not cast again); otherwise the table starts anew.
+            var linked = QuotationTableVM.ConfigurationProperties.LinkSecurity;
+            var refresh = rows.Any(r => r.Security.Equals(linked));
+            _dataSource.SetItems(rows, !refresh);
+            if (refresh)
+            {
+                QuotationTableVM.TableViewModel.Select(CurrentSecurities.ToList().IndexOf(linked));
+            }
             return true;
         }
 

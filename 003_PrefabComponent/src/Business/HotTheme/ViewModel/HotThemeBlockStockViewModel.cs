@@ -89,7 +89,19 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
             if (pluginMessageCenter != null)
             {
                 pluginMessageCenter.MessageReceived += OnMessageReceived;
+                // The selected stock's detail goes to the group, as BlockStockController sends it to the host.
+                StockDetailChanged += (info, security) => pluginMessageCenter.CastMessageToGroup(new StockDetailMessage { Info = info, Security = security });
             }
+        }
+
+        /// <summary>
+        /// The block-type info and security of the stock selected in the table.
+        /// </summary>
+        public class StockDetailMessage : IPluginMessage
+        {
+            public StockBlockTypeInfo Info { get; set; }
+
+            public Security Security { get; set; }
         }
 
         /// <summary>

@@ -90,6 +90,22 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
 				MainBusinessDisplayText = _mainProduct;
 				MainBusinessExpandText = _isMainBusinessExpanded ? "收起" : "展开";
 			});
+			if (pluginMessageCenter != null)
+			{
+				pluginMessageCenter.MessageReceived += OnMessageReceived;
+			}
+		}
+
+		/// <summary>
+		/// The stock selected in AllBlockMT's table of the same group: Info first, then Security.
+		/// </summary>
+		private void OnMessageReceived(IPluginMessage message)
+		{
+			if (message is HotThemeBlockStockViewModel.StockDetailMessage detail)
+			{
+				Info = detail.Info;
+				Security = detail.Security;
+			}
 		}
 		public void TableSelectionChanged(Security security)
 		{

@@ -83,15 +83,16 @@ namespace Privotec.Table.Core.DataSources
         }
 
         /// <summary>
-        /// Replaces the rows (null: none) and shows them in the current sort.
+        /// Replaces the rows (null: none) and shows them in the current sort; without reset the
+        /// table keeps its scroll and selected row.
         /// </summary>
-        public void SetItems(IEnumerable<T> items)
+        public void SetItems(IEnumerable<T> items, bool reset = true)
         {
             lock (_lock)
             {
                 _items = Sorted((items ?? Enumerable.Empty<T>()).ToList());
             }
-            Raise(DataChangeType.Reset);
+            Raise(reset ? DataChangeType.Reset : DataChangeType.Update);
         }
 
         private List<T> Sorted(List<T> items)
