@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using PrefabComponent.Base;
 using PrefabComponent.Business.PerformanceForcast.Configuration;
@@ -51,7 +52,15 @@ namespace PrefabComponent.Business
         public void ShowLatest(PerformanceDataResult result)
         {
             ErrorMessage = result?.IsSuccess == false ? result.ErrorMessage : null;
-            _latestSource.SetItems(result?.Data);
+            // A refresh that still holds the selected stock keeps the scroll and that stock's row
+            // selected; otherwise the table starts anew.
+            var selected = LatestTable.TableViewModel.SelectedRows.Select(r => _latestSource.Items.ElementAtOrDefault(r)?.Security).FirstOrDefault();
+            var refresh = selected != null && result?.Data?.Any(m => selected.Equals(m.Security)) == true;
+            _latestSource.SetItems(result?.Data, !refresh);
+            if (refresh)
+            {
+                LatestTable.TableViewModel.Select(_latestSource.Items.ToList().FindIndex(m => selected.Equals(m.Security)));
+            }
         }
 
         public void ShowHistory(HistoricalPerformanceDataResult result)
