@@ -5,10 +5,6 @@ namespace Privotec.Core.Interfaces
     /// </summary>
     public interface IApplicationAbility
     {
-        INotifyAbility NotifyAbility { get; set; }
-        IDataProcessingAbility DataProcesser { get; set; }
         IBase64 Base64 { get; set; }
-        ICryptography Cryptography { get; set; }
-        ICompressor Compressor { get; set; }
     }
 }

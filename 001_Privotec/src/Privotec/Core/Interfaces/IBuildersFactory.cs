@@ -2,8 +2,6 @@ namespace Privotec.Core.Interfaces
 {
     public interface IBuildersFactory
     {
-        ITimeRangeBuilder CreateTimeRange();
-
         IIntervalTimeRangeBuilder CreateIntervalTimeRange();
 
         IIntervalIndexBuilder CreateIntervalIndex();
@@ -13,8 +11,6 @@ namespace Privotec.Core.Interfaces
         ISpecificPageInfoBuilder CreateSpecificPageInfo();
 
         ISpecificSortBuilder CreateSpecificSort();
-
-        ISpecificFiltersBuilder CreateSpecificFilters();
 
         ISpecificCodeSelectorsBuilder CreateSpecificCodeSelectors();
     }

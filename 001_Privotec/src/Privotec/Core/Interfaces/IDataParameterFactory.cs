@@ -4,15 +4,7 @@ namespace Privotec.Core.Interfaces
 {
     public interface IDataParameterFactory
     {
-        ICandleParameterFactory Candle { get; }
-
-        ITrendParameterFactory Trend { get; }
-
         ICodeParameterFactory Code { get; }
-
-        ITickParameterFactory Tick { get; }
-
-        ICallAuctionParameterFactory CallAuction { get; }
 
         IRealtimeParameterFactory Realtime { get; }
 

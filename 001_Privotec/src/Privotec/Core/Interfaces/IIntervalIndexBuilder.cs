@@ -6,13 +6,7 @@ namespace Privotec.Core.Interfaces
 {
     public interface IIntervalIndexBuilder
     {
-        IIntervalIndexBuilder AddIntervalSecuritys(IList<Security> securities);
-
-        IIntervalIndexBuilder AddIntervalCodes(IList<string> codes);
-
         IIntervalIndexBuilder AddIntervalSecurity(Security security);
-
-        IIntervalIndexBuilder AddIntervalCode(string code);
 
         IIntervalIndexBuilder AddIntervalIndexinfo(string index_id, Dictionary<string, object> attributes = null);
 

@@ -7,6 +7,5 @@ namespace Privotec.Core.Interfaces
     /// </summary>
     public interface ILogger : IPrivotecInterface
     {
-        void Output(LogLevel level, string content);
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Privotec.Core;
 using Privotec.Core.Interfaces.Model;
 
@@ -6,12 +5,8 @@ namespace Privotec.Core.Interfaces
 {
     public interface ISortParameterFactory
     {
-        ISortQuoteParmeters Create(IReadOnlyCollection<Security> securities, QuoteField sortField, SortOrder sortDirect, int startIndex, int count);
-
         ISortQuoteParmeters Create(Security security, QuoteField sortField, SortOrder sortDirect, int startIndex, int count);
 
         ISortQuoteParmeters Create(Block blockId, QuoteField sortField, SortOrder sortDirect, int startIndex, int count);
-
-        ISortQuoteParmeters Create(IReadOnlyCollection<Security> securities, QuoteField sortField, SortOrder sortDirect);
     }
 }

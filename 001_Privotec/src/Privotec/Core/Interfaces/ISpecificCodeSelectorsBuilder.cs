@@ -8,17 +8,9 @@ namespace Privotec.Core.Interfaces
     {
         ISpecificCodeSelectorsBuilder IncludeCodes(string codeType, List<string> codes);
 
-        ISpecificCodeSelectorsBuilder ExcludeCodes(string codeType, List<string> codes);
-
         ISpecificCodeSelectorsBuilder IntersectionCodes(string codeType, List<string> codes);
 
         ISpecificCodeSelectorsBuilder IncludeCodes(List<Security> codes);
-
-        ISpecificCodeSelectorsBuilder ExcludeCodes(List<Security> codes);
-
-        ISpecificCodeSelectorsBuilder IntersectionCodes(List<Security> codes);
-
-        ISpecificCodeSelectorsBuilder IncludeBlock(Block block);
 
         ISpecificCodeSelectorsBuilder IncludeBlockCode(Security blockCode);
 

@@ -6,8 +6,6 @@ namespace Privotec.Core.Interfaces
     {
         ISpecificPageInfoBuilder PageSize(int pageSize);
 
-        ISpecificPageInfoBuilder PageBegin(int pageBegin);
-
         SpecificPageInfo Build();
     }
 }

@@ -17,7 +17,5 @@ namespace Privotec.Core.Interfaces.Reponse
         string GetStringValue(Security security, Field field);
 
         bool IsExists(Security security);
-
-        bool TryGetValue<T>(Security security, Field field, out T value) where T : struct;
     }
 }

@@ -12,7 +12,6 @@ namespace Privotec.Core.Interfaces.DataAccess.Business
         OK = P_SUCCESS,
         RESPONSE_OK = P_SUCCESS,
         Succeed = P_SUCCESS,
-        Sucess = P_SUCCESS,
         Normal = P_SUCCESS,
         P_FAILED,
         P_UNKOWN_ERROR,

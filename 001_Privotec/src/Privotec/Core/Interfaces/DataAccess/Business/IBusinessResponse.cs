@@ -3,7 +3,5 @@ namespace Privotec.Core.Interfaces.DataAccess.Business
     public interface IBusinessResponse
     {
         BussinessResponseCode ErrorCode { get; set; }
-
-        string ErrorMsg { get; set; }
     }
 }

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using Privotec.Core;
-using Privotec.Core.Interfaces.Dto;
 using Privotec.Core.Interfaces.Reponse;
 
 namespace Privotec.Core.Interfaces.DataAccess.Business
 {
     public interface IHistorySnapshotReplyData : IBusinessResponse, IQuoteReplyReader
     {
-        IList<IResponseHeader> Headers { get; }
-
         IDictionary<Security, IDictionary<QuoteField, object>> SnapshotData { get; }
     }
 }

@@ -9,7 +9,6 @@ namespace Privotec.Core.Interfaces.DataAccess.Business
         Success = 0,
         Completed = Success,
         Error,
-        Fail,
-        Failed = Fail
+        Fail
     }
 }

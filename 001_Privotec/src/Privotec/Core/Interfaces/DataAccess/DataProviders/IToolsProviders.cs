@@ -3,7 +3,5 @@ namespace Privotec.Core.Interfaces.DataAccess.DataProviders
     public interface IToolsProviders
     {
         IJsonProvider JsonProvider { get; }
-
-        IDataCovertProvider CovertProvider { get; }
     }
 }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Privotec.Core;
 using Privotec.Core.Interfaces.DataAccess.Business;
-using Privotec.Core.Interfaces.Dto;
-using Privotec.Core.Interfaces.Model;
 using Privotec.Core.Interfaces.Reponse;
 
 namespace Privotec.Core.Interfaces.Interface.Reponse
@@ -13,14 +11,8 @@ namespace Privotec.Core.Interfaces.Interface.Reponse
 
         uint Total { get; }
 
-        ISortQuoteParmeters RequestModel { get; }
-
         BussinessResponseCode ErrorCode { get; }
 
         IDictionary<string, SecurityDataDic> Data { get; }
-
-        IList<IResponseHeader> Headers { get; }
-
-        string ErrorMsg { get; }
     }
 }
