@@ -5,8 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IAppBusiness : IPrivotecInterface
     {
-        IMarketTimeManager MarketTimeManager { get; }
-        IStockQuery StockQuery { get; }
-        IClientContextManager ClientContextManager { get; }
     }
 }

@@ -5,10 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IAuxiliaryFacilities : IPrivotecInterface
     {
-        IDisplaySchemeManager DisplaySchemeManager { get; }
-        IGlobalTimer GlobalTimer { get; }
-        IPrivotecCbas PrivotecCbas { get; }
-        ILogger Logger { get; }
-        IPrivotecHttp PrivotecHttp { get; }
     }
 }

@@ -7,7 +7,5 @@ namespace Privotec.Context
     {
         DisplayScheme.IColorKeyConverter ColorKeyConverter { get; }
         DisplayScheme.IFieldTextConverter FieldTextConverter { get; }
-        INumberConverter NumberConverter { get; }
-        IAxisScaleAdapter AxisScaleAdapter { get; }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
-using Privotec.Core;
 
 namespace Privotec.Context
 {
@@ -10,11 +7,7 @@ namespace Privotec.Context
     /// </summary>
     public interface IHoldStockManager : IPrivotecInterface
     {
-        string HighlightColorKey { get; set; }
-        Block Block { get; }
         IReadOnlySecurityGroup SecurityGroup { get; }
         event Action SecurityListChanged;
-        Task<List<Security>> ToSecuritiesAsync();
-        bool IsNeedHighlight(Security security);
     }
 }

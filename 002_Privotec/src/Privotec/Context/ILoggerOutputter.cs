@@ -5,6 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface ILoggerOutputter
     {
-        void Output(LoggerLevel level, string content);
     }
 }

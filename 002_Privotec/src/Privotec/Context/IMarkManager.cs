@@ -11,20 +11,14 @@ namespace Privotec.Context
     {
         IReadOnlyList<NumberMark> ValidateNumberMarks { get; }
         IReadOnlyList<ColorMark> ValidateColorMarks { get; }
-        bool SyncEnabled { get; }
         event Action AllMarkChanged;
         event Action<IReadOnlyList<Security>> MarkChanged;
-        void ClearAllNumberMark();
-        void ClearAllColorMark();
-        void ClearAllMark();
         NumberMark GetNumberMarkInfo(Security security);
         ColorMark GetColorMarkInfo(Security security);
         IReadOnlyDictionary<Security, NumberMark> GetStockWithNumberMark();
         IReadOnlyDictionary<Security, ColorMark> GetStockWithColorMark();
         void SetNumberMark(IReadOnlyDictionary<Security, NumberMark> stockMarks);
-        void SetNumberMark(Security security, NumberMark mark);
         void SetColorMark(IReadOnlyDictionary<Security, ColorMark> stockMarks);
-        void SetColorMark(Security security, ColorMark mark);
         void Save();
     }
 }

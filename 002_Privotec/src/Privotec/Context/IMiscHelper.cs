@@ -5,10 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IMiscHelper : IPrivotecInterface
     {
-        ISelfBlockManager SelfBlockManager { get; }
-        ISelfStockManager SelfStockManager { get; }
-        IStockLink StockLink { get; }
-        IStockNameCache StockNameCache { get; }
-        ITimeZoneMarketInfoService TimeZoneMarketInfoService { get; }
     }
 }

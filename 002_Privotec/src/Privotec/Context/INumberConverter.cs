@@ -9,9 +9,7 @@ namespace Privotec.Context
     {
         string ConvertToString(double value, CultureInfo cultureInfo);
         string ConvertToString(double value, NumberUnit unit);
-        string ConvertToStringByDecimalPlace(double value, int decimalPlace, bool removeEndZero, NumberUnit unit);
         string ConvertToStringBySignificantDigits(double value, int significantDigits, bool removeEndZero, NumberUnit unit);
         NumberUnit GetSuitedUnit(double value, CultureInfo cultureInfo);
-        NumberUnit GetSuitedUnit(double minValue, double maxValue, CultureInfo cultureInfo);
     }
 }

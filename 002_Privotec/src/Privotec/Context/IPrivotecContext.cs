@@ -9,15 +9,8 @@ namespace Privotec.Context
     {
         IAppInfo AppInfo { get; }
         IDataAccessor DataAccessor { get; }
-        IAppCommand AppCommand { get; }
-        IAuxiliaryFacilities AuxiliaryFacilities { get; }
         IToolSet ToolSet { get; }
-        IAppBusiness AppBusiness { get; }
         IUserInfo UserInfo { get; }
-        IRightCenter RightCenter { get; }
-        ICookieManager CookieManager { get; }
-        IUserBusiness UserBusiness { get; }
-        IMiscHelper MiscHelper { get; }
         T GetInterface<T>() where T : IPrivotecInterface;
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Privotec.Context
 {
     /// <summary>
@@ -7,6 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IStockLink : IPrivotecInterface
     {
-        List<KeyValuePair<string, string>> GetStockLink(string section_name);
     }
 }

@@ -1,5 +1,3 @@
-using Privotec.Core;
-
 namespace Privotec.Context
 {
     /// <summary>
@@ -7,6 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IStockNameCache : IPrivotecInterface
     {
-        string GetStockNameByType(Security security, StockNameType type);
     }
 }

@@ -1,7 +1,3 @@
-using System.Collections.Generic;
-using System.Threading.Tasks;
-using Privotec.Core;
-
 namespace Privotec.Context
 {
     /// <summary>
@@ -9,6 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IStockQuery : IPrivotecInterface
     {
-        Task<IReadOnlyList<Security>> QuerySecurities(string keyWord);
     }
 }

@@ -12,11 +12,7 @@ namespace Privotec.Context
         int get_time_zone(Security code);
         bool get_time_daylights(Security code);
         string GetSession(Security code);
-        string GetAuctiontimeSession(Security code);
         string GetTradeDate(Security code);
-        bool IsNewTime(Security code);
         Task<string> GetPreTradeDate(Security code);
-        TradeTimeSpanCollection GetTradeTime(Security security, bool showExchangeTime = false);
-        TradeTimeSpan GetAuctionTimeSpan(Security sec, bool isClose = false);
     }
 }

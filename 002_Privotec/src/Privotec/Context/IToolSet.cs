@@ -6,6 +6,5 @@ namespace Privotec.Context
     public interface IToolSet : IPrivotecInterface
     {
         Tools.IXmlHelper XmlHelper { get; }
-        Tools.IJsonHelper JsonHelper { get; }
     }
 }

@@ -6,9 +6,5 @@ namespace Privotec.UI
     public interface IGridInterfaceRefresh
     {
         void Refresh();
-
-        void RefreshRow(int rowIndex);
-
-        void RefreshCell(int rowIndex, int colIndex);
     }
 }

@@ -30,8 +30,6 @@ namespace Privotec.Table.ComparisonTable
 
         IComparisonTableCellData GetComparisonTableCellData(Security security, string animationBrushKey, int i, int j);
 
-        void Clear();
-
         void Start();
 
         void Stop();

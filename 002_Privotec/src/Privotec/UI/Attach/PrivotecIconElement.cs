@@ -15,16 +15,6 @@ namespace Privotec.UI.Attach
         public static readonly DependencyProperty DockProperty = DependencyProperty.RegisterAttached(
             "Dock", typeof(Dock), typeof(PrivotecIconElement), new PropertyMetadata(Dock.Left));
 
-        public static Stretch GetStretch(DependencyObject element)
-        {
-            return (Stretch)element.GetValue(StretchProperty);
-        }
-
-        public static void SetStretch(DependencyObject element, Stretch value)
-        {
-            element.SetValue(StretchProperty, value);
-        }
-
         public static Dock GetDock(DependencyObject element)
         {
             return (Dock)element.GetValue(DockProperty);

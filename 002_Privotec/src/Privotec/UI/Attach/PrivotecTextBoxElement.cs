@@ -9,15 +9,5 @@ namespace Privotec.UI.Attach
     {
         public static readonly DependencyProperty ClearButtonVisibileProperty = DependencyProperty.RegisterAttached(
             "ClearButtonVisibile", typeof(Visibility), typeof(PrivotecTextBoxElement), new PropertyMetadata(Visibility.Collapsed));
-
-        public static Visibility GetClearButtonVisibile(DependencyObject element)
-        {
-            return (Visibility)element.GetValue(ClearButtonVisibileProperty);
-        }
-
-        public static void SetClearButtonVisibile(DependencyObject element, Visibility value)
-        {
-            element.SetValue(ClearButtonVisibileProperty, value);
-        }
     }
 }

@@ -33,10 +33,6 @@ namespace Privotec.UI.Controls
         /// </summary>
         public (double, double) Offset { get; set; }
 
-        public Window TipOwnerWindow { get; set; }
-
-        public Window TargetUIParentWindow { get; set; }
-
         public Button OperationButton { get; set; }
 
         /// <summary>

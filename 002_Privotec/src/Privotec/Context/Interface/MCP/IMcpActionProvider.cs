@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Newtonsoft.Json.Linq;
-
 namespace Privotec.Context.Interface.MCP
 {
     /// <summary>
@@ -13,14 +10,5 @@ namespace Privotec.Context.Interface.MCP
         /// Names the component by its type.
         /// </summary>
         string ComponentType { get; }
-
-        List<string> GetSupportedActions();
-
-        /// <summary>
-        /// Null for an action the component does not support.
-        /// </summary>
-        ActionSchema GetActionSchema(string action);
-
-        JObject ExecuteMcpAction(string action, JObject parameters);
     }
 }
