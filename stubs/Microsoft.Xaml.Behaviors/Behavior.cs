@@ -1,16 +1,14 @@
 // Stub: stands in for Behavior<T> of the outside package Microsoft.Xaml.Behaviors.Wpf, which is
 // not served here. Written from its one caller (003 UI/SizeChangedBehavior.cs: derives from
 // Behavior<FrameworkElement>, registers a dependency property on itself, overrides OnAttached and
-// OnDetaching, and uses AssociatedObject). No XAML of the repo attaches behaviors, so the only
-// way in is Attach/Detach from code.
-using System;
+// OnDetaching, and uses AssociatedObject). Nothing in the repo attaches a behavior, so the
+// attaching members of the package are left out.
 using System.Windows;
 
 namespace Microsoft.Xaml.Behaviors
 {
     /// <summary>
-    /// A piece of behaviour attached to one element of type T. Attach sets AssociatedObject and
-    /// calls OnAttached; Detach calls OnDetaching and then clears AssociatedObject.
+    /// A piece of behaviour attached to one element of type T.
     /// </summary>
     public abstract class Behavior<T> : DependencyObject where T : DependencyObject
     {
@@ -18,34 +16,6 @@ namespace Microsoft.Xaml.Behaviors
         /// The element this behavior is attached to, or null while detached.
         /// </summary>
         protected T AssociatedObject { get; private set; }
-
-        public void Attach(DependencyObject dependencyObject)
-        {
-            if (ReferenceEquals(dependencyObject, AssociatedObject))
-            {
-                return;
-            }
-            if (AssociatedObject != null)
-            {
-                throw new InvalidOperationException("The behavior is already attached to another element.");
-            }
-            if (dependencyObject is not T element)
-            {
-                throw new InvalidOperationException($"{GetType().Name} attaches only to {typeof(T).Name}.");
-            }
-            AssociatedObject = element;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            if (AssociatedObject == null)
-            {
-                return;
-            }
-            OnDetaching();
-            AssociatedObject = null;
-        }
 
         /// <summary>
         /// Called after AssociatedObject is set: hook the element here.

@@ -9,8 +9,6 @@ namespace PrefabComponent.Interfaces
 
         string ConvertFloatData(double data);
 
-        string ConvertIntegerData(int data);
-
         string ConvertPercentageData(double percentage);
     }
 }

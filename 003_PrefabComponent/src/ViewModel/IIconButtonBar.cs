@@ -1,5 +1,3 @@
-using PrefabComponent.Model;
-
 namespace PrefabComponent.ViewModel
 {
     /// <summary>
@@ -7,12 +5,5 @@ namespace PrefabComponent.ViewModel
     /// </summary>
     public interface IIconButtonBar
     {
-        void HandleButtonClick(PluginIconBarModel pluginIconBar);
-
-        void SetIconKey(string iconKey);
-
-        void SetToolTips(string tips);
-
-        void ShowTips(bool show);
     }
 }

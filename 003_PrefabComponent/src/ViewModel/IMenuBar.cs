@@ -1,6 +1,3 @@
-using System.Collections.ObjectModel;
-using PrefabComponent.Model;
-
 namespace PrefabComponent.ViewModel
 {
     /// <summary>
@@ -8,8 +5,5 @@ namespace PrefabComponent.ViewModel
     /// </summary>
     public interface IMenuBar
     {
-        void SetGroupMode(PluginMenuModel.GroupMode groupMode = PluginMenuModel.GroupMode.Group);
-
-        void SetMenuList(ObservableCollection<PluginMenuItemModel> pluginMenus);
     }
 }

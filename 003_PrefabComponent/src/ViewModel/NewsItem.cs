@@ -1,22 +1,9 @@
 namespace PrefabComponent.ViewModel
 {
     /// <summary>
-    /// One news line: tag, title, time, their brush keys, and the link to open.
+    /// One news line of the news list.
     /// </summary>
     public class NewsItem
     {
-        public string Title { get; set; }
-
-        public string Time { get; set; }
-
-        public string TagName { get; set; }
-
-        public string TagForeground { get; set; }
-
-        public string TextForeground { get; set; }
-
-        public string TimeForeground { get; set; }
-
-        public string Url { get; set; }
     }
 }

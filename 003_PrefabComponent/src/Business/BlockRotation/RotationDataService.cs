@@ -100,11 +100,6 @@ namespace PrefabComponent.Business.BlockRotation
             };
         }
 
-        public void Clear()
-        {
-            _days = new List<HotspotsBlock>();
-        }
-
         public void Start()
         {
         }

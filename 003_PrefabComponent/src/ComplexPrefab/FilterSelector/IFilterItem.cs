@@ -1,13 +1,11 @@
 namespace PrefabComponent.ComplexPrefab.FilterSelector
 {
     /// <summary>
-    /// An entry of the input filter selector: its text, search key, value and match rule.
+    /// An entry of the input filter selector: its text and search key.
     /// </summary>
     public interface IFilterItem
     {
         string DisplayText { get; set; }
         string SearchKey { get; set; }
-        object Value { get; }
-        bool MatchesFilter(string filterText);
     }
 }

@@ -1,6 +1,3 @@
-using OxyPlot.Axes;
-using OxyPlot.Series;
-
 namespace PrefabComponent.Prefab.Interface
 {
     /// <summary>
@@ -8,10 +5,5 @@ namespace PrefabComponent.Prefab.Interface
     /// </summary>
     public interface IPrivotecPolylineChartViewModel
     {
-        LinearAxis XAxis { get; }
-
-        LinearAxis YAxis { get; }
-
-        LineSeries DefaultSeries { get; }
     }
 }
