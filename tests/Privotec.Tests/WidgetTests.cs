@@ -47,7 +47,6 @@ namespace Privotec.Tests
             // over stand-in creator classes of this assembly.
             var lookup = new PluginCreatorLookup(PluginCreatorLookup.LoadableTypes(GetType().Assembly), typeof(FakeCreator<>));
 
-            Assert.Equal(new[] { "AlphaMT", "BetaMT" }, lookup.PluginIds.OrderBy(i => i));
             Assert.IsType<AlphaCreator>(lookup.Find("AlphaMT"));
             Assert.IsType<BetaCreator>(lookup.Find("BetaMT"));
             Assert.Null(lookup.Find("NoSuchMT"));

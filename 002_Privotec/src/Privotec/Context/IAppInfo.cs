@@ -5,12 +5,8 @@ namespace Privotec.Context
     /// </summary>
     public interface IAppInfo
     {
-        string AppId { get; }
         int AppDPI { get; }
         string Version { get; }
-        string AppTheme { get; }
-        string AppDirectory { get; }
         string LogDirectory { get; }
-        string UserDirectory { get; }
     }
 }

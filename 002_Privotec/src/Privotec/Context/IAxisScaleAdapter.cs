@@ -5,6 +5,5 @@ namespace Privotec.Context
     /// </summary>
     public interface IAxisScaleAdapter : IPrivotecInterface
     {
-        IAxisScaleResult GetAxisScale(double minValue, double maxValue, SplitParam param);
     }
 }

@@ -7,9 +7,7 @@ namespace Privotec.Context
     {
         double MinValue { get; }
         double MaxValue { get; }
-        double BaseValue { get; }
         double Interval { get; }
-        double IntervalCount { get; }
         double[] TickValues { get; }
     }
 }

@@ -7,7 +7,6 @@ namespace Privotec.Context
     /// </summary>
     public interface IHoldStockManager : IPrivotecInterface
     {
-        IReadOnlySecurityGroup SecurityGroup { get; }
         event Action SecurityListChanged;
     }
 }

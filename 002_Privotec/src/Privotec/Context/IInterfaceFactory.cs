@@ -10,6 +10,5 @@ namespace Privotec.Context
         T GetInterface<T>() where T : IPrivotecInterface;
         bool AddInterfaceInstance<T>(T iface) where T : IPrivotecInterface;
         bool AddInterfaceResolver<T>(Func<IPrivotecInterface> resolver) where T : IPrivotecInterface;
-        bool AddInterfaceSingleton<T, TImpl>() where T : IPrivotecInterface where TImpl : T, new();
     }
 }

@@ -7,9 +7,7 @@ namespace Privotec.Context
     /// </summary>
     public interface INumberConverter : IPrivotecInterface
     {
-        string ConvertToString(double value, CultureInfo cultureInfo);
         string ConvertToString(double value, NumberUnit unit);
-        string ConvertToStringBySignificantDigits(double value, int significantDigits, bool removeEndZero, NumberUnit unit);
         NumberUnit GetSuitedUnit(double value, CultureInfo cultureInfo);
     }
 }

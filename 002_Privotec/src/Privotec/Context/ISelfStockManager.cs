@@ -10,8 +10,6 @@ namespace Privotec.Context
     /// </summary>
     public interface ISelfStockManager : IPrivotecInterface
     {
-        IReadOnlySecurityGroup SecurityGroup { get; }
-        IReadOnlySecurityGroup NewTreeBoardSelfStockGroup { get; }
         event Action<object, IEnumerable<Security>, IEnumerable<Security>> OnSecurityChanged;
         event Action<object> OnAllSecuritiesChanged;
         event Action<object> OnSecuritiesOrderChanged;

@@ -8,7 +8,6 @@ namespace Privotec.Context
     /// </summary>
     public interface ITimeZoneMarketInfoService : IPrivotecInterface
     {
-        void SaveData(Security code, string data);
         int get_time_zone(Security code);
         bool get_time_daylights(Security code);
         string GetSession(Security code);

@@ -9,7 +9,6 @@ namespace Privotec.Context
     public interface IUserDefinedBlock
     {
         Block Block { get; }
-        IReadOnlySecurityGroup SecurityGroup { get; }
         event Action SecurityListChanged;
     }
 }

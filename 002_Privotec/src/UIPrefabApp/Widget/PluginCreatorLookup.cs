@@ -38,8 +38,6 @@ namespace UIPrefabApp.Widget
             }
         }
 
-        public IEnumerable<string> PluginIds => _creators.Keys;
-
         /// <summary>
         /// The creator whose PluginID is this name, or null.
         /// </summary>

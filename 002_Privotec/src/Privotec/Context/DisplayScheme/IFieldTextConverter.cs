@@ -10,7 +10,6 @@ namespace Privotec.Context.DisplayScheme
     public interface IFieldTextConverter : IPrivotecInterface
     {
         string GetText(Security security, Field id, object field_value, string cell_format, IReadOnlyDictionary<Field, object> fields_data);
-        string PercentageToText(Security security, Field id, double field_value, int field_decimal = -1, bool withPlus = false);
         string PreciseToText(Security security, Field id, double field_value, int field_decimal = -1, bool withPlus = false);
     }
 }

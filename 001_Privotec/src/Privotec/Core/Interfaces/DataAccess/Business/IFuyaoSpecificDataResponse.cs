@@ -4,8 +4,6 @@ namespace Privotec.Core.Interfaces.DataAccess.Business
     {
         BussinessResponseCode ErrorCode { get; }
 
-        string ErrorMsg { get; }
-
         ResponseSpecificData Data { get; }
     }
 }

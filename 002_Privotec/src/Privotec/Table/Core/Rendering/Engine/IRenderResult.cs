@@ -5,8 +5,5 @@ namespace Privotec.Table.Core.Rendering.Engine
     /// </summary>
     public interface IRenderResult
     {
-        string CellRenderName { get; }
-
-        string Tag { get; }
     }
 }
