@@ -20,8 +20,6 @@ namespace Privotec.UI
         public const string C21 = "C21";
         public const string C3 = "C3";
         public const string C4 = "C4";
-        public const string CandleFall = "CandleFall";
-        public const string CandleRise = "CandleRise";
         public const string Cyan4 = "Cyan4";
         public const string Cyan6 = "Cyan6";
         public const string Cyan7 = "Cyan7";
@@ -61,7 +59,6 @@ namespace Privotec.UI
         public const string Orange7 = "Orange7";
         public const string Pink6 = "Pink6";
         public const string Pink7 = "Pink7";
-        public const string Pink8 = "Pink8";
         public const string Purple6 = "Purple6";
         public const string Purple7 = "Purple7";
         public const string Red2 = "Red2";

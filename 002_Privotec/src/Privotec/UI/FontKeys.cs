@@ -7,7 +7,6 @@ namespace Privotec.UI
     {
         public const string FontWeight = "FontWeight";
         public const string Normal = "FontSize.Normal";
-        public const string Small = "FontSize.Small";
         public const string Smaller = "FontSize.Smaller";
         public const string Smallest = "FontSize.Smallest";
     }
