@@ -44,11 +44,6 @@ namespace PrefabComponent.Business
             _block = new[] { Blocks.ths_hszs_bk, Blocks.HK_THS }.FirstOrDefault(b => b.id == id, new Block(id, string.Empty));
         }
 
-        public override string SaveConfig()
-        {
-            return JsonHelper.SerializeObjectByModel(_config);
-        }
-
         /// <summary>
         /// Shows the members of this block instead of the configured one.
         /// </summary>

@@ -11,8 +11,6 @@ namespace Privotec.Table.Core.Rendering.Engine
     {
         string CellType { get; set; }
 
-        double MaxWidth { get; set; }
-
         object Value { get; set; }
 
         string Tag { get; set; }

@@ -18,8 +18,6 @@ namespace Privotec.Table.Core.Rendering.Engine.Cell
 
         public string CellType { get; set; }
 
-        public double MaxWidth { get; set; } = double.NaN;
-
         public object Value { get; set; }
 
         public string Tag { get; set; }
