@@ -1,18 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
+using PrefabComponent.Resource;
 using Privotec.UI;
 
 namespace UIPrefabApp
 {
     /// <summary>
     /// Start of the WPF side: the Application that later code reaches through
-    /// Application.Current, the theme dictionary and the language texts.
+    /// Application.Current, the theme dictionaries and the language texts.
     /// </summary>
     public static class AppInit
     {
-        private const string ThemeUri = "pack://application:,,,/Garnonex.PrefabLibrary;component/002_Privotec/src/Privotec/UI/Themes/PrivotecTheme.xaml";
-
-        private static ResourceDictionary _theme;
+        private static readonly List<ResourceDictionary> _theme = new List<ResourceDictionary>();
 
         /// <summary>
         /// Must run on the host's UI (STA) thread. False when the resources cannot be loaded.
@@ -37,9 +37,9 @@ namespace UIPrefabApp
         }
 
         /// <summary>
-        /// (Re)loads the theme dictionary for AppMain.g_app_theme into the application resources.
-        /// The library ships one theme dictionary. Before Initialize there is no Application:
-        /// then nothing happens here and Initialize loads the theme.
+        /// (Re)loads the theme dictionaries (InitializeResource.AppDefaultStylePaths) into the
+        /// application resources, each once. Before Initialize there is no Application: then
+        /// nothing happens here and Initialize loads the theme.
         /// </summary>
         public static void InitTheme()
         {
@@ -48,12 +48,17 @@ namespace UIPrefabApp
             {
                 return;
             }
-            if (_theme != null)
+            foreach (var dictionary in _theme)
             {
-                resources.MergedDictionaries.Remove(_theme);
+                resources.MergedDictionaries.Remove(dictionary);
             }
-            _theme = new ResourceDictionary { Source = new Uri(ThemeUri) };
-            resources.MergedDictionaries.Add(_theme);
+            _theme.Clear();
+            foreach (var path in InitializeResource.AppDefaultStylePaths)
+            {
+                var dictionary = new ResourceDictionary { Source = new Uri(path) };
+                resources.MergedDictionaries.Add(dictionary);
+                _theme.Add(dictionary);
+            }
         }
     }
 }

@@ -19,21 +19,15 @@ namespace PrefabComponent.Resource
             System.Windows.Application.Current.Resources.MergedDictionaries.Add(resource);
         }
 
-        /// <summary>
-        /// Merges the theme dictionaries into the application resources, so that theme keys
-        /// resolve.
-        /// </summary>
         public static void LoadResource()
         {
-            foreach (var path in AppDefaultStylePaths)
-            {
-                LoadResourceDictionary(new Uri(path));
-            }
+
         }
 
 
         public static string[] AppDefaultStylePaths = new string[]{
-            "pack://application:,,,/Garnonex.PrefabLibrary;component/002_Privotec/src/Privotec/UI/Themes/PrivotecTheme.xaml"
+            "pack://application:,,,/Garnonex.PrefabLibrary;component/Prefab/Resource/Themes/Theme.xaml",
+            "pack://application:,,,/Garnonex.PrefabLibrary;component/Prefab/Resource/Themes/ThemeDrawings.xaml"
             };
 
     }
