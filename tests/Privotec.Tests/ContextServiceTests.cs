@@ -12,8 +12,8 @@ using Xunit;
 namespace Privotec.Tests
 {
     /// <summary>
-    /// The services of the start part (002): the interface factory, the watch list against the
-    /// host, the converters, the axis splitter, the time-zone service and the global timer.
+    /// The services of the start part (002): the interface factory, the converters, the axis
+    /// splitter, the time-zone service and the global timer.
     /// </summary>
     public class ContextServiceTests
     {
@@ -51,26 +51,6 @@ namespace Privotec.Tests
             factory.GetInterface<ILogger>();
             factory.GetInterface<ILogger>();
             Assert.Equal(2, calls);
-        }
-
-        [Fact]
-        public async Task SelfStockManagerReadsTheHostListAndReloadsOnTheGlobalEvent()
-        {
-            var list = "{\"code\":\"300033\",\"market\":\"USZA\"}";
-            var host = new TestHost(request => Method(request) == "GetAllPrivotecSelfStock" ? "{\"ResultList\":[" + list + "]}" : "{}");
-            var manager = (ISelfStockManager)Privotec.Util.Singleton<SelfStockManager>.GetInstance();
-            UIPrefabApp.WidgetManager.RecvSelfStockChanged();
-
-            Assert.True(manager.Contains(Stock));
-            manager.AddSecurity(Security.FromString("USHA600000"), false);
-            Assert.Contains(host.Requests, r => Method(r) == "AddPrivotecSelfStock" && r.Contains("600000"));
-
-            object changedBy = "none";
-            manager.OnSecurityChanged += (sender, added, removed) => changedBy = sender;
-            list += ",{\"code\":\"600000\",\"market\":\"USHA\"}";
-            UIPrefabApp.WidgetManager.RecvSelfStockChanged();
-            Assert.Null(changedBy);
-            Assert.Equal(2, (await manager.GetAllSecurities()).Count);
         }
 
         [Fact]

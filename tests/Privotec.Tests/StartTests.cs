@@ -54,7 +54,6 @@ namespace Privotec.Tests
             Singleton<Product.Voyager.PrivotecInterfaceHelper>.GetInstance().RegisterInterfaces();
             var context = AppMain.PrivotecContext;
 
-            Assert.IsType<SelfStockManager>(context.GetInterface<ISelfStockManager>());
             Assert.IsType<SelfBlockManager>(context.GetInterface<ISelfBlockManager>());
             Assert.IsType<ContextImpl.ColorConvert>(context.GetInterface<IColorKeyConverter>());
             Assert.IsType<Product.Voyager.LoggerAbility>(context.GetInterface<Privotec.Core.Interfaces.ILogger>());

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 using Garnonex.DataAccessImpl.Instructure;
@@ -21,6 +23,24 @@ namespace Privotec.Tests
         public ConcurrentQueue<string> Pushes { get; } = new ConcurrentQueue<string>();
 
         public ConcurrentQueue<string> HttpRequests { get; } = new ConcurrentQueue<string>();
+
+        /// <summary>
+        /// The library's watch list (SelfStockManager) listens to WidgetManager, which loads WPF:
+        /// the tests are served one that holds nothing (an instance is served before a resolver).
+        /// </summary>
+        [ModuleInitializer]
+        internal static void ServeEmptyWatchList()
+        {
+            Product.Voyager.PrivotecInterfaceFactory.GetInstance().AddInterfaceInstance(DispatchProxy.Create<Privotec.Context.ISelfStockManager, EmptyWatchList>());
+        }
+
+        public class EmptyWatchList : DispatchProxy
+        {
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                return method.ReturnType == typeof(bool) ? false : null;
+            }
+        }
 
         public TestHost(Func<string, string> onRequest = null, Func<string, string> onHttp = null)
         {

@@ -11,20 +11,19 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Windows;
 using System.Windows.Interop;
-using System.Threading;
 using System.Windows.Threading;
 
 namespace UIPrefabApp
 {
-    public static partial class WidgetManager
+    public static class WidgetManager
     {
         /// <summary>
         /// Maps the int window handle given to native code back to its window; entries are never
-        /// removed here. Made on first use, so that the watch-list event (WidgetManager.SelfStock.cs)
-        /// does not load the window type.
+        /// removed here.
         /// </summary>
-        private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _windows;
-        private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _hwndToWindow => LazyInitializer.EnsureInitialized(ref _windows);
+        private static ConcurrentDictionary<int, PrivotecWidgetPluginWindow> _hwndToWindow = new ConcurrentDictionary<int, PrivotecWidgetPluginWindow>();
+
+        public static event SelfStockChangedEventHandler SelfStockChanged;
 
         /// <summary>
         /// The instance id arrives as a UTF-8 pointer plus byte length from native code; the return
@@ -175,6 +174,18 @@ namespace UIPrefabApp
                     }
                 }
             }
+        }
+
+        public static void RecvSelfStockChanged()
+        {
+            var eventArgs = new SelfStockChangedEventArgs
+            {
+                Added = new List<Security>(),
+                Removed = new List<Security>(),
+            };
+            // Raised with empty Added and Removed lists, so handlers must reload the watchlist
+            // themselves rather than read a delta.
+            SelfStockChanged?.Invoke(null, eventArgs);
         }
 
         internal class GlobalEventData
