@@ -7,8 +7,8 @@ using System.Windows;
 namespace PrefabComponent.Plugin
 {
     /// <summary>
-    /// Pairs the limit-strength main view model with its view; the id string identifies this panel
-    /// and should stay stable.
+    /// Pairs the limit-strength view model (LimitUpIntensityViewModel) with its card list; the id
+    /// string identifies this panel and should stay stable.
     /// </summary>
     internal class AigcLimitStrengthPluginCreator : CommonPluginCreator<CommonViewModelPlugin<LimitUpIntensityViewModel, TwoColumnCardList>>
     {

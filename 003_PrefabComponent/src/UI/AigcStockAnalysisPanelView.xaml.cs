@@ -16,8 +16,8 @@ namespace PrefabComponent.UI
         /// </summary>
         public AigcStockAnalysisPanelView()
         {
-            // Loads the markup, which declares only the root element and no children, so the view
-            // starts with no content of its own.
+            // Loads the markup: the title bar over the limit reason and disclaimer, or the short
+            // profile.
             InitializeComponent();
         }
     }

@@ -13,10 +13,6 @@ namespace PrefabComponent.UI
     /// </summary>
     public partial class NewTimeLineExpBorder : Border
     {
-        /// <summary>
-        /// Hooks the view model's scroll request to this control whenever the DataContext changes,
-        /// so the model can reset the list without holding a reference to the view.
-        /// </summary>
         public static readonly System.Windows.DependencyProperty TextColorProperty =
             System.Windows.DependencyProperty.Register(nameof(TextColor), typeof(Brush), typeof(NewTimeLineExpBorder));
 
@@ -41,6 +37,10 @@ namespace PrefabComponent.UI
             set => SetValue(LinkColorProperty, value);
         }
 
+        /// <summary>
+        /// Hooks the view model's scroll request to this control whenever the DataContext changes,
+        /// so the model can reset the list without holding a reference to the view.
+        /// </summary>
         public NewTimeLineExpBorder()
         {
             InitializeComponent();

@@ -15,8 +15,8 @@ namespace GgtNetBuy.Views
     public partial class GgtNetBuyView : BasePrefab
     {
         /// <summary>
-        /// Placeholder view for net buying through the Hong Kong stock connect; the constructor
-        /// only loads its XAML so far.
+        /// View of net buying through the Hong Kong stock connect: the title bar over the chart;
+        /// the constructor only loads its XAML.
         /// </summary>
         public GgtNetBuyView()
         {

@@ -29,8 +29,8 @@ namespace Privotec.Context.Misc
             // Registered as an instance rather than a resolver, so callers get this exact object.
             interfaceFactory?.AddInterfaceInstance<IMiscHelper>(this as IMiscHelper);
             interfaceFactory?.AddInterfaceResolver<ISelfStockManager>(() => { return Singleton<Privotec.Context.SelfStockManager>.GetInstance(); });
-            // This resolver comes from Privotec.Datas, not the local Privotec.Context.Misc types
-            // registered beside it.
+            // This resolver and the one above serve the Privotec.Context managers, not the local
+            // Privotec.Context.Misc copy.
             interfaceFactory?.AddInterfaceResolver<ISelfBlockManager>(() => { return Privotec.Context.SelfBlockManager.GetInstance(); });
             interfaceFactory?.AddInterfaceResolver<IStockNameCache>(() => { return Singleton<StockNameCache>.GetInstance(); });
 

@@ -21,7 +21,7 @@ namespace PrefabComponent.Business.HotTheme.Service
             string url = $"{URL}{security.Code}";
             string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
             var JsonHelper = PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>();
-            // Deserializes whatever text responseString holds at this point.
+            // Deserializes the reply text as the host returned it.
             var data = JsonHelper.DeserializeObjectByString<InterpretResponse>(responseString, null);
             return data;
         }

@@ -40,8 +40,8 @@ namespace Garnonex.DataAccessImpl.APIs.Sort
                 {
                     var subData = new Dictionary<Field, object>();
                     var code = item.Code;
-                    // int.Parse throws on a null or non-numeric market. The byte cast keeps only
-                    // the low eight bits, so 256 becomes 0.
+                    // The market is the old numeric id or a market name; an empty one gives the
+                    // bad market.
                     var sec = Security.FromString(Market.ParseFromOldID(item.Market), code);
                     securitys.Add(sec);
                     // Each security gets only the sort field. If a security appears twice, its
