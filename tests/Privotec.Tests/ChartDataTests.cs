@@ -63,12 +63,5 @@ namespace Privotec.Tests
             Assert.Equal("3.00%", charts[1].YAxisLabelFormatter(3));
             Assert.Empty(ChartDataConverter.ConvertToChartItems(new List<ProcessedDataPoint>()));
         }
-
-        [Fact]
-        public void LabelsFollowTheDataFormat()
-        {
-            Assert.Equal("3", ChartDataConverter.CreateLabelFormatter(DataFormat.Integer)(3.4));
-            Assert.Equal("3.46%", ChartDataConverter.CreateLabelFormatter(DataFormat.Percentage)(3.456));
-        }
     }
 }

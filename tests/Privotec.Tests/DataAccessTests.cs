@@ -194,26 +194,10 @@ namespace Privotec.Tests
             public string AppVersion => "1.2";
         }
 
-        [Fact]
-        public async Task CloudMapPostsToTheServiceAndReadsTheIndustries()
-        {
-            var host = new TestHost(onHttp: request => TestHost.HttpReply(
-                "{\"StatusCode\":0,\"StatusMsg\":\"\",\"Data\":{\"Indicators\":[\"zdf\"],\"Data\":[{\"BlockId\":\"881101\",\"Name\":\"Banks\",\"Value\":[1.5],\"SubIndustry\":[]}]}}"));
-            var accessor = new DataAccessImpl();
-
-            var result = await accessor.QueryCloudMapInfoAsync(new CloudMapParameters());
-
-            var sent = Sent(host.HttpRequests.Single());
-            Assert.Equal("{}", sent.GetProperty("body").GetString());
-            Assert.Contains(sent.GetProperty("headers").EnumerateArray(), h => h.GetProperty("value").GetString() == "cloud-map-tyb-1.2");
-            Assert.Equal(BussinessResponseCode.Succeed, result.Value.ErrorCode);
-            Assert.Equal("Banks", result.Value.Data.Data.Single().Name);
-        }
-
         // The block cloud (MarketCloudMapViewModel.ParseData) walks blocks → sub-industries →
         // stocks ("market:code"), values by position with gaps as null; it accepts only status 0.
         [Fact]
-        public async Task CloudMapReplyKeepsItsLevelsAndGapsAndAFailedStatusBringsNoData()
+        public async Task CloudMapPostsToTheServiceKeepsTheLevelsAndGapsOfTheReplyAndAFailedStatusBringsNoData()
         {
             var reply = "{\"StatusCode\":0,\"Data\":{\"Indicators\":[\"price_change_ratio_pct\",\"main_net_inflow\"],\"Data\":[{\"BlockId\":\"881101\",\"Name\":\"Banks\",\"Value\":[1.5,null],"
                 + "\"SubIndustry\":[{\"Code\":\"48:881102\",\"Name\":\"Big banks\",\"Value\":[0.5,-2.0],\"SubStock\":[{\"Code\":\"17:601398\",\"Name\":null,\"Value\":[null,3.0]}]}]}]}}";
@@ -222,6 +206,9 @@ namespace Privotec.Tests
 
             var result = await accessor.QueryCloudMapInfoAsync(new CloudMapParameters());
 
+            var sent = Sent(host.HttpRequests.Single());
+            Assert.Equal("{}", sent.GetProperty("body").GetString());
+            Assert.Contains(sent.GetProperty("headers").EnumerateArray(), h => h.GetProperty("value").GetString() == "cloud-map-tyb-1.2");
             var block = result.Value.Data.Data.Single();
             Assert.Equal(new double?[] { 1.5, null }, block.Value);
             var stock = block.SubIndustry.Single().SubStock.Single();

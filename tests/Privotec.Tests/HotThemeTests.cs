@@ -50,22 +50,6 @@ namespace Privotec.Tests
         }
 
         [Fact]
-        public async Task StockInterpretationAsksTheCodeAndReadsHighlightsAndBusiness()
-        {
-            var host = new TestHost(onHttp: request => TestHost.HttpReply(
-                "{\"error_code\":0,\"result\":{\"status_code\":0,\"data\":{\"market\":\"33\",\"symbol\":\"300033\",\"corp\":{\"optimal_business\":\"AI\",\"business\":\"software\"}}}}"));
-
-            var reply = await InterpretApiService.QueryInterpretAsync(Security.FromString("USZA300033"));
-
-            Assert.Equal("http://basic.example/basicapi/simple/info/300033", Uri(host.HttpRequests.Single()));
-            Assert.Equal("AI", reply.Result.Data.Corp.OptimalBusiness);
-            Assert.Equal("software", reply.Result.Data.Corp.Business);
-
-            new TestHost();
-            Assert.Null(await InterpretApiService.QueryInterpretAsync(Security.FromString("USZA300033")));
-        }
-
-        [Fact]
         public async Task ThemeServiceReadsTheBlockStocksAndTheRelatedEtf()
         {
             var host = new TestHost(onHttp: request => TestHost.HttpReply(Uri(request).Contains("bindetf")

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using PrefabComponent.UI;
 using PrefabComponent.Util.Tools.Helpers;
 using Privotec.UI;
@@ -11,16 +12,11 @@ namespace Privotec.Tests
     /// </summary>
     public class PrefabUiTests
     {
-        [Theory]
-        [InlineData(TextBlockOutputScheme.LimitUp, BrushKeys.DataRise)]
-        [InlineData(TextBlockOutputScheme.LimitDown, BrushKeys.DataFall)]
-        [InlineData(TextBlockOutputScheme.PercentDataText, BrushKeys.DataFieldValue)]
-        [InlineData(TextBlockOutputScheme.DimText, BrushKeys.C3)]
-        [InlineData(TextBlockOutputScheme.HighlightedText, BrushKeys.C1)]
-        [InlineData(TextBlockOutputScheme.Default, BrushKeys.C2)]
-        public void OutputSchemeGivesItsTextColourKey(TextBlockOutputScheme scheme, string brushKey)
+        [Fact]
+        public void OutputSchemeGivesItsTextColourKey()
         {
-            Assert.Equal(brushKey, scheme.GetBrushKey());
+            var schemes = new[] { TextBlockOutputScheme.LimitUp, TextBlockOutputScheme.LimitDown, TextBlockOutputScheme.PercentDataText, TextBlockOutputScheme.DimText, TextBlockOutputScheme.HighlightedText, TextBlockOutputScheme.Default };
+            Assert.Equal(new[] { BrushKeys.DataRise, BrushKeys.DataFall, BrushKeys.DataFieldValue, BrushKeys.C3, BrushKeys.C1, BrushKeys.C2 }, schemes.Select(s => s.GetBrushKey()));
         }
 
         [Fact]

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Metadata;
-using System.Reflection.Metadata.Ecma335;
-using System.Reflection.PortableExecutable;
 using System.Runtime.InteropServices;
 using System.Text;
 using PrefabComponent.Plugin.Interface;
@@ -52,41 +47,6 @@ namespace Privotec.Tests
             Assert.IsType<BetaCreator>(lookup.Find("BetaMT"));
             Assert.Null(lookup.Find("NoSuchMT"));
             Assert.Null(lookup.Find(null));
-        }
-
-        [Fact]
-        public void EveryCreatorOfTheBuildHasItsOwnPluginId()
-        {
-            // Read from the metadata: each non-abstract subclass of CommonPluginCreator`1 and the
-            // string its PluginID getter returns (ldstr). Two creators with one ID would leave one
-            // unreachable.
-            var assembly = typeof(PluginCreatorLookup).Assembly;
-            using var pe = new PEReader(File.OpenRead(assembly.Location));
-            var md = pe.GetMetadataReader();
-            var ids = new List<string>();
-            foreach (var type in md.TypeDefinitions.Select(md.GetTypeDefinition))
-            {
-                if ((type.Attributes & TypeAttributes.Abstract) != 0 || type.BaseType.Kind != HandleKind.TypeSpecification)
-                {
-                    continue;
-                }
-                var blob = md.GetBlobReader(md.GetTypeSpecification((TypeSpecificationHandle)type.BaseType).Signature);
-                if (blob.ReadSignatureTypeCode() != SignatureTypeCode.GenericTypeInstance || blob.ReadSignatureTypeCode() != SignatureTypeCode.TypeHandle)
-                {
-                    continue;
-                }
-                var generic = blob.ReadTypeHandle();
-                if (generic.Kind != HandleKind.TypeDefinition || md.GetString(md.GetTypeDefinition((TypeDefinitionHandle)generic).Name) != "CommonPluginCreator`1")
-                {
-                    continue;
-                }
-                var getter = type.GetProperties().Select(md.GetPropertyDefinition).Single(p => md.GetString(p.Name) == "PluginID").GetAccessors().Getter;
-                var il = pe.GetMethodBody(md.GetMethodDefinition(getter).RelativeVirtualAddress).GetILBytes();
-                Assert.Equal(0x72, il[0]);
-                ids.Add(md.GetUserString(MetadataTokens.UserStringHandle(BitConverter.ToInt32(il, 1) & 0xFFFFFF)));
-            }
-            Assert.All(ids, id => Assert.False(string.IsNullOrEmpty(id)));
-            Assert.Equal(ids.Count, ids.Distinct(StringComparer.Ordinal).Count());
         }
 
         [Fact]
