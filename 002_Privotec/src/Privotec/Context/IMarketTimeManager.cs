@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 using Privotec.Core;
 
@@ -12,6 +11,5 @@ namespace Privotec.Context
     {
         Task<bool> IsInAutionTime(DateTime date, Security security);
         Task<bool> IsInTradeTime(DateTime date, Security security);
-        Task<List<DateTime>> GetLastTradeDate(DateTime date, Security security, int count);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using Privotec.Core;
 
 namespace Privotec.Context
@@ -15,7 +14,6 @@ namespace Privotec.Context
         event Action<object> OnSecuritiesOrderChanged;
         void AddSecurity(Security security, bool addToBegin);
         bool Contains(Security security);
-        Task<List<Security>> GetAllSecurities();
         List<Security> GetSecurities();
         void RemoveSecurity(Security security);
     }
