@@ -83,7 +83,6 @@ namespace Privotec.Tests
                 Assert.Contains("filter=HS&date=20240105", Uri(host.HttpRequests.Last()));
                 Assert.Equal(40, viewModel.LimitUpInfo.Today.ToLimitPriceCount);
                 Assert.Equal(0.75, viewModel.LimitUpInfo.Yesterday.lockingRate);
-                Assert.Contains("LimitUpData.SecondBoard", viewModel.SaveConfig());
             });
         }
 
@@ -126,15 +125,15 @@ namespace Privotec.Tests
                 var sort = JsonDocument.Parse(host.Requests.First()).RootElement;
                 Assert.Equal(Privotec.DataModel.Business.Blocks.ths_hszs_bk.id, sort.GetProperty("blockid").GetInt32());
                 Assert.Equal("descend", sort.GetProperty("sort").GetString());
-                var rows = viewModel.DataSource.GetData(0, 10).ToList();
+                var rows = viewModel.Table.TableViewModel.DataSource.GetData(0, 10).ToList();
                 Assert.Equal(new[] { "881001", "881002" }, rows.Select(r => r.GetCellValue("Code")));
                 Assert.Equal("Banks", rows[0].GetCellValue("Name"));
                 Assert.Equal(1.25, rows[0].GetCellValue("ChangePercent"));
                 Assert.Equal("--", rows[1].GetCellValue("ChangePercent"));
                 Assert.Equal("881002", viewModel.Table.GetSecurity(1, 0).Code);
 
-                viewModel.DataSource.SetSort("ChangePercent", Privotec.Table.Core.Table.Sorting.SortDirection.Ascending);
-                Assert.Equal("881001", viewModel.DataSource.GetData(0, 1).Single().GetCellValue("Code"));
+                viewModel.Table.TableViewModel.DataSource.SetSort("ChangePercent", Privotec.Table.Core.Table.Sorting.SortDirection.Ascending);
+                Assert.Equal("881001", viewModel.Table.TableViewModel.DataSource.GetData(0, 1).Single().GetCellValue("Code"));
             });
         }
 
@@ -172,7 +171,6 @@ namespace Privotec.Tests
                 await service.RequestRotationDataAsync("industry_level_2", field, 10, -10);
 
                 Assert.All(host.HttpRequests, r => Assert.Contains("/hotspot/v1/hot_block_list?type=industry_level_2&field=zf&block_num=", Uri(r)));
-                Assert.Equal(new[] { new DateTime(2024, 1, 5), new DateTime(2024, 1, 4) }, service.Dates);
                 Assert.Equal(new[] { "881001", "881002" }, service.Rankings[0].Select(s => s.Code));
                 Assert.Equal("881009", service.Rankings[1][0].Code);
                 Assert.Null(service.Rankings[1][1]);

@@ -52,11 +52,6 @@ namespace PrefabComponent.Business
             }
         }
 
-        public override string SaveConfig()
-        {
-            return JsonHelper.SerializeObjectByModel(_setting);
-        }
-
         /// <summary>
         /// Requests both tables with the menu entries the setting names (the first entry where a
         /// name is unknown).

@@ -41,8 +41,6 @@ namespace PrefabComponent.Business
 
         public FlexiTableViewModel Table { get; } = new FlexiTableViewModel { AutoSelectFirstRow = true };
 
-        public BonusRankingDataSource DataSource => _source;
-
         /// <summary>
         /// Sorts the industry blocks by dividend yield, then reads every column's field; the rows
         /// are replaced as a whole. No accessor or no block leaves the rows as they were.

@@ -48,11 +48,6 @@ namespace PrefabComponent.Business
             }
         }
 
-        public override string SaveConfig()
-        {
-            return JsonHelper.SerializeObjectByModel(_setting);
-        }
-
         /// <summary>
         /// Asks for the Shanghai/Shenzhen ("HS") statistics of the trade date (today when none is
         /// known); an answer without data leaves the shown values as they were.

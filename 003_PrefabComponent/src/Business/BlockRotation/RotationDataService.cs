@@ -22,11 +22,6 @@ namespace PrefabComponent.Business.BlockRotation
         private SortFieldMenuViewModel _sortField;
 
         /// <summary>
-        /// The trade dates of the columns, in the order of the answer.
-        /// </summary>
-        public List<DateTime> Dates => _days.Select(d => d.Date).ToList();
-
-        /// <summary>
         /// Asks for the top ranks and, when bottomCount is not zero, the bottom ranks of each day;
         /// the columns are replaced once both answers are in.
         /// </summary>

@@ -25,7 +25,6 @@ namespace RiseFallStatistics.ViewModels
 
         private const string HongKongUrl = "http://quotes.example/fuyao/pc_privotec_ztjj/rise_fall/v1/hk_distribution";
 
-        private readonly IPluginSetting _pluginSetting;
         private IReadOnlyList<RiseFallStatisticsBarModel> _bars = new List<RiseFallStatisticsBarModel>();
         private int _limitUp;
         private int _limitDown;
@@ -34,7 +33,6 @@ namespace RiseFallStatistics.ViewModels
         public RiseFallStatisticsViewModel(IPluginSetting pluginSetting, IFrameMenuCreator frameMenuCreator, IPluginMessageCenter pluginMessageCenter)
             : base(pluginSetting, frameMenuCreator, pluginMessageCenter)
         {
-            _pluginSetting = pluginSetting;
         }
 
         public RiseFallSettingModel Setting { get; private set; } = new RiseFallSettingModel();
@@ -66,16 +64,6 @@ namespace RiseFallStatistics.ViewModels
         public override void LoadConfig(string config)
         {
             Setting = string.IsNullOrEmpty(config) ? new RiseFallSettingModel() : JsonSerializer.Deserialize<RiseFallSettingModel>(config) ?? new RiseFallSettingModel();
-        }
-
-        public override string SaveConfig()
-        {
-            var config = JsonSerializer.Serialize(Setting);
-            if (_pluginSetting != null)
-            {
-                _pluginSetting.PluginSetting = config;
-            }
-            return config;
         }
 
         public void ShowHongKong(HkRiseFallData data)
