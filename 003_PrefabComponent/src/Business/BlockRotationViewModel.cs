@@ -42,8 +42,6 @@ namespace PrefabComponent.Business
 
         public ComparisonTableViewModel RankFrequencyTable { get; } = new ComparisonTableViewModel();
 
-        public BlockRotationSettingViewModel Setting => _setting;
-
         public override void LoadConfig(string config)
         {
             if (!string.IsNullOrEmpty(config))

@@ -33,11 +33,6 @@ namespace PrefabComponent.Business
         {
         }
 
-        /// <summary>
-        /// The board type's key (e.g. "LimitUpData.FirstBoard").
-        /// </summary>
-        public string LimitUpType => _setting.LimitUpType;
-
         public string LimitUpTypeText => Languages.GetCurrentLanguageText(_setting.LimitUpType);
 
         public override void LoadConfig(string config)

@@ -157,7 +157,7 @@ namespace Privotec.Table.Core.ViewModels
         public CellData GetCellData(RowData row, ColumnViewModel column)
         {
             var value = column.ColumnId == RowNumberColumnId ? row.Index + 1 : row.GetCellValue(column.ColumnId);
-            var cell = new CellData { ColumnId = column.ColumnId, Value = value, Text = FormatValue(value) };
+            var cell = new CellData { Value = value, Text = FormatValue(value) };
             foreach (var rule in column.Rules)
             {
                 rule.Apply(cell, row);

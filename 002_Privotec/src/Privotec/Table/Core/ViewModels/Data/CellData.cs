@@ -5,8 +5,6 @@ namespace Privotec.Table.Core.ViewModels.Data
     /// </summary>
     public class CellData
     {
-        public string ColumnId { get; set; }
-
         public object Value { get; set; }
 
         public string Text { get; set; }
