@@ -42,19 +42,12 @@ namespace PrefabComponent.Business
 
         public ComparisonTableViewModel RankFrequencyTable { get; } = new ComparisonTableViewModel();
 
-        public BlockRotationSettingViewModel Setting => _setting;
-
         public override void LoadConfig(string config)
         {
             if (!string.IsNullOrEmpty(config))
             {
                 _setting = JsonHelper.DeserializeObjectByString<BlockRotationSettingViewModel>(config) ?? new BlockRotationSettingViewModel();
             }
-        }
-
-        public override string SaveConfig()
-        {
-            return JsonHelper.SerializeObjectByModel(_setting);
         }
 
         /// <summary>
