@@ -9,7 +9,7 @@ namespace Privotec.Core.Protocols
     public static class Logger
     {
         /// <summary>
-        /// Highest level written (0 Trace ... 4 Profiling of Privotec.Core.Interfaces.LogLevel).
+        /// Highest level written (0 Trace ... 4 Profiling of LogLevel).
         /// </summary>
         public static int DebugLogLevel { get; set; } = (int)LogLevel.Error;
 
