@@ -7,13 +7,10 @@ namespace Privotec.Table.Core.Rendering.Engine.Cell
     /// </summary>
     public class IconTextComboMetaData : CellMetaData
     {
-        /// <param name="isHorizontal">Segments follow each other left to right.</param>
+        /// <param name="isHorizontal">Segments follow each other in a line; every caller passes true.</param>
         public IconTextComboMetaData(bool isHorizontal) : base(CellRenderers.IconTextCombo)
         {
-            IsHorizontal = isHorizontal;
         }
-
-        public bool IsHorizontal { get; }
 
         public List<ICellMetaData> CellMetaDatas { get; } = new List<ICellMetaData>();
     }

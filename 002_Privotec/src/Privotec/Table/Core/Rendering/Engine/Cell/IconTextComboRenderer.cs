@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
+using Privotec.Table.Core.Rendering.Cell;
 
 namespace Privotec.Table.Core.Rendering.Engine.Cell
 {
     /// <summary>
-    /// Draws the segments of an IconTextComboMetaData one after the other: in a line (from the
-    /// left, or from the right when the combo is right-aligned) or stacked.
+    /// Draws the segments of an IconTextComboMetaData one after the other in a line, from the
+    /// left, or from the right when the combo is right-aligned.
     /// </summary>
     public class IconTextComboRenderer : ICellRenderer
     {
@@ -37,16 +38,7 @@ namespace Privotec.Table.Core.Rendering.Engine.Cell
             }
             var texts = result.Segments.Select(s => s.Result as TextRenderResult).ToList();
             var widths = texts.Select(t => t == null ? 0 : t.FormattedText.Width + 2 * t.Margin).ToList();
-            var margin = result.Meta.Attributes.TryGetValue(Privotec.Table.Core.Rendering.Cell.CellProperties.Margin, out var m) && m is double or int ? System.Convert.ToDouble(m) : 0;
-            if (!result.Meta.IsHorizontal)
-            {
-                var height = bounds.Height / System.Math.Max(1, result.Segments.Count);
-                for (var i = 0; i < result.Segments.Count; i++)
-                {
-                    result.Segments[i].Renderer?.Render(dc, result.Segments[i].Result, new Rect(bounds.X + margin, bounds.Y + i * height, System.Math.Max(0, bounds.Width - 2 * margin), height));
-                }
-                return;
-            }
+            var margin = result.Meta.GetAttribute<double>(CellProperties.Margin);
             var x = result.Meta.HorizontalAlignment == HorizontalAlignment.Right ? bounds.Right - margin - widths.Sum() : bounds.X + margin;
             for (var i = 0; i < result.Segments.Count; i++)
             {
