@@ -1,7 +1,7 @@
 namespace Privotec.UI
 {
     /// <summary>
-    /// A grid that can redraw all of its data, one row or one cell.
+    /// A grid that can redraw all of its data.
     /// </summary>
     public interface IGridInterfaceRefresh
     {

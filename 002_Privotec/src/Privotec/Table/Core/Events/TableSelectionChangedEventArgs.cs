@@ -3,8 +3,7 @@ using System;
 namespace Privotec.Table.Core.Events
 {
     /// <summary>
-    /// Raised when the selection changes; TriggerRow is the row that was selected, null when the
-    /// selection was cleared.
+    /// Raised when a row is selected; TriggerRow is that row.
     /// </summary>
     public class TableSelectionChangedEventArgs : EventArgs
     {
