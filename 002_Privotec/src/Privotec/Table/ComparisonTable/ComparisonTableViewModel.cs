@@ -31,18 +31,8 @@ namespace Privotec.Table.ComparisonTable
 
         public void SetRequestService(IComparisonTableRequestService service)
         {
-            if (RequestService != null)
-            {
-                RequestService.OnDataUpdated -= OnDataUpdated;
-                RequestService.UnSubscribe();
-            }
             RequestService = service;
-            _cells.Clear();
-            if (service != null)
-            {
-                service.OnDataUpdated += OnDataUpdated;
-            }
-            CellsChanged?.Invoke();
+            service.OnDataUpdated += OnDataUpdated;
         }
 
         public void Start()
