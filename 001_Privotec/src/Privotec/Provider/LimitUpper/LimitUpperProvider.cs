@@ -10,8 +10,7 @@ namespace Privotec.Provider.LimitUpper
 {
     /// <summary>
     /// Queries the limit-up/limit-down statistics of a trade date from the limit-strength service
-    /// (AigcLimitStrengthConstants.ApiPath); failures are reported through ErrorCode and ErrorMsg,
-    /// never thrown.
+    /// (AigcLimitStrengthConstants.ApiPath); failures are reported through ErrorMsg, never thrown.
     /// </summary>
     internal class LimitUpperProvider : IQueryLimitUpperProvider
     {
@@ -37,23 +36,19 @@ namespace Privotec.Provider.LimitUpper
                 var info = string.IsNullOrEmpty(response) ? null : _dataAccessor.ToolsProviders.JsonProvider.Deserialize<LimitUpperInfo>(response);
                 if (info == null)
                 {
-                    result.ErrorCode = BussinessResponseCode.DataException;
                     result.ErrorMsg = "QueryLimitUpper: no data return";
                 }
                 else if (info.StatusCode != 0)
                 {
-                    result.ErrorCode = BussinessResponseCode.DataException;
                     result.ErrorMsg = info.StatusMsg;
                 }
                 else
                 {
-                    result.ErrorCode = BussinessResponseCode.Ok;
                     result.Data = info.Data;
                 }
             }
             catch (Exception e)
             {
-                result.ErrorCode = BussinessResponseCode.DataException;
                 result.ErrorMsg = "UnknowException：" + e.Message;
             }
             return result;

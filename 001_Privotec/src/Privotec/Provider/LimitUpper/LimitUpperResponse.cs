@@ -7,8 +7,6 @@ namespace Privotec.Provider.LimitUpper
     /// </summary>
     internal class LimitUpperResponse : IQueryLimitUpperResponse
     {
-        public BussinessResponseCode ErrorCode { get; set; }
-
         public string ErrorMsg { get; set; } = string.Empty;
 
         public ILimitUpAndLimitDownStatistics Data { get; set; }
