@@ -80,10 +80,6 @@ namespace Privotec.Core
         public static Market ParseFromOldID(int oldId)
         {
             Markets.EnsureRegistered();
-            if (_byOldId.TryGetValue(oldId, out var market))
-            {
-                return market;
-            }
             return _byOldId.GetOrAdd(oldId, id => _byName.GetOrAdd(id.ToString(), n => new Market(n, id)));
         }
 

@@ -38,7 +38,7 @@ namespace Privotec.Core.Extension
                     return string.Empty;
                 case JsonElement { ValueKind: JsonValueKind.String } element:
                     return element.GetString();
-                case JsonElement { ValueKind: JsonValueKind.Null } element:
+                case JsonElement { ValueKind: JsonValueKind.Null }:
                     return string.Empty;
                 case IFormattable formattable:
                     return formattable.ToString(null, CultureInfo.InvariantCulture);
