@@ -19,7 +19,6 @@ namespace Zlib
         private readonly FeedStream _feed = new FeedStream();
         private readonly ZLibStream _inflater;
         private readonly byte[] _chunk = new byte[81920];
-        private bool _disposed;
 
         public ZOutputStream(Stream target)
         {
@@ -34,15 +33,6 @@ namespace Zlib
         /// </summary>
         public void Write(byte[] buffer, int offset, int count)
         {
-            ObjectDisposedException.ThrowIf(_disposed, this);
-            ArgumentNullException.ThrowIfNull(buffer);
-            ArgumentOutOfRangeException.ThrowIfNegative(offset);
-            ArgumentOutOfRangeException.ThrowIfNegative(count);
-            if (offset + count > buffer.Length)
-            {
-                throw new ArgumentException("offset and count exceed the buffer");
-            }
-
             _feed.Add(buffer, offset, count);
             try
             {
@@ -60,11 +50,6 @@ namespace Zlib
 
         public void Dispose()
         {
-            if (_disposed)
-            {
-                return;
-            }
-            _disposed = true;
             _inflater.Dispose();
         }
 
