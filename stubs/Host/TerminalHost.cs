@@ -34,23 +34,22 @@ namespace Stubs.Host
         private readonly HashSet<string> _selfStocks = new HashSet<string>();
         private readonly Timer _pushTimer;
         private readonly HttpClient _http = new HttpClient();
+        private readonly string _httpBase;
 
         /// <param name="quotesFile">The data file: quotes (market, code, name, values by data id),
         /// hold stocks and custom blocks.</param>
         /// <param name="httpBase">Where HTTP messages go instead of their own scheme and host (for
         /// example http://127.0.0.1:5000); null sends them to their own URI.</param>
-        public TerminalHost(string quotesFile, Action<long, IntPtr, int> requestReply, Action<int, IntPtr, int> pushReply, Action<int, IntPtr, int> httpReply, string httpBase = null, int pushPeriodMs = 3000)
+        public TerminalHost(string quotesFile, Action<long, IntPtr, int> requestReply, Action<int, IntPtr, int> pushReply, Action<int, IntPtr, int> httpReply, string httpBase)
         {
             _data = JsonNode.Parse(File.ReadAllText(quotesFile)).AsObject();
             _quotes = _data["quotes"].AsArray().Select(q => q.AsObject()).ToList();
             _requestReply = requestReply;
             _pushReply = pushReply;
             _httpReply = httpReply;
-            HttpBase = httpBase;
-            _pushTimer = new Timer(_ => PushAll(), null, pushPeriodMs, pushPeriodMs);
+            _httpBase = httpBase;
+            _pushTimer = new Timer(_ => PushAll(), null, 3000, 3000);
         }
-
-        public string HttpBase { get; }
 
         public void OnRequest(long id, IntPtr message)
         {
@@ -90,9 +89,9 @@ namespace Stubs.Host
                 try
                 {
                     var uri = new Uri((string)request["uri"]);
-                    if (HttpBase != null)
+                    if (_httpBase != null)
                     {
-                        uri = new Uri(new Uri(HttpBase), uri.PathAndQuery);
+                        uri = new Uri(new Uri(_httpBase), uri.PathAndQuery);
                     }
                     var post = (string)request["method"] == "POST";
                     using var http = new HttpRequestMessage(post ? HttpMethod.Post : HttpMethod.Get, uri);
