@@ -5,7 +5,7 @@ using PrefabComponent.UI;
 namespace PrefabComponent.ViewModel;
 
 /// <summary>
-/// 双列数据卡片视图模型: a titled card with two key/value columns side by side.
+/// A titled card with two key/value columns side by side.
 /// </summary>
 public partial class TwoColumnCardViewModel : BaseViewModel
 {
@@ -15,8 +15,6 @@ public partial class TwoColumnCardViewModel : BaseViewModel
     /// Brush key of the title background.
     /// </summary>
     [ObservableProperty] private string titleBackgroundKey;
-
-    [ObservableProperty] private TextBlockOutputScheme titleScheme = TextBlockOutputScheme.Default;
 
     [ObservableProperty] private KeyValueViewModel first = new KeyValueViewModel();
 
@@ -33,14 +31,14 @@ public partial class TwoColumnCardViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Sets the title background key and scheme, the value scheme of both columns, the key scheme
-    /// of each column and whether each column shows its value above its key.
+    /// Sets the title background key, the value scheme of both columns, the key scheme of each
+    /// column and whether each column shows its value above its key; the card's title keeps its
+    /// own style, whatever titleScheme is.
     /// </summary>
     public void SetDisplayScheme(string titleBackgroundKey, TextBlockOutputScheme titleScheme, TextBlockOutputScheme valueScheme,
         TextBlockOutputScheme key1Scheme, TextBlockOutputScheme key2Scheme, bool reverse1, bool reverse2)
     {
         TitleBackgroundKey = titleBackgroundKey;
-        TitleScheme = titleScheme;
         First.SetDisplayScheme(key1Scheme, valueScheme, reverse1);
         Second.SetDisplayScheme(key2Scheme, valueScheme, reverse2);
     }
