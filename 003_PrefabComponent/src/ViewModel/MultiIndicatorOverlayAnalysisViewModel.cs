@@ -85,7 +85,7 @@ namespace PrefabComponent.ViewModel
             {
                 Selection.SelectedIndicators.Add(new IndicatorConfigItem { SeriesName = e.SeriesName, FieldName = e.FieldName });
             }
-            Selection.LastUpdated = System.DateTime.Now;
+            Selection.LastUpdated = DateTime.Now;
             SaveConfig();
             Redraw();
         }

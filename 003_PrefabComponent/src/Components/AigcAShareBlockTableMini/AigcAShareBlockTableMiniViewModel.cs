@@ -83,7 +83,7 @@ namespace PrefabComponent.Components.AigcAShareBlockTableMini
             {
                 return false;
             }
-            var securities = sort.securities?.ToList() ?? new List<Security>();
+            var securities = sort.securities.ToList();
             var rows = securities.Select(s => new AShareBlockStockRow { Security = s, Name = s.Code }).ToList();
             if (securities.Count > 0)
             {
