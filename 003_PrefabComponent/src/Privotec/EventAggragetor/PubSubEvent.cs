@@ -53,14 +53,13 @@ namespace Privotec.EventAggragetor
                 Action = action,
                 ThreadOption = threadOption,
                 Filter = filter,
-                Context = SynchronizationContext.Current,
-                Token = new SubscriptionToken()
+                Context = SynchronizationContext.Current
             };
             lock (_subscriptions)
             {
                 _subscriptions.Add(subscription);
             }
-            return subscription.Token;
+            return new SubscriptionToken();
         }
 
         /// <summary>
@@ -117,7 +116,6 @@ namespace Privotec.EventAggragetor
             public ThreadOption ThreadOption;
             public Predicate<TPayload> Filter;
             public SynchronizationContext Context;
-            public SubscriptionToken Token;
         }
     }
 }
