@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Privotec.Core;
-using Privotec.Context;
 
 namespace Privotec.Context.DisplayScheme
 {

@@ -1,5 +1,4 @@
 using System.Text.Json;
-using Privotec.Context;
 
 namespace Privotec.Context.Tools
 {

@@ -1,5 +1,3 @@
-using Privotec.Context;
-
 namespace Privotec.Context.Tools
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Xml;
-using Privotec.Context;
 
 namespace Privotec.Context.Tools
 {
