@@ -5,15 +5,13 @@ using Privotec.Core;
 namespace Privotec.Context
 {
     /// <summary>
-    /// A group whose securities come from the given function each time they are read.
+    /// A group of the securities the given function returns; IReadOnlySecurityGroup offers no
+    /// member to read them by, so the group keeps nothing.
     /// </summary>
     public class UserDefinedSecurityGroup : IReadOnlySecurityGroup
     {
-        private readonly Func<List<Security>> _getSecurities;
-
         public UserDefinedSecurityGroup(Func<List<Security>> getSecurities)
         {
-            _getSecurities = getSecurities;
         }
     }
 }

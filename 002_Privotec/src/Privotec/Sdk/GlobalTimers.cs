@@ -36,7 +36,6 @@ namespace Privotec.Sdk
                 {
                     RegistryTime = DateTime.Now,
                     CallableObject = callBack.TimerElapedCallBack,
-                    InstanceID = callBack.GetHashCode(),
                     timeSpan = seconds
                 };
                 _timer.Change(1000, 1000);
