@@ -11,8 +11,8 @@ using System.Windows;
 namespace UIPrefabApp.Widget
 {
     /// <summary>
-    /// Hosts the stock-detail panel, which is filled only from "selectblocktypeinfo" messages sent
-    /// by the sector-stock widget.
+    /// Hosts the stock-detail panel, which is filled from the host's stock change and from
+    /// "selectblocktypeinfo" messages sent by the sector-stock widget.
     /// </summary>
     internal class StockDetailController : WidgetController
     {
