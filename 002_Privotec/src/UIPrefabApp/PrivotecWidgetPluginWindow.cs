@@ -67,12 +67,12 @@ namespace UIPrefabApp
         protected override void OnSourceInitialized(EventArgs e)
         {
             base.OnSourceInitialized(e);
-            if (_widgetType == PrivotecWidgetBusinessType.IndexTree && Content == null)
+            if (_widgetType == PrivotecWidgetBusinessType.IndexTree)
             {
                 Content = IndexTreeWidget.Create();
                 _viewModel = (Content as FrameworkElement)?.DataContext as BaseViewModel;
             }
-            else if (_widgetType.HasValue && _controller == null)
+            else if (_widgetType.HasValue)
             {
                 var type = typeof(WidgetController).Assembly.GetType(typeof(WidgetController).Namespace + "." + _widgetType.Value + "Controller");
                 if (type == null)
