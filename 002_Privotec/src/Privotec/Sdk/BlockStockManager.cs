@@ -10,7 +10,8 @@ namespace Privotec.Sdk
 {
     /// <summary>
     /// The user blocks and their securities. The block list and each block's securities are read
-    /// from the host on first use; changes go to the host and into the local lists.
+    /// from the host on first use; securities added to or removed from a block go to the host,
+    /// every change into the local lists.
     /// </summary>
     public class BlockStockManager
     {
