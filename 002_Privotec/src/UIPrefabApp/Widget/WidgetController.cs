@@ -14,12 +14,9 @@ namespace UIPrefabApp.Widget
         protected WidgetController(IntPtr handler, string instanceId)
         {
             Handler = handler;
-            InstanceId = instanceId;
         }
 
         public IntPtr Handler { get; }
-
-        public string InstanceId { get; }
 
         /// <summary>
         /// Builds the view for the window's content.
