@@ -19,7 +19,6 @@ namespace Privotec.Sdk
 
         private readonly object _sync = new object();
         private BlockStockList _blocks;
-        private readonly BlockStockList _strategyBlocks = new BlockStockList();
         private readonly Dictionary<int, List<Security>> _securities = new Dictionary<int, List<Security>>();
 
         private BlockStockList Blocks
@@ -36,16 +35,16 @@ namespace Privotec.Sdk
         public List<BlockStockSubItem> GetBlockList() => Blocks.GetList();
 
         /// <summary>
-        /// Strategy blocks; the host sends none, so the list stays empty.
+        /// Strategy blocks; the host sends none, so the list is empty.
         /// </summary>
-        public List<BlockStockSubItem> GetStragyBlockList() => _strategyBlocks.GetList();
+        public List<BlockStockSubItem> GetStragyBlockList() => new List<BlockStockSubItem>();
 
         /// <summary>
         /// The first free id of the user-block range, or no block (default) when all are used.
         /// </summary>
         public Block GetNewBlock(int type)
         {
-            var used = GetBlockList().Select(b => b.id).Concat(GetStragyBlockList().Select(b => b.id)).ToHashSet();
+            var used = GetBlockList().Select(b => b.id).ToHashSet();
             for (var id = SelfAndStrategyBlockId.PartTwoStartId; id <= SelfAndStrategyBlockId.PartTwoEndId; id++)
             {
                 if (!used.Contains(id))

@@ -15,7 +15,7 @@ namespace Privotec.Sdk
 
         public int id { get; }
 
-        public string name { get; set; }
+        public string name { get; }
 
         public int CompareTo(BlockStockSubItem other)
         {
