@@ -1,6 +1,4 @@
-using OxyPlot;
 using OxyPlot.Axes;
-using Privotec.UI;
 
 namespace PrefabComponent.Prefab.Component
 {
@@ -12,16 +10,7 @@ namespace PrefabComponent.Prefab.Component
     {
         public PrivotecPolylineChartViewModel()
         {
-            XAxis = new TXAxis
-            {
-                Key = "x",
-                Position = AxisPosition.Bottom,
-                TickStyle = TickStyle.None,
-                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
-                MajorGridlineColor = Theme.Brushes[BrushKeys.L1].ToOxyColor(),
-                Font = PrivotecBarChartInfo.DefaultFont,
-                FontSize = PrivotecBarChartInfo.DefaultFontSize
-            };
+            XAxis = CreateXAxis<TXAxis>();
             YAxis = CreateValueAxis();
             PlotModel.Axes.Add(XAxis);
             PlotModel.Axes.Add(YAxis);

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Linq;
-using OxyPlot;
 using OxyPlot.Axes;
 using PrefabComponent.Interface;
-using Privotec.UI;
 
 namespace PrefabComponent.Prefab.Component
 {
@@ -15,15 +13,7 @@ namespace PrefabComponent.Prefab.Component
     {
         public PrivotecSimpleBarChartViewModel()
         {
-            XAxis = new CategoryAxis
-            {
-                Key = "x",
-                Position = AxisPosition.Bottom,
-                TickStyle = TickStyle.None,
-                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
-                Font = PrivotecBarChartInfo.DefaultFont,
-                FontSize = PrivotecBarChartInfo.DefaultFontSize
-            };
+            XAxis = CreateXAxis<CategoryAxis>();
             YAxis = CreateValueAxis();
             PlotModel.Axes.Add(XAxis);
             PlotModel.Axes.Add(YAxis);

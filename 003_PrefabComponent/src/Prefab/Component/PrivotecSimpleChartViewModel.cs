@@ -35,6 +35,23 @@ namespace PrefabComponent.Prefab.Component
             };
         }
 
+        /// <summary>
+        /// The x axis ("x", bottom) of the bar and line charts.
+        /// </summary>
+        protected static TAxis CreateXAxis<TAxis>() where TAxis : Axis, new()
+        {
+            return new TAxis
+            {
+                Key = "x",
+                Position = AxisPosition.Bottom,
+                TickStyle = TickStyle.None,
+                TextColor = Theme.Brushes[BrushKeys.C2].ToOxyColor(),
+                MajorGridlineColor = Theme.Brushes[BrushKeys.L1].ToOxyColor(),
+                Font = PrivotecBarChartInfo.DefaultFont,
+                FontSize = PrivotecBarChartInfo.DefaultFontSize
+            };
+        }
+
         public PrivotecSimpleChartViewModel()
         {
             SeriesCollection = new SeriesCollection(PlotModel);
