@@ -90,10 +90,8 @@ namespace PrefabComponent.ComplexPrefab.FlexiTable
 
         private (int Row, int Column) HitTest(Point point)
         {
-            var layout = Layout();
-            var frozen = ViewModel?.FrozenColumnCount ?? 0;
-            var frozenRight = layout.Take(frozen).Sum(c => c.Width);
-            var column = layout.FindIndex(c => point.X >= c.X && point.X < c.X + c.Width && (layout.IndexOf(c) < frozen || point.X >= frozenRight));
+            // Frozen columns lead the layout, so where they cover scrolled columns they are found first.
+            var column = Layout().FindIndex(c => point.X >= c.X && point.X < c.X + c.Width);
             var row = point.Y < HeaderHeight ? -1 : _table.FirstVisibleRowIndex + (int)((point.Y - HeaderHeight) / RowHeight);
             return (row, column);
         }
@@ -215,8 +213,7 @@ namespace PrefabComponent.ComplexPrefab.FlexiTable
             var rows = _table.GetVisibleRows();
             var selected = _table.SelectedRows;
             // Scrolled columns first, frozen columns over them.
-            var order = layout.Select((c, i) => (c, i)).OrderBy(p => p.i < frozen ? 1 : 0).ToList();
-            foreach (var (c, i) in order)
+            foreach (var c in layout.Skip(frozen).Concat(layout.Take(frozen)))
             {
                 DrawHeader(dc, c.Column, new Rect(c.X, 0, c.Width, HeaderHeight));
                 for (var r = 0; r < rows.Count; r++)
