@@ -207,7 +207,6 @@ namespace PrefabComponent.UI
             SetBinding(FeatureIconKeyProperty, "FeatureIconKey", vm, BindingMode.Default);
             SetBinding(FeatureIconWidthProperty, "FeatureIconWidth", vm, BindingMode.Default);
             SetBinding(FeatureIconHeighProperty, "FeatureIconHeigh", vm, BindingMode.Default);
-            // Binds the view-model member DisplayLines (the same name as the property here).
             SetBinding(DisplayLinesProperty, "DisplayLines", vm, BindingMode.Default);
         }
 

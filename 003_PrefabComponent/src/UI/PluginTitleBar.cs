@@ -41,7 +41,7 @@ namespace PrefabComponent.UI
         }
 
         /// <summary>
-        /// Adds an element after the left-hand group, before the title.
+        /// Adds an element at the end of the left-hand group, before the title.
         /// </summary>
         public void AddHeadElements(UIElement element)
         {
