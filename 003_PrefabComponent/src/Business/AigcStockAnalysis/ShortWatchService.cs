@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Privotec.Core;
+using Privotec.Util;
 using static PrefabComponent.Util.PrivotecContextHelper;
 
 namespace PrefabComponent.Business.AigcStockAnalysis
@@ -22,14 +23,7 @@ namespace PrefabComponent.Business.AigcStockAnalysis
         {
             string url = $"{URL}?market={security.Market.OldIdOrNewMarket}&code={security.Code}";
             string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
-            try
-            {
-                return PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>().DeserializeObjectByString<ShortWatchResponse>(responseString, null);
-            }
-            catch (System.Text.Json.JsonException)
-            {
-                return null;
-            }
+            return JsonHelper.DeserializeObject(responseString, out ShortWatchResponse reply) ? reply : null;
         }
     }
 }
