@@ -36,8 +36,7 @@ namespace PrefabComponent
         public override void LoadConfig(string config)
         {
             // Unparseable settings or an indicator the cloud does not offer fall back to defaults.
-            if (!JsonHelper.DeserializeObject(config, out AigcBlockCloudSettingViewModel settingViewModel)
-                || settingViewModel == null)
+            if (!JsonHelper.DeserializeObject(config, out AigcBlockCloudSettingViewModel settingViewModel))
             {
                 settingViewModel = new AigcBlockCloudSettingViewModel();
             }

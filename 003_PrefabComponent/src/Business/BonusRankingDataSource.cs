@@ -56,7 +56,7 @@ namespace PrefabComponent.Business
         /// Replaces the rows and shows them in the current sort; without reset the table keeps its
         /// scroll and selected row.
         /// </summary>
-        public void SetRows(IEnumerable<RowData> rows, bool reset = true)
+        public void SetRows(IEnumerable<RowData> rows, bool reset)
         {
             lock (_lock)
             {

@@ -109,7 +109,7 @@ namespace PrefabComponent.Business
                 Children = { _Path, Text }
             };
         }
-        internal static Label CreateQuickLabel(object content, double height, Thickness th, HorizontalAlignment hor_type = HorizontalAlignment.Left, VerticalAlignment ver_type = VerticalAlignment.Center)
+        internal static Label CreateQuickLabel(object content, double height, Thickness th, HorizontalAlignment hor_type, VerticalAlignment ver_type)
         {
             var l = new Label
             {
@@ -128,7 +128,7 @@ namespace PrefabComponent.Business
             return l;
         }
 
-        private static void CreateLabel(ref Label label, double height, Thickness th, HorizontalAlignment hor_type = HorizontalAlignment.Left, VerticalAlignment ver_type = VerticalAlignment.Center)
+        private static void CreateLabel(ref Label label, double height, Thickness th, HorizontalAlignment hor_type, VerticalAlignment ver_type)
         {
             // A height of zero or less leaves the label sized by its content.
             if (height > 0)

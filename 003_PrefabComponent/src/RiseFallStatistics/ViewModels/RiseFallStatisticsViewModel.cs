@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using PrefabComponent.Base;
 using PrefabComponent.Plugin.Interface;
 using Privotec.Context;
+using Privotec.Util;
 using RiseFallStatistics.Models;
 
 namespace RiseFallStatistics.ViewModels
@@ -63,7 +63,7 @@ namespace RiseFallStatistics.ViewModels
 
         public override void LoadConfig(string config)
         {
-            Setting = string.IsNullOrEmpty(config) ? new RiseFallSettingModel() : JsonSerializer.Deserialize<RiseFallSettingModel>(config) ?? new RiseFallSettingModel();
+            Setting = JsonHelper.DeserializeObjectByString<RiseFallSettingModel>(config) ?? new RiseFallSettingModel();
         }
 
         public void ShowHongKong(HkRiseFallData data)
@@ -108,11 +108,11 @@ namespace RiseFallStatistics.ViewModels
             }
             if (hongKong)
             {
-                ShowHongKong(Privotec.Util.JsonHelper.DeserializeObject(text, out HkRiseFallResponse reply) && reply.status_code == 0 ? reply.data : null);
+                ShowHongKong(JsonHelper.DeserializeObject(text, out HkRiseFallResponse reply) && reply.status_code == 0 ? reply.data : null);
             }
             else
             {
-                ShowAShares(Privotec.Util.JsonHelper.DeserializeObject(text, out DistributionApiResponse reply) && reply.StatusCode == 0 ? reply.Result : null);
+                ShowAShares(JsonHelper.DeserializeObject(text, out DistributionApiResponse reply) && reply.StatusCode == 0 ? reply.Result : null);
             }
         }
 
