@@ -14,8 +14,8 @@ namespace PrefabComponent.Business
 {
     /// <summary>
     /// Heat map of the members of a block (by default the config's A-share or Hong Kong blocks,
-    /// IndexTreeConfigModel): one tile per member, coloured by its rise percentage and sized by its
-    /// size, refreshed every 60 s by the global timer. The view is UI/HeatMap.
+    /// IndexTreeConfigModel): one tile per member, coloured by its rise percentage and sized by
+    /// the size of that move, refreshed every 60 s by the global timer. The view is UI/HeatMap.
     /// </summary>
     public class IndexTreeViewModel : TreeMapViewModel, ITimerCallBackSettable
     {

@@ -14,9 +14,9 @@ using static Privotec.UI.Theme;
 namespace PrefabComponent.Business
 {
     /// <summary>
-    /// Limit-up data of the chosen board type (LimitUpDataSettingViewModel): the limit-up count,
-    /// seal rate and opened count, today against yesterday, from QueryLimitUpperInfoAsync,
-    /// refreshed every 60 s by the global timer.
+    /// Limit-up data under the heading of the chosen board type (LimitUpDataSettingViewModel): the
+    /// limit-up count, seal rate and opened count, today against yesterday, from
+    /// QueryLimitUpperInfoAsync, refreshed every 60 s by the global timer.
     /// </summary>
     public partial class LimitUpDataViewModel : BaseViewModel, ITimerCallBackSettable
     {
