@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Text;
 using Privotec.Context;
 using Privotec.Context.DisplayScheme;
@@ -20,26 +19,11 @@ namespace Privotec.Tests
     /// </summary>
     public class StartTests
     {
-        private static void WithUtf8(string text, Action<IntPtr, int> use)
-        {
-            var bytes = Encoding.UTF8.GetBytes(text);
-            var ptr = Marshal.AllocHGlobal(bytes.Length);
-            try
-            {
-                Marshal.Copy(bytes, 0, ptr, bytes.Length);
-                use(ptr, bytes.Length);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(ptr);
-            }
-        }
-
         [Fact]
         public void HostSettersReachTheContextAndTheServerClock()
         {
-            WithUtf8("session=1", AppMain.SetHostAppCookie);
-            WithUtf8("9.1.0", AppMain.SetHostAppVersion);
+            TestHost.Deliver("session=1", AppMain.SetHostAppCookie);
+            TestHost.Deliver("9.1.0", AppMain.SetHostAppVersion);
             AppMain.SetServerTime(1_700_000_000);
 
             Assert.Equal("session=1", AppMain.PrivotecContext.DataAccessor.ContextProvider.Cookie);
@@ -75,7 +59,7 @@ namespace Privotec.Tests
             manager.SecurityListChanged += () => announced++;
 
             var held = manager.GetSecurities();
-            WithUtf8("{\"data\":\"{\\\"method\\\":\\\"HoldStockChaneged\\\"}\"}", WidgetManager.RecvSyncGlobalEvent);
+            TestHost.Deliver("{\"data\":\"{\\\"method\\\":\\\"HoldStockChaneged\\\"}\"}", WidgetManager.RecvSyncGlobalEvent);
 
             Assert.Equal(new[] { Security.FromString("USZA300033"), Security.FromString("USHA600000") }, held);
             Assert.Equal(1, announced);

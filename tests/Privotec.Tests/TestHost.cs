@@ -77,7 +77,10 @@ namespace Privotec.Tests
             }
         }
 
-        private static void Deliver(string json, Action<IntPtr, int> deliver)
+        /// <summary>
+        /// Hands the text to deliver as UTF-8 bytes in unmanaged memory, as the host passes its data.
+        /// </summary>
+        public static void Deliver(string json, Action<IntPtr, int> deliver)
         {
             var bytes = Encoding.UTF8.GetBytes(json);
             var ptr = Marshal.AllocHGlobal(bytes.Length);

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Text;
 using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
 using UIPrefabApp.Widget;
@@ -68,17 +66,7 @@ namespace Privotec.Tests
         [Fact]
         public void StockChangeReadsMarketAndCodeFromTheHostsJson()
         {
-            var bytes = Encoding.UTF8.GetBytes("{\"market\":\"USZA\",\"code\":\"300033\"}");
-            var ptr = Marshal.AllocHGlobal(bytes.Length);
-            try
-            {
-                Marshal.Copy(bytes, 0, ptr, bytes.Length);
-                Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, bytes.Length));
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(ptr);
-            }
+            TestHost.Deliver("{\"market\":\"USZA\",\"code\":\"300033\"}", (ptr, length) => Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, length)));
             Assert.Equal(Market.ParseFromOldID(33), StockChangeReader.Parse("{\"market\":\"33\",\"code\":\"300033\"}").Market);
             Assert.Same(Security.BadSecurity, StockChangeReader.Parse("{\"market\":\"USZA\"}"));
             Assert.Same(Security.BadSecurity, StockChangeReader.Parse("not json"));
