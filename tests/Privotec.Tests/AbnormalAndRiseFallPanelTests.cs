@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using MaybeAbnormalFluctuation.Models;
 using MaybeAbnormalFluctuation.ViewModels;
@@ -8,6 +7,7 @@ using PrefabComponent.Business.PerformanceForcast.Services;
 using PrefabComponent.Util;
 using RiseFallStatistics.ViewModels;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -27,11 +27,6 @@ namespace Privotec.Tests
         public void Dispose()
         {
             PrivotecContextHelper.PrivotecContext = _previous;
-        }
-
-        private static string Uri(string request)
-        {
-            return JsonDocument.Parse(request).RootElement.GetProperty("uri").GetString();
         }
 
         [Fact]

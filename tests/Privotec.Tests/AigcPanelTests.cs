@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using PrefabComponent.Business.AigcStockAnalysis;
 using PrefabComponent.Components.AigcAShareBlockTableMini;
@@ -12,6 +11,7 @@ using Privotec.Core;
 using Privotec.Util;
 using Product.Voyager;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -46,16 +46,6 @@ namespace Privotec.Tests
                 Cast.Add(message);
                 MessageReceived?.Invoke(message);
             }
-        }
-
-        private static string Method(string sent)
-        {
-            return JsonDocument.Parse(sent).RootElement.GetProperty("method").GetString();
-        }
-
-        private static string Uri(string sent)
-        {
-            return JsonDocument.Parse(sent).RootElement.GetProperty("uri").GetString();
         }
 
         // AigcStockAnalysisPanelViewModel builds its title-bar controls in its constructor, so its
@@ -121,7 +111,7 @@ namespace Privotec.Tests
 
             Assert.True(await table.RequestDataAsync());
 
-            var sent = JsonDocument.Parse(host.Requests.First()).RootElement;
+            var sent = Sent(host.Requests.First());
             Assert.Equal("descend", sent.GetProperty("sort").GetString());
             Assert.Equal(AigcAShareBlockTableMiniViewModel.RowCount, sent.GetProperty("count").GetInt32());
             Assert.Equal(new[] { "300033", "600000" }, table.CurrentSecurities.Select(s => s.Code));
@@ -164,7 +154,7 @@ namespace Privotec.Tests
             PrivotecContextHelper.PrivotecContext.GetInterface<Privotec.Context.IPageCommand>().MainScreen
                 .GotoPage(Privotec.Context.PageLocations.QuotationPage, new Dictionary<string, object> { ["Security"] = Stock });
 
-            var sentEvent = JsonDocument.Parse(sent.Single()).RootElement;
+            var sentEvent = Sent(sent.Single());
             Assert.Equal("switchcode", sentEvent.GetProperty("method").GetString());
             Assert.Equal(Stock.Market.OldIdOrNewMarket, sentEvent.GetProperty("parameters").GetProperty("market").GetString());
             Assert.Equal("300033", sentEvent.GetProperty("parameters").GetProperty("code").GetString());

@@ -42,7 +42,7 @@ namespace Privotec.Tests
 
             var result = await viewModel.RequestDataAsync();
 
-            var uri = System.Text.Json.JsonDocument.Parse(host.HttpRequests.Single()).RootElement.GetProperty("uri").GetString();
+            var uri = TestHost.Uri(host.HttpRequests.Single());
             Assert.Contains("/market_statistic/v1/chart_data?start_date=" + DateTime.Today.AddDays(-60).ToString("yyyyMMdd"), uri);
             Assert.Equal(DataLoadingState.Success, result.State);
             Assert.Equal(9, result.DataPoints.Count);

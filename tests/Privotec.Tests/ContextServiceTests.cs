@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using Privotec.Context;
 using Privotec.ContextImpl;
@@ -8,6 +7,7 @@ using Privotec.Core;
 using Privotec.Sdk;
 using Product.Voyager;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -30,8 +30,6 @@ namespace Privotec.Tests
         }
 
         private static readonly Security Stock = Security.FromString("USZA300033");
-
-        private static string Method(string json) => JsonDocument.Parse(json).RootElement.GetProperty("method").GetString();
 
         [Fact]
         public void FactoryServesInstanceSingletonAndResolverAndKeepsTheFirstRegistration()

@@ -14,6 +14,7 @@ using Privotec.Provider.FuyaoCommon;
 using WpfControl.Service;
 using WpfControl.UtilService;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -24,11 +25,6 @@ namespace Privotec.Tests
     {
         private static readonly Security Stock = Security.FromString("USZA300033");
         private static readonly Security Index = Security.FromString(Markets.ShanghaiIndex, "1A0001");
-
-        private static JsonElement Sent(string json)
-        {
-            return JsonDocument.Parse(json).RootElement;
-        }
 
         [Fact]
         public async Task RealtimeAndIntradayAskOncePerMarketAndReadTheReply()

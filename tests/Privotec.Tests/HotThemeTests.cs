@@ -16,6 +16,7 @@ using Privotec.Table.Core.DataSources;
 using Privotec.Util;
 using Product.Voyager;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -35,11 +36,6 @@ namespace Privotec.Tests
         public void Dispose()
         {
             PrivotecContextHelper.PrivotecContext = null;
-        }
-
-        private static string Uri(string sent)
-        {
-            return JsonDocument.Parse(sent).RootElement.GetProperty("uri").GetString();
         }
 
         private static Task<DataChangedEventArgs> NextChange(Action<EventHandler<DataChangedEventArgs>> subscribe)
@@ -131,7 +127,7 @@ namespace Privotec.Tests
                 request =>
                 {
                     // Quotes only; the other requests (trade time of the source's timer) get no reply.
-                    if (!JsonDocument.Parse(request).RootElement.TryGetProperty("codelist", out var list))
+                    if (!Sent(request).TryGetProperty("codelist", out var list))
                     {
                         return null;
                     }
@@ -169,7 +165,7 @@ namespace Privotec.Tests
             var host = new TestHost(
                 request =>
                 {
-                    if (!JsonDocument.Parse(request).RootElement.TryGetProperty("codelist", out var list))
+                    if (!Sent(request).TryGetProperty("codelist", out var list))
                     {
                         return null;
                     }
@@ -179,7 +175,7 @@ namespace Privotec.Tests
                 request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"stocks\":[\"USZA:300033\",\"USZA:000001\",\"USZA:600000\"]}}"));
             var window = (0, 2);
             var source = new HotThemeStockDataSource { ThemeKey = "AI", GetVisibleRow = () => window };
-            Func<string[]> subscribed = () => JsonDocument.Parse(host.Pushes.Last(p => p.Contains("\"subscriberealtime\""))).RootElement
+            Func<string[]> subscribed = () => Sent(host.Pushes.Last(p => p.Contains("\"subscriberealtime\"")))
                 .GetProperty("codelist").EnumerateArray().Select(c => c.GetProperty("code").GetString()).ToArray();
 
             var change = NextChange(h => source.DataChanged += h);

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using PrefabComponent.Business;
 using PrefabComponent.Components.AigcConnectLimitLadder;
@@ -7,6 +6,7 @@ using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
 using Privotec.Util;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -16,10 +16,6 @@ namespace Privotec.Tests
     /// </summary>
     public class LadderStatusPanelTests
     {
-        private static string Method(string json) => JsonDocument.Parse(json).RootElement.GetProperty("method").GetString();
-
-        private static JsonElement Sent(string json) => JsonDocument.Parse(json).RootElement;
-
         private static void UseContext()
         {
             Singleton<Product.Voyager.PrivotecInterfaceHelper>.GetInstance().RegisterInterfaces();
@@ -42,7 +38,7 @@ namespace Privotec.Tests
             await viewModel.RefreshAsync();
             await viewModel.RefreshAsync();
 
-            var sort = JsonDocument.Parse(host.Requests.First(r => Method(r) == "requestsort")).RootElement;
+            var sort = Sent(host.Requests.First(r => Method(r) == "requestsort"));
             Assert.Equal(1008u, sort.GetProperty("sortdataid").GetUInt32());
             Assert.Equal("descend", sort.GetProperty("sort").GetString());
             Assert.Equal(new[] { 3, 1 }, viewModel.Levels.Select(l => l.Boards));

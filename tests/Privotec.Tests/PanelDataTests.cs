@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using Garnonex.DataAccess;
 using PrefabComponent.Business;
 using Privotec.Core.Interfaces.DataAccess.Business;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -15,11 +15,6 @@ namespace Privotec.Tests
     /// </summary>
     public class PanelDataTests
     {
-        private static string Uri(string request)
-        {
-            return JsonDocument.Parse(request).RootElement.GetProperty("uri").GetString();
-        }
-
         [Fact]
         public async Task LimitUpStatisticsAskTheLimitStrengthServiceAndReadBothSides()
         {
@@ -92,14 +87,14 @@ namespace Privotec.Tests
             return WithContext(async () =>
             {
                 // The sort answers two members; the names are asked per market and only one is known.
-                var host = new TestHost(request => JsonDocument.Parse(request).RootElement.GetProperty("method").GetString() == "requestsort"
+                var host = new TestHost(request => Method(request) == "requestsort"
                     ? "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"value\":2.5},{\"market\":\"17\",\"code\":\"600000\",\"value\":-1.5}]}"
-                    : request.Contains("300033") ? "{\"ResultList\":[{\"market\":\"" + JsonDocument.Parse(request).RootElement.GetProperty("codelist")[0].GetProperty("market").GetString() + "\",\"code\":\"300033\",\"name\":\"Stock A\",\"data\":[]}]}" : "{\"ResultList\":[]}");
+                    : request.Contains("300033") ? "{\"ResultList\":[{\"market\":\"" + Sent(request).GetProperty("codelist")[0].GetProperty("market").GetString() + "\",\"code\":\"300033\",\"name\":\"Stock A\",\"data\":[]}]}" : "{\"ResultList\":[]}");
                 var viewModel = new IndexTreeViewModel(null, null, null);
 
                 Assert.True(await viewModel.RequestDataAsync());
 
-                var sort = JsonDocument.Parse(host.Requests.First()).RootElement;
+                var sort = Sent(host.Requests.First());
                 Assert.Equal(Privotec.DataModel.Business.Blocks.ths_hszs_bk.id, sort.GetProperty("blockid").GetInt32());
                 var nodes = viewModel.NodeData.TreeNodeCollection.Select(n => n.TreeNodeModel).ToList();
                 Assert.Equal(new[] { "Stock A", "600000" }, nodes.Select(n => n.Name));
@@ -114,15 +109,15 @@ namespace Privotec.Tests
         {
             return WithContext(async () =>
             {
-                var host = new TestHost(request => JsonDocument.Parse(request).RootElement.GetProperty("method").GetString() == "requestsort"
+                var host = new TestHost(request => Method(request) == "requestsort"
                     ? "{\"ResultList\":[{\"market\":\"48\",\"code\":\"881001\",\"value\":3.1},{\"market\":\"48\",\"code\":\"881002\",\"value\":2.4}]}"
-                    : "{\"ResultList\":[{\"market\":\"" + JsonDocument.Parse(request).RootElement.GetProperty("codelist")[0].GetProperty("market").GetString()
+                    : "{\"ResultList\":[{\"market\":\"" + Sent(request).GetProperty("codelist")[0].GetProperty("market").GetString()
                         + "\",\"code\":\"881001\",\"name\":\"Banks\",\"data\":[{\"dataid\":199112,\"value\":1.25}]}]}");
                 var viewModel = new IndustryBonusRankingViewModel(null, null, null);
 
                 Assert.True(await viewModel.RequestDataAsync());
 
-                var sort = JsonDocument.Parse(host.Requests.First()).RootElement;
+                var sort = Sent(host.Requests.First());
                 Assert.Equal(Privotec.DataModel.Business.Blocks.ths_hszs_bk.id, sort.GetProperty("blockid").GetInt32());
                 Assert.Equal("descend", sort.GetProperty("sort").GetString());
                 var rows = viewModel.Table.TableViewModel.DataSource.GetData(0, 10).ToList();

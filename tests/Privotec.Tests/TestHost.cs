@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.Json;
 using Garnonex.DataAccessImpl.Instructure;
 using Xunit;
 
@@ -59,11 +60,35 @@ namespace Privotec.Tests
         }
 
         /// <summary>
+        /// A message the library sent, read as JSON.
+        /// </summary>
+        public static JsonElement Sent(string json)
+        {
+            return JsonDocument.Parse(json).RootElement;
+        }
+
+        /// <summary>
+        /// The method of a request or push message the library sent.
+        /// </summary>
+        public static string Method(string json)
+        {
+            return Sent(json).GetProperty("method").GetString();
+        }
+
+        /// <summary>
+        /// The address of an HTTP message the library sent.
+        /// </summary>
+        public static string Uri(string json)
+        {
+            return Sent(json).GetProperty("uri").GetString();
+        }
+
+        /// <summary>
         /// An HTTP reply as the host sends it, carrying this body.
         /// </summary>
         public static string HttpReply(string body)
         {
-            return System.Text.Json.JsonSerializer.Serialize(new { httpcode = 200, httpdata = body });
+            return JsonSerializer.Serialize(new { httpcode = 200, httpdata = body });
         }
 
         private static void Answer(long id, IntPtr ptr, ConcurrentQueue<string> sent, Func<string, string> responder, Action<long, IntPtr, int> reply)
