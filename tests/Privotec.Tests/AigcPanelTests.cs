@@ -35,19 +35,6 @@ namespace Privotec.Tests
             PrivotecContextHelper.PrivotecContext = null;
         }
 
-        private sealed class MessageCenter : IPluginMessageCenter
-        {
-            public List<IPluginMessage> Cast { get; } = new List<IPluginMessage>();
-
-            public event Action<IPluginMessage> MessageReceived;
-
-            public void CastMessageToGroup(IPluginMessage message)
-            {
-                Cast.Add(message);
-                MessageReceived?.Invoke(message);
-            }
-        }
-
         // AigcStockAnalysisPanelViewModel builds its title-bar controls in its constructor, so its
         // two services are tested here.
         [Fact]
@@ -104,7 +91,9 @@ namespace Privotec.Tests
             var host = new TestHost(request => Method(request) == "requestsort" ? sort
                 : !request.Contains("300033") ? "{\"ResultList\":[]}"
                 : "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"name\":\"Tonghuashun\",\"data\":[{\"dataid\":10,\"value\":120.5},{\"dataid\":199112,\"value\":9.9}]}]}");
-            var center = new MessageCenter();
+            var center = new UIPrefabApp.Widget.PrefabPluginMessageCenter();
+            var cast = new List<IPluginMessage>();
+            center.MessageReceived += cast.Add;
             var table = new AigcAShareBlockTableMiniViewModel(null, center);
             Security linked = null;
             table.LinkSecuirtyChanged = s => linked = s;
@@ -124,14 +113,14 @@ namespace Privotec.Tests
             Assert.True(double.IsNaN((double)rows[1].GetCellValue("Latest")));
             Assert.Equal("300033", linked.Code);
             Assert.Same(linked, table.QuotationTableVM.ConfigurationProperties.LinkSecurity);
-            Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(center.Cast)).CastSecurity);
+            Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(cast)).CastSecurity);
 
             // The user picks and scrolls to 600000; a refresh that moves it keeps both, casting nothing.
             grid.Select(1);
             grid.SetVisibleRows(1, 1);
             sort = "{\"ResultList\":[{\"market\":\"33\",\"code\":\"000001\",\"value\":9.9},{\"market\":\"33\",\"code\":\"300033\",\"value\":5},{\"market\":\"17\",\"code\":\"600000\",\"value\":3.2}]}";
             Assert.True(await table.RequestDataAsync());
-            Assert.Equal((2, 1, 2), (grid.SelectedRows.Single(), grid.FirstVisibleRowIndex, center.Cast.Count));
+            Assert.Equal((2, 1, 2), (grid.SelectedRows.Single(), grid.FirstVisibleRowIndex, cast.Count));
             Assert.Equal("600000", linked.Code);
 
             sort = "{}";

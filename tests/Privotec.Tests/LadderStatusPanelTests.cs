@@ -5,6 +5,7 @@ using PrefabComponent.Components.AigcConnectLimitLadder;
 using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
 using Privotec.Util;
+using UIPrefabApp.Widget;
 using Xunit;
 using static Privotec.Tests.TestHost;
 
@@ -62,7 +63,7 @@ namespace Privotec.Tests
                     _ => null
                 };
             }, request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"is_tradingday\":true,\"trade_date\":\"20240105\"}}"));
-            var messages = new MessageCenter();
+            var messages = new PrefabPluginMessageCenter();
             var viewModel = new TradingStatusViewModel(null, null, messages);
 
             messages.CastMessageToGroup(new CastSecurityMessage(Security.FromString("USZA300033")));
@@ -80,7 +81,7 @@ namespace Privotec.Tests
             var reply = "{\"reason\":\"ok\",\"error_code\":0,\"result\":{\"status_code\":0,\"status_msg\":\"\",\"data\":{\"market\":\"SZ\",\"symbol\":\"300033\"," +
                         "\"corp\":{\"industry_name\":\"Software\",\"optimal_business\":\"Data\",\"business\":\"Terminals\",\"concept_list\":[{\"name\":\"AI\",\"reason\":\"models\"}]}}}}";
             var host = new TestHost(onHttp: request => TestHost.HttpReply(reply));
-            var messages = new MessageCenter();
+            var messages = new PrefabPluginMessageCenter();
             var viewModel = new AIInterpretationViewModel(null, null, messages);
 
             messages.CastMessageToGroup(new CastSecurityMessage(Security.FromString("USZA300033")));
@@ -98,13 +99,6 @@ namespace Privotec.Tests
             await viewModel.LoadAsync();
             Assert.Null(viewModel.IndustryName);
             Assert.Empty(viewModel.Concepts);
-        }
-
-        private class MessageCenter : IPluginMessageCenter
-        {
-            public event System.Action<IPluginMessage> MessageReceived;
-
-            public void CastMessageToGroup(IPluginMessage message) => MessageReceived?.Invoke(message);
         }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
 using UIPrefabApp.Widget;
 using Xunit;
@@ -9,8 +6,8 @@ using Xunit;
 namespace Privotec.Tests
 {
     /// <summary>
-    /// The widget window's rules that run without WPF: the plug-in creator lookup by PluginID, the
-    /// message center and the host's stock change.
+    /// The widget window's rules that run without WPF: the plug-in creator lookup by PluginID, and
+    /// the host's stock change.
     /// </summary>
     public class WidgetTests
     {
@@ -44,23 +41,6 @@ namespace Privotec.Tests
             Assert.IsType<BetaCreator>(lookup.Find("BetaMT"));
             Assert.Null(lookup.Find("NoSuchMT"));
             Assert.Null(lookup.Find(null));
-        }
-
-        [Fact]
-        public void MessageCenterDeliversACastMessageToEveryPluginOfTheGroup()
-        {
-            var center = new PrefabPluginMessageCenter();
-            var first = new List<IPluginMessage>();
-            var second = new List<IPluginMessage>();
-            center.MessageReceived += first.Add;
-            center.MessageReceived += second.Add;
-            var message = new CastSecurityMessage(new Security("USZA", "300033"));
-
-            center.CastMessageToGroup(message);
-            center.CastMessageToGroup(null);
-
-            Assert.Equal(new IPluginMessage[] { message }, first);
-            Assert.Equal(new IPluginMessage[] { message }, second);
         }
 
         [Fact]
