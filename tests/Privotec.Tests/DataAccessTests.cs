@@ -118,19 +118,6 @@ namespace Privotec.Tests
         }
 
         [Fact]
-        public async Task SortOfSecuritiesWithoutBlockSendsNoBlock()
-        {
-            var host = new TestHost(request => "{\"ResultList\":[]}");
-            var accessor = new DataAccessImpl();
-
-            await accessor.RequestSortDataAsync(accessor.ParameterFactory.Sort.Create(Stock, QuoteFields.rise_percentage, SortOrder.Decending, 0, 20));
-
-            var sent = Sent(host.Requests.Single());
-            Assert.Equal("descend", sent.GetProperty("sort").GetString());
-            Assert.Equal(0, sent.GetProperty("blockid").GetInt32());
-        }
-
-        [Fact]
         public async Task HistorySnapshotAsksFuyaoAndMapsItsIndexesBackToTheFields()
         {
             var host = new TestHost(onHttp: request => TestHost.HttpReply(

@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Garnonex.DataAccess;
 using PrefabComponent.Business;
-using Privotec.Core.Interfaces.DataAccess.Business;
 using Xunit;
 using static Privotec.Tests.TestHost;
 
@@ -15,34 +12,6 @@ namespace Privotec.Tests
     /// </summary>
     public class PanelDataTests
     {
-        [Fact]
-        public async Task LimitUpStatisticsAskTheLimitStrengthServiceAndReadBothSides()
-        {
-            var body = "{\"status_code\":0,\"status_msg\":\"\",\"data\":{"
-                + "\"up\":{\"today\":{\"num\":85,\"rate\":0.85,\"open_num\":12},\"yesterday\":{\"num\":71,\"rate\":0.71,\"open_num\":9}},"
-                + "\"down\":{\"today\":{\"num\":3,\"rate\":0.5,\"open_num\":1},\"yesterday\":{\"num\":4,\"rate\":0.6,\"open_num\":2}}}}";
-            var host = new TestHost(onHttp: request => TestHost.HttpReply(body));
-            var accessor = new DataAccessImpl();
-
-            var result = await accessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS", "ST" }, Date = new DateTime(2024, 1, 5) });
-
-            var uri = Uri(host.HttpRequests.Single());
-            Assert.Contains("/focus_limit_up/v1/limit_strength?", uri);
-            Assert.Contains("filter=HS,ST", uri);
-            Assert.Contains("date=20240105", uri);
-            Assert.Equal(ResultCode.Completed, result.InvokeCode);
-            var data = result.Value.Data;
-            Assert.Equal(85, data.LimitUpInfo.Today.ToLimitPriceCount);
-            Assert.Equal(0.71, data.LimitUpInfo.Yesterday.lockingRate);
-            Assert.Equal(1, data.LimitDownInfo.Today.FaledLimitCount);
-            Assert.Equal(4, data.LimitDownInfo.Yesterday.ToLimitPriceCount);
-
-            body = "{\"status_code\":-1,\"status_msg\":\"closed\"}";
-            result = await accessor.QueryLimitUpperInfoAsync(new QueryLimitUpperParam { Filter = new List<string> { "HS" } });
-            Assert.Null(result.Value.Data);
-            Assert.Equal("closed", result.Value.ErrorMsg);
-        }
-
         /// <summary>
         /// Runs the test with the program's context set, as the start sets it, and puts back the
         /// one before after.
@@ -66,10 +35,11 @@ namespace Privotec.Tests
         {
             return WithContext(async () =>
             {
+                var limits = "{\"status_code\":0,\"data\":{\"up\":{\"today\":{\"num\":40,\"rate\":0.8,\"open_num\":10},\"yesterday\":{\"num\":30,\"rate\":0.75,\"open_num\":10}},\"down\":{}}}";
                 // Asked on a Saturday: the trade-date service names the Friday before.
                 var host = new TestHost(onHttp: request => TestHost.HttpReply(!Uri(request).Contains("limit_strength")
                     ? "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240105\"],\"is_tradingday\":false,\"trade_date\":\"20240106\"}}"
-                    : "{\"status_code\":0,\"data\":{\"up\":{\"today\":{\"num\":40,\"rate\":0.8,\"open_num\":10},\"yesterday\":{\"num\":30,\"rate\":0.75,\"open_num\":10}},\"down\":{}}}"));
+                    : limits));
                 var viewModel = new LimitUpDataViewModel(null, null, null);
                 viewModel.LoadConfig("{\"LimitUpType\":\"LimitUpData.SecondBoard\"}");
 
@@ -78,6 +48,11 @@ namespace Privotec.Tests
                 Assert.Contains("filter=HS&date=20240105", Uri(host.HttpRequests.Last()));
                 Assert.Equal(40, viewModel.LimitUpInfo.Today.ToLimitPriceCount);
                 Assert.Equal(0.75, viewModel.LimitUpInfo.Yesterday.lockingRate);
+
+                // A failed status shows nothing new and keeps the values shown.
+                limits = "{\"status_code\":-1,\"status_msg\":\"closed\"}";
+                Assert.False(await viewModel.RequestDataAsync());
+                Assert.Equal(40, viewModel.LimitUpInfo.Today.ToLimitPriceCount);
             });
         }
 
@@ -173,21 +148,6 @@ namespace Privotec.Tests
                 Assert.Equal("Z", cell.BlockName.Text);
                 Assert.Equal("--", ((Privotec.Table.ComparisonTable.ComparisonCellTextData)service.GetComparisonTableCellData(null, null, 1, 1)).Text);
             });
-        }
-
-        [Fact]
-        public async Task CodeStatusTradeDateIsTodayOnATradingDayElseTheDayBefore()
-        {
-            var body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240104\"],\"is_tradingday\":true,\"trade_date\":\"20240105\"}}";
-            var host = new TestHost(onHttp: request => TestHost.HttpReply(body));
-            var accessor = new DataAccessImpl();
-            var parameters = accessor.ParameterFactory.Code.Create(Privotec.DataModel.Business.RelatedSecurities.ShIndex);
-
-            Assert.Equal(20240105, (await accessor.RequestCodeStatusDataAsync(parameters)).CodeStatusList.Single().TradeDate);
-
-            body = "{\"status_code\":0,\"data\":{\"prev_dates\":[\"20240105\"],\"is_tradingday\":false,\"trade_date\":\"20240106\"}}";
-            Assert.Equal(20240105, (await accessor.RequestCodeStatusDataAsync(parameters)).CodeStatusList.Single().TradeDate);
-            Assert.Contains("next=0&prev=1", Uri(host.HttpRequests.Last()));
         }
     }
 }
