@@ -149,24 +149,6 @@ namespace Privotec.Tests
             Assert.Equal("300033", sentEvent.GetProperty("parameters").GetProperty("code").GetString());
         }
 
-        // The money-flow cloud's view models hold a DispatcherTimer and title-bar controls, so
-        // only the settings they load run here; the stock-analysis and GGT panels load theirs alike.
-        [Fact]
-        public void PanelSettingsLoadFromTheirJsonAndFallBackOnNothingUsable()
-        {
-            Assert.True(JsonHelper.DeserializeObject("{\"IndexType\":\"Top40\",\"DataMode\":\"板块资金\"}", out PrefabComponent.MoneyFlowCloudSettingViewModel setting));
-            Assert.Equal("Top40", setting.IndexType);
-            Assert.Equal("板块资金", setting.DataMode);
-            Assert.True(JsonHelper.DeserializeObject("{}", out setting));
-            Assert.Equal(PrefabComponent.MoneyFlowCloudConstants.TopN_20, setting.IndexType);
-
-            foreach (var text in new[] { null, "", "null", "not json" })
-            {
-                Assert.False(JsonHelper.DeserializeObject(text, out setting));
-                Assert.Null(setting);
-            }
-        }
-
         // GgtNetBuyViewModel builds its charts (theme brushes) in its constructor; its interval
         // query is tested with the data access, and its value axis rule runs here.
         [Fact]

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using PrefabComponent.Base;
 using PrefabComponent.Util.Event;
+using PrefabComponent.Util.Tools.Helpers;
 using Privotec.EventAggragetor;
 using Xunit;
 
@@ -25,7 +27,6 @@ namespace Privotec.Tests
             Assert.Empty(list);
             Assert.Equal(new[] { NotifyCollectionChangedAction.Reset, NotifyCollectionChangedAction.Reset }, changes);
         }
-    
 
         [Fact]
         public void EventAggregatorDeliversByPayloadTypeUntilUnsubscribed()
@@ -45,6 +46,16 @@ namespace Privotec.Tests
             Assert.False(aggregator.Contains(handler));
             aggregator.Publisher("xyz");
             Assert.Equal(new[] { "ab", "abcd", "long:abcd" }, got);
+        }
+
+        [Fact]
+        public void HelperFormatsUsPricesAndUnitsAndKeepsTheEastEightEpoch()
+        {
+            Assert.Equal(("0.5000", "3.200", "12.00"), (PrivotecHelper.UsPriceRule(-0.5), PrivotecHelper.UsPriceRule(3.2), PrivotecHelper.UsPriceRule(12)));
+            Assert.Equal(("2.50K", "-3.00M", "999.00", "--"), (PrivotecHelper.GetUsUnit(2500), PrivotecHelper.GetUsUnit(-3000000), PrivotecHelper.GetUsUnit(999.7), PrivotecHelper.GetUsUnit(double.NaN)));
+            var date = PrivotecHelper.UnixTimeStampToDateTime(0);
+            Assert.Equal(new DateTime(1970, 1, 1, 8, 0, 0), date);
+            Assert.Equal(1704412800, PrivotecHelper.DateTimeToUnixTimeStamp(PrivotecHelper.UnixTimeStampToDateTime(1704412800)));
         }
     }
 }
