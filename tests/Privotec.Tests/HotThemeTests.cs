@@ -45,6 +45,24 @@ namespace Privotec.Tests
             return done.Task.WaitAsync(TimeSpan.FromSeconds(5));
         }
 
+        /// <summary>
+        /// Answers the quote requests with the name "n" + code and the rise of each code; the other
+        /// requests (trade time of the source's timer) get no reply.
+        /// </summary>
+        private static Func<string, string> Quotes(Dictionary<string, double> rise)
+        {
+            return request =>
+            {
+                if (!Sent(request).TryGetProperty("codelist", out var list))
+                {
+                    return null;
+                }
+                var codes = list.EnumerateArray().Select(c => (market: c.GetProperty("market").GetString(), code: c.GetProperty("code").GetString()));
+                return "{\"ResultList\":[" + string.Join(",", codes.Select(c =>
+                    $"{{\"market\":\"{c.market}\",\"code\":\"{c.code}\",\"name\":\"n{c.code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[c.code]}}}]}}")) + "]}";
+            };
+        }
+
         [Fact]
         public async Task ThemeServiceReadsTheBlockStocksAndTheRelatedEtf()
         {
@@ -123,18 +141,7 @@ namespace Privotec.Tests
         {
             var rise = new Dictionary<string, double> { { "300033", 2.5 }, { "000001", 9.1 } };
             var stocks = "[\"USZA:300033\",\"USZA:000001\",\"bad\"]";
-            var host = new TestHost(
-                request =>
-                {
-                    // Quotes only; the other requests (trade time of the source's timer) get no reply.
-                    if (!Sent(request).TryGetProperty("codelist", out var list))
-                    {
-                        return null;
-                    }
-                    var codes = list.EnumerateArray().Select(c => (market: c.GetProperty("market").GetString(), code: c.GetProperty("code").GetString()));
-                    return "{\"ResultList\":[" + string.Join(",", codes.Select(c =>
-                        $"{{\"market\":\"{c.market}\",\"code\":\"{c.code}\",\"name\":\"n{c.code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[c.code]}}}]}}")) + "]}";
-                },
+            var host = new TestHost(Quotes(rise),
                 request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"stocks\":" + stocks + "}}"));
             var source = new HotThemeStockDataSource { ThemeKey = "AI", GetVisibleRow = () => (0, 10) };
 
@@ -162,16 +169,7 @@ namespace Privotec.Tests
         public async Task StockSourceSubscribesTheVisibleRowsAndFollowsAScroll()
         {
             var rise = new Dictionary<string, double> { { "300033", 2.5 }, { "000001", 9.1 }, { "600000", 1.0 } };
-            var host = new TestHost(
-                request =>
-                {
-                    if (!Sent(request).TryGetProperty("codelist", out var list))
-                    {
-                        return null;
-                    }
-                    return "{\"ResultList\":[" + string.Join(",", list.EnumerateArray().Select(c => c.GetProperty("code").GetString()).Select(code =>
-                        $"{{\"market\":\"USZA\",\"code\":\"{code}\",\"name\":\"n{code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[code]}}}]}}")) + "]}";
-                },
+            var host = new TestHost(Quotes(rise),
                 request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"stocks\":[\"USZA:300033\",\"USZA:000001\",\"USZA:600000\"]}}"));
             var window = (0, 2);
             var source = new HotThemeStockDataSource { ThemeKey = "AI", GetVisibleRow = () => window };
