@@ -1,10 +1,8 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 using MaybeAbnormalFluctuation.Models;
 using MaybeAbnormalFluctuation.ViewModels;
 using PrefabComponent.Business.PerformanceForcast.Services;
-using PrefabComponent.Util;
 using RiseFallStatistics.ViewModels;
 using Xunit;
 using static Privotec.Tests.TestHost;
@@ -15,20 +13,8 @@ namespace Privotec.Tests
     /// The data paths of the abnormal-fluctuation, rise/fall and performance-forecast panels, with
     /// the test playing the host: the request sent, the reply as the panel shows it.
     /// </summary>
-    public class AbnormalAndRiseFallPanelTests : IDisposable
+    public class AbnormalAndRiseFallPanelTests : PanelContextTests
     {
-        private readonly Privotec.Context.IPrivotecContext _previous = PrivotecContextHelper.PrivotecContext;
-
-        public AbnormalAndRiseFallPanelTests()
-        {
-            PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = _previous;
-        }
-
         [Fact]
         public async Task AbnormalFluctuationAsksAPageAndShowsItsRows()
         {

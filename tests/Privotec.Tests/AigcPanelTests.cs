@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,7 +5,6 @@ using PrefabComponent.Business.AigcStockAnalysis;
 using PrefabComponent.Components.AigcAShareBlockTableMini;
 using PrefabComponent.Plugin.Interface;
 using PrefabComponent.Util;
-using Privotec.ContextImpl;
 using Privotec.Core;
 using Privotec.Util;
 using Product.Voyager;
@@ -20,20 +18,9 @@ namespace Privotec.Tests
     /// cloud panels, with the test playing the host. Where a view model builds WPF elements, the
     /// service or parser it calls is tested instead.
     /// </summary>
-    public class AigcPanelTests : IDisposable
+    public class AigcPanelTests : PanelContextTests
     {
         private static readonly Security Stock = Security.FromString("USZA300033");
-
-        public AigcPanelTests()
-        {
-            Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(PrivotecInterfaceFactory.GetInstance());
-            PrivotecContextHelper.PrivotecContext = PrivotecContextImpl.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = null;
-        }
 
         // AigcStockAnalysisPanelViewModel builds its title-bar controls in its constructor, so its
         // two services are tested here.

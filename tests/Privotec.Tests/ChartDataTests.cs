@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using PrefabComponent.Model;
 using PrefabComponent.Service;
-using PrefabComponent.Util;
 using PrefabComponent.ViewModel;
 using Xunit;
 
@@ -14,24 +13,21 @@ namespace Privotec.Tests
     /// The multi-indicator panel's data path, and the rules of ChartDataConverter that it draws
     /// from (series without a colour key, so no theme brush is read).
     /// </summary>
-    public class ChartDataTests : IDisposable
+    public class ChartDataTests : PanelContextTests
     {
         private static readonly DateTime Day = new DateTime(2024, 1, 2);
 
-        private readonly Privotec.Context.IPrivotecContext _previous = PrivotecContextHelper.PrivotecContext;
-
         public ChartDataTests()
         {
-            PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
             ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("up", "Up", null, DataFormat.Integer));
             ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("rate", "Rate", null, DataFormat.Percentage));
             ChartDataService.SeriesConfigs.Add(new ChartSeriesConfig("down", "Down", null, DataFormat.Integer));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ChartDataService.SeriesConfigs.RemoveAll(c => c.ColorKey == null);
-            PrivotecContextHelper.PrivotecContext = _previous;
+            base.Dispose();
         }
 
         [Fact]

@@ -9,12 +9,8 @@ using PrefabComponent.Business.HotTheme.Model;
 using PrefabComponent.Business.HotTheme.Service;
 using PrefabComponent.Business.ThemeEventList;
 using PrefabComponent.Business.ThemeEventList.ViewModel;
-using PrefabComponent.Util;
-using Privotec.ContextImpl;
 using Privotec.Core;
 using Privotec.Table.Core.DataSources;
-using Privotec.Util;
-using Product.Voyager;
 using Xunit;
 using static Privotec.Tests.TestHost;
 
@@ -25,19 +21,8 @@ namespace Privotec.Tests
     /// build WPF elements or post to the WPF dispatcher, so the services, data sources and reply
     /// models they rest on are tested here.
     /// </summary>
-    public class HotThemeTests : IDisposable
+    public class HotThemeTests : PanelContextTests
     {
-        public HotThemeTests()
-        {
-            Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(PrivotecInterfaceFactory.GetInstance());
-            PrivotecContextHelper.PrivotecContext = PrivotecContextImpl.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = null;
-        }
-
         private static Task<DataChangedEventArgs> NextChange(Action<EventHandler<DataChangedEventArgs>> subscribe)
         {
             var done = new TaskCompletionSource<DataChangedEventArgs>();

@@ -1,8 +1,6 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 using PrefabComponent.Business;
-using PrefabComponent.Util;
 using Xunit;
 using static Privotec.Tests.TestHost;
 
@@ -12,20 +10,8 @@ namespace Privotec.Tests
     /// The data paths of the limit-up, index heatmap, bonus ranking and block rotation panels, with
     /// the test playing the host.
     /// </summary>
-    public class PanelDataTests : IDisposable
+    public class PanelDataTests : PanelContextTests
     {
-        private readonly Privotec.Context.IPrivotecContext _previous = PrivotecContextHelper.PrivotecContext;
-
-        public PanelDataTests()
-        {
-            PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = _previous;
-        }
-
         [Fact]
         public async Task LimitUpDataPanelShowsTheLimitUpSideOfItsBoardType()
         {
