@@ -1,13 +1,11 @@
-using System;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using MaybeAbnormalFluctuation.Models;
 using MaybeAbnormalFluctuation.ViewModels;
 using PrefabComponent.Business.PerformanceForcast.Services;
-using PrefabComponent.Util;
 using RiseFallStatistics.ViewModels;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -15,25 +13,8 @@ namespace Privotec.Tests
     /// The data paths of the abnormal-fluctuation, rise/fall and performance-forecast panels, with
     /// the test playing the host: the request sent, the reply as the panel shows it.
     /// </summary>
-    public class AbnormalAndRiseFallPanelTests : IDisposable
+    public class AbnormalAndRiseFallPanelTests : PanelContextTests
     {
-        private readonly Privotec.Context.IPrivotecContext _previous = PrivotecContextHelper.PrivotecContext;
-
-        public AbnormalAndRiseFallPanelTests()
-        {
-            PrivotecContextHelper.PrivotecContext = Privotec.Util.Singleton<Product.Voyager.PrivotecContextImpl>.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = _previous;
-        }
-
-        private static string Uri(string request)
-        {
-            return JsonDocument.Parse(request).RootElement.GetProperty("uri").GetString();
-        }
-
         [Fact]
         public async Task AbnormalFluctuationAsksAPageAndShowsItsRows()
         {

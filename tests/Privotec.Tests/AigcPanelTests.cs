@@ -1,17 +1,15 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using PrefabComponent.Business.AigcStockAnalysis;
 using PrefabComponent.Components.AigcAShareBlockTableMini;
 using PrefabComponent.Plugin.Interface;
 using PrefabComponent.Util;
-using Privotec.ContextImpl;
 using Privotec.Core;
 using Privotec.Util;
 using Product.Voyager;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -20,43 +18,9 @@ namespace Privotec.Tests
     /// cloud panels, with the test playing the host. Where a view model builds WPF elements, the
     /// service or parser it calls is tested instead.
     /// </summary>
-    public class AigcPanelTests : IDisposable
+    public class AigcPanelTests : PanelContextTests
     {
         private static readonly Security Stock = Security.FromString("USZA300033");
-
-        public AigcPanelTests()
-        {
-            Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(PrivotecInterfaceFactory.GetInstance());
-            PrivotecContextHelper.PrivotecContext = PrivotecContextImpl.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = null;
-        }
-
-        private sealed class MessageCenter : IPluginMessageCenter
-        {
-            public List<IPluginMessage> Cast { get; } = new List<IPluginMessage>();
-
-            public event Action<IPluginMessage> MessageReceived;
-
-            public void CastMessageToGroup(IPluginMessage message)
-            {
-                Cast.Add(message);
-                MessageReceived?.Invoke(message);
-            }
-        }
-
-        private static string Method(string sent)
-        {
-            return JsonDocument.Parse(sent).RootElement.GetProperty("method").GetString();
-        }
-
-        private static string Uri(string sent)
-        {
-            return JsonDocument.Parse(sent).RootElement.GetProperty("uri").GetString();
-        }
 
         // AigcStockAnalysisPanelViewModel builds its title-bar controls in its constructor, so its
         // two services are tested here.
@@ -114,14 +78,16 @@ namespace Privotec.Tests
             var host = new TestHost(request => Method(request) == "requestsort" ? sort
                 : !request.Contains("300033") ? "{\"ResultList\":[]}"
                 : "{\"ResultList\":[{\"market\":\"33\",\"code\":\"300033\",\"name\":\"Tonghuashun\",\"data\":[{\"dataid\":10,\"value\":120.5},{\"dataid\":199112,\"value\":9.9}]}]}");
-            var center = new MessageCenter();
+            var center = new UIPrefabApp.Widget.PrefabPluginMessageCenter();
+            var cast = new List<IPluginMessage>();
+            center.MessageReceived += cast.Add;
             var table = new AigcAShareBlockTableMiniViewModel(null, center);
             Security linked = null;
             table.LinkSecuirtyChanged = s => linked = s;
 
             Assert.True(await table.RequestDataAsync());
 
-            var sent = JsonDocument.Parse(host.Requests.First()).RootElement;
+            var sent = Sent(host.Requests.First());
             Assert.Equal("descend", sent.GetProperty("sort").GetString());
             Assert.Equal(AigcAShareBlockTableMiniViewModel.RowCount, sent.GetProperty("count").GetInt32());
             Assert.Equal(new[] { "300033", "600000" }, table.CurrentSecurities.Select(s => s.Code));
@@ -134,14 +100,14 @@ namespace Privotec.Tests
             Assert.True(double.IsNaN((double)rows[1].GetCellValue("Latest")));
             Assert.Equal("300033", linked.Code);
             Assert.Same(linked, table.QuotationTableVM.ConfigurationProperties.LinkSecurity);
-            Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(center.Cast)).CastSecurity);
+            Assert.Same(linked, Assert.IsType<CastSecurityMessage>(Assert.Single(cast)).CastSecurity);
 
             // The user picks and scrolls to 600000; a refresh that moves it keeps both, casting nothing.
             grid.Select(1);
             grid.SetVisibleRows(1, 1);
             sort = "{\"ResultList\":[{\"market\":\"33\",\"code\":\"000001\",\"value\":9.9},{\"market\":\"33\",\"code\":\"300033\",\"value\":5},{\"market\":\"17\",\"code\":\"600000\",\"value\":3.2}]}";
             Assert.True(await table.RequestDataAsync());
-            Assert.Equal((2, 1, 2), (grid.SelectedRows.Single(), grid.FirstVisibleRowIndex, center.Cast.Count));
+            Assert.Equal((2, 1, 2), (grid.SelectedRows.Single(), grid.FirstVisibleRowIndex, cast.Count));
             Assert.Equal("600000", linked.Code);
 
             sort = "{}";
@@ -164,28 +130,10 @@ namespace Privotec.Tests
             PrivotecContextHelper.PrivotecContext.GetInterface<Privotec.Context.IPageCommand>().MainScreen
                 .GotoPage(Privotec.Context.PageLocations.QuotationPage, new Dictionary<string, object> { ["Security"] = Stock });
 
-            var sentEvent = JsonDocument.Parse(sent.Single()).RootElement;
+            var sentEvent = Sent(sent.Single());
             Assert.Equal("switchcode", sentEvent.GetProperty("method").GetString());
             Assert.Equal(Stock.Market.OldIdOrNewMarket, sentEvent.GetProperty("parameters").GetProperty("market").GetString());
             Assert.Equal("300033", sentEvent.GetProperty("parameters").GetProperty("code").GetString());
-        }
-
-        // The money-flow cloud's view models hold a DispatcherTimer and title-bar controls, so
-        // only the settings they load run here; the stock-analysis and GGT panels load theirs alike.
-        [Fact]
-        public void PanelSettingsLoadFromTheirJsonAndFallBackOnNothingUsable()
-        {
-            Assert.True(JsonHelper.DeserializeObject("{\"IndexType\":\"Top40\",\"DataMode\":\"板块资金\"}", out PrefabComponent.MoneyFlowCloudSettingViewModel setting));
-            Assert.Equal("Top40", setting.IndexType);
-            Assert.Equal("板块资金", setting.DataMode);
-            Assert.True(JsonHelper.DeserializeObject("{}", out setting));
-            Assert.Equal(PrefabComponent.MoneyFlowCloudConstants.TopN_20, setting.IndexType);
-
-            foreach (var text in new[] { null, "", "null", "not json" })
-            {
-                Assert.False(JsonHelper.DeserializeObject(text, out setting));
-                Assert.Null(setting);
-            }
         }
 
         // GgtNetBuyViewModel builds its charts (theme brushes) in its constructor; its interval

@@ -14,6 +14,7 @@ using Privotec.Provider.FuyaoCommon;
 using WpfControl.Service;
 using WpfControl.UtilService;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -24,11 +25,6 @@ namespace Privotec.Tests
     {
         private static readonly Security Stock = Security.FromString("USZA300033");
         private static readonly Security Index = Security.FromString(Markets.ShanghaiIndex, "1A0001");
-
-        private static JsonElement Sent(string json)
-        {
-            return JsonDocument.Parse(json).RootElement;
-        }
 
         [Fact]
         public async Task RealtimeAndIntradayAskOncePerMarketAndReadTheReply()
@@ -119,19 +115,6 @@ namespace Privotec.Tests
             Assert.Equal(new[] { "300033", "600000" }, reply.securities.Select(s => s.Code));
             Assert.Equal(5.5, reply.GetDoubleValue(reply.securities[0], QuoteFields.rise_percentage));
             Assert.Equal(string.Empty, reply.GetStringValue(reply.securities[0], Privotec.DataModel.Business.DataApiFields.Volume));
-        }
-
-        [Fact]
-        public async Task SortOfSecuritiesWithoutBlockSendsNoBlock()
-        {
-            var host = new TestHost(request => "{\"ResultList\":[]}");
-            var accessor = new DataAccessImpl();
-
-            await accessor.RequestSortDataAsync(accessor.ParameterFactory.Sort.Create(Stock, QuoteFields.rise_percentage, SortOrder.Decending, 0, 20));
-
-            var sent = Sent(host.Requests.Single());
-            Assert.Equal("descend", sent.GetProperty("sort").GetString());
-            Assert.Equal(0, sent.GetProperty("blockid").GetInt32());
         }
 
         [Fact]

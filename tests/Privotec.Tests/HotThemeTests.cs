@@ -9,13 +9,10 @@ using PrefabComponent.Business.HotTheme.Model;
 using PrefabComponent.Business.HotTheme.Service;
 using PrefabComponent.Business.ThemeEventList;
 using PrefabComponent.Business.ThemeEventList.ViewModel;
-using PrefabComponent.Util;
-using Privotec.ContextImpl;
 using Privotec.Core;
 using Privotec.Table.Core.DataSources;
-using Privotec.Util;
-using Product.Voyager;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -24,29 +21,31 @@ namespace Privotec.Tests
     /// build WPF elements or post to the WPF dispatcher, so the services, data sources and reply
     /// models they rest on are tested here.
     /// </summary>
-    public class HotThemeTests : IDisposable
+    public class HotThemeTests : PanelContextTests
     {
-        public HotThemeTests()
-        {
-            Singleton<ToolSetImpl>.GetInstance().RegisterInterfaces(PrivotecInterfaceFactory.GetInstance());
-            PrivotecContextHelper.PrivotecContext = PrivotecContextImpl.GetInstance();
-        }
-
-        public void Dispose()
-        {
-            PrivotecContextHelper.PrivotecContext = null;
-        }
-
-        private static string Uri(string sent)
-        {
-            return JsonDocument.Parse(sent).RootElement.GetProperty("uri").GetString();
-        }
-
         private static Task<DataChangedEventArgs> NextChange(Action<EventHandler<DataChangedEventArgs>> subscribe)
         {
             var done = new TaskCompletionSource<DataChangedEventArgs>();
             subscribe((_, e) => done.TrySetResult(e));
             return done.Task.WaitAsync(TimeSpan.FromSeconds(5));
+        }
+
+        /// <summary>
+        /// Answers the quote requests with the name "n" + code and the rise of each code; the other
+        /// requests (trade time of the source's timer) get no reply.
+        /// </summary>
+        private static Func<string, string> Quotes(Dictionary<string, double> rise)
+        {
+            return request =>
+            {
+                if (!Sent(request).TryGetProperty("codelist", out var list))
+                {
+                    return null;
+                }
+                var codes = list.EnumerateArray().Select(c => (market: c.GetProperty("market").GetString(), code: c.GetProperty("code").GetString()));
+                return "{\"ResultList\":[" + string.Join(",", codes.Select(c =>
+                    $"{{\"market\":\"{c.market}\",\"code\":\"{c.code}\",\"name\":\"n{c.code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[c.code]}}}]}}")) + "]}";
+            };
         }
 
         [Fact]
@@ -127,18 +126,7 @@ namespace Privotec.Tests
         {
             var rise = new Dictionary<string, double> { { "300033", 2.5 }, { "000001", 9.1 } };
             var stocks = "[\"USZA:300033\",\"USZA:000001\",\"bad\"]";
-            var host = new TestHost(
-                request =>
-                {
-                    // Quotes only; the other requests (trade time of the source's timer) get no reply.
-                    if (!JsonDocument.Parse(request).RootElement.TryGetProperty("codelist", out var list))
-                    {
-                        return null;
-                    }
-                    var codes = list.EnumerateArray().Select(c => (market: c.GetProperty("market").GetString(), code: c.GetProperty("code").GetString()));
-                    return "{\"ResultList\":[" + string.Join(",", codes.Select(c =>
-                        $"{{\"market\":\"{c.market}\",\"code\":\"{c.code}\",\"name\":\"n{c.code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[c.code]}}}]}}")) + "]}";
-                },
+            var host = new TestHost(Quotes(rise),
                 request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"stocks\":" + stocks + "}}"));
             var source = new HotThemeStockDataSource { ThemeKey = "AI", GetVisibleRow = () => (0, 10) };
 
@@ -166,20 +154,11 @@ namespace Privotec.Tests
         public async Task StockSourceSubscribesTheVisibleRowsAndFollowsAScroll()
         {
             var rise = new Dictionary<string, double> { { "300033", 2.5 }, { "000001", 9.1 }, { "600000", 1.0 } };
-            var host = new TestHost(
-                request =>
-                {
-                    if (!JsonDocument.Parse(request).RootElement.TryGetProperty("codelist", out var list))
-                    {
-                        return null;
-                    }
-                    return "{\"ResultList\":[" + string.Join(",", list.EnumerateArray().Select(c => c.GetProperty("code").GetString()).Select(code =>
-                        $"{{\"market\":\"USZA\",\"code\":\"{code}\",\"name\":\"n{code}\",\"data\":[{{\"dataid\":199112,\"value\":{rise[code]}}}]}}")) + "]}";
-                },
+            var host = new TestHost(Quotes(rise),
                 request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"stocks\":[\"USZA:300033\",\"USZA:000001\",\"USZA:600000\"]}}"));
             var window = (0, 2);
             var source = new HotThemeStockDataSource { ThemeKey = "AI", GetVisibleRow = () => window };
-            Func<string[]> subscribed = () => JsonDocument.Parse(host.Pushes.Last(p => p.Contains("\"subscriberealtime\""))).RootElement
+            Func<string[]> subscribed = () => Sent(host.Pushes.Last(p => p.Contains("\"subscriberealtime\"")))
                 .GetProperty("codelist").EnumerateArray().Select(c => c.GetProperty("code").GetString()).ToArray();
 
             var change = NextChange(h => source.DataChanged += h);

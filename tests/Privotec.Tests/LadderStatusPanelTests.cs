@@ -1,12 +1,13 @@
 using System.Linq;
-using System.Text.Json;
 using System.Threading.Tasks;
 using PrefabComponent.Business;
 using PrefabComponent.Components.AigcConnectLimitLadder;
 using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
 using Privotec.Util;
+using UIPrefabApp.Widget;
 using Xunit;
+using static Privotec.Tests.TestHost;
 
 namespace Privotec.Tests
 {
@@ -16,10 +17,6 @@ namespace Privotec.Tests
     /// </summary>
     public class LadderStatusPanelTests
     {
-        private static string Method(string json) => JsonDocument.Parse(json).RootElement.GetProperty("method").GetString();
-
-        private static JsonElement Sent(string json) => JsonDocument.Parse(json).RootElement;
-
         private static void UseContext()
         {
             Singleton<Product.Voyager.PrivotecInterfaceHelper>.GetInstance().RegisterInterfaces();
@@ -42,7 +39,7 @@ namespace Privotec.Tests
             await viewModel.RefreshAsync();
             await viewModel.RefreshAsync();
 
-            var sort = JsonDocument.Parse(host.Requests.First(r => Method(r) == "requestsort")).RootElement;
+            var sort = Sent(host.Requests.First(r => Method(r) == "requestsort"));
             Assert.Equal(1008u, sort.GetProperty("sortdataid").GetUInt32());
             Assert.Equal("descend", sort.GetProperty("sort").GetString());
             Assert.Equal(new[] { 3, 1 }, viewModel.Levels.Select(l => l.Boards));
@@ -66,7 +63,7 @@ namespace Privotec.Tests
                     _ => null
                 };
             }, request => TestHost.HttpReply("{\"status_code\":0,\"data\":{\"is_tradingday\":true,\"trade_date\":\"20240105\"}}"));
-            var messages = new MessageCenter();
+            var messages = new PrefabPluginMessageCenter();
             var viewModel = new TradingStatusViewModel(null, null, messages);
 
             messages.CastMessageToGroup(new CastSecurityMessage(Security.FromString("USZA300033")));
@@ -84,7 +81,7 @@ namespace Privotec.Tests
             var reply = "{\"reason\":\"ok\",\"error_code\":0,\"result\":{\"status_code\":0,\"status_msg\":\"\",\"data\":{\"market\":\"SZ\",\"symbol\":\"300033\"," +
                         "\"corp\":{\"industry_name\":\"Software\",\"optimal_business\":\"Data\",\"business\":\"Terminals\",\"concept_list\":[{\"name\":\"AI\",\"reason\":\"models\"}]}}}}";
             var host = new TestHost(onHttp: request => TestHost.HttpReply(reply));
-            var messages = new MessageCenter();
+            var messages = new PrefabPluginMessageCenter();
             var viewModel = new AIInterpretationViewModel(null, null, messages);
 
             messages.CastMessageToGroup(new CastSecurityMessage(Security.FromString("USZA300033")));
@@ -102,13 +99,6 @@ namespace Privotec.Tests
             await viewModel.LoadAsync();
             Assert.Null(viewModel.IndustryName);
             Assert.Empty(viewModel.Concepts);
-        }
-
-        private class MessageCenter : IPluginMessageCenter
-        {
-            public event System.Action<IPluginMessage> MessageReceived;
-
-            public void CastMessageToGroup(IPluginMessage message) => MessageReceived?.Invoke(message);
         }
     }
 }

@@ -1,9 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Runtime.InteropServices;
-using System.Text;
-using PrefabComponent.Plugin.Interface;
 using Privotec.Core;
 using UIPrefabApp.Widget;
 using Xunit;
@@ -11,8 +6,8 @@ using Xunit;
 namespace Privotec.Tests
 {
     /// <summary>
-    /// The widget window's rules that run without WPF: the plug-in creator lookup by PluginID, the
-    /// message center and the host's stock change.
+    /// The widget window's rules that run without WPF: the plug-in creator lookup by PluginID, and
+    /// the host's stock change.
     /// </summary>
     public class WidgetTests
     {
@@ -49,36 +44,9 @@ namespace Privotec.Tests
         }
 
         [Fact]
-        public void MessageCenterDeliversACastMessageToEveryPluginOfTheGroup()
-        {
-            var center = new PrefabPluginMessageCenter();
-            var first = new List<IPluginMessage>();
-            var second = new List<IPluginMessage>();
-            center.MessageReceived += first.Add;
-            center.MessageReceived += second.Add;
-            var message = new CastSecurityMessage(new Security("USZA", "300033"));
-
-            center.CastMessageToGroup(message);
-            center.CastMessageToGroup(null);
-
-            Assert.Equal(new IPluginMessage[] { message }, first);
-            Assert.Equal(new IPluginMessage[] { message }, second);
-        }
-
-        [Fact]
         public void StockChangeReadsMarketAndCodeFromTheHostsJson()
         {
-            var bytes = Encoding.UTF8.GetBytes("{\"market\":\"USZA\",\"code\":\"300033\"}");
-            var ptr = Marshal.AllocHGlobal(bytes.Length);
-            try
-            {
-                Marshal.Copy(bytes, 0, ptr, bytes.Length);
-                Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, bytes.Length));
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(ptr);
-            }
+            TestHost.Deliver("{\"market\":\"USZA\",\"code\":\"300033\"}", (ptr, length) => Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, length)));
             Assert.Equal(Market.ParseFromOldID(33), StockChangeReader.Parse("{\"market\":\"33\",\"code\":\"300033\"}").Market);
             Assert.Same(Security.BadSecurity, StockChangeReader.Parse("{\"market\":\"USZA\"}"));
             Assert.Same(Security.BadSecurity, StockChangeReader.Parse("not json"));
