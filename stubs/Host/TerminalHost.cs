@@ -56,7 +56,7 @@ namespace Stubs.Host
             var reply = Answer(JsonNode.Parse(Read(message)).AsObject());
             if (reply != null)
             {
-                Send(reply.ToJsonString(), (ptr, length) => _requestReply(id, ptr, length));
+                Deliver(reply.ToJsonString(), (ptr, length) => _requestReply(id, ptr, length));
             }
         }
 
@@ -116,7 +116,7 @@ namespace Stubs.Host
                     reply["httpcode"] = 0;
                     reply["httpdata"] = string.Empty;
                 }
-                Send(reply.ToJsonString(), (ptr, length) => _httpReply((int)id, ptr, length));
+                Deliver(reply.ToJsonString(), (ptr, length) => _httpReply((int)id, ptr, length));
             });
         }
 
@@ -262,7 +262,7 @@ namespace Stubs.Host
                     ["Data"] = new JsonArray(ids.Select(i => (JsonNode)new JsonObject { ["DataId"] = uint.Parse(i), ["Value"] = q["values"][i]?.DeepClone() }).ToArray())
                 });
                 var message = new JsonObject { ["ResultList"] = new JsonArray(rows.ToArray()) }.ToJsonString();
-                Send(message, (ptr, length) => _pushReply((int)subscription.Key, ptr, length));
+                Deliver(message, (ptr, length) => _pushReply((int)subscription.Key, ptr, length));
             }
         }
 
@@ -334,7 +334,10 @@ namespace Stubs.Host
             return Marshal.PtrToStringUTF8(message) ?? string.Empty;
         }
 
-        private static void Send(string json, Action<IntPtr, int> deliver)
+        /// <summary>
+        /// Hands the text to deliver as UTF-8 bytes in unmanaged memory, as the terminal passes its data.
+        /// </summary>
+        public static void Deliver(string json, Action<IntPtr, int> deliver)
         {
             var bytes = Encoding.UTF8.GetBytes(json);
             var ptr = Marshal.AllocHGlobal(bytes.Length);

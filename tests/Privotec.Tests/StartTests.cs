@@ -8,6 +8,7 @@ using Privotec.Context.DisplayScheme;
 using Privotec.Core;
 using Privotec.Core.Interfaces;
 using Privotec.Util;
+using Stubs.Host;
 using UIPrefabApp;
 using Xunit;
 
@@ -22,8 +23,8 @@ namespace Privotec.Tests
         [Fact]
         public void HostSettersReachTheContextAndTheServerClock()
         {
-            TestHost.Deliver("session=1", AppMain.SetHostAppCookie);
-            TestHost.Deliver("9.1.0", AppMain.SetHostAppVersion);
+            TerminalHost.Deliver("session=1", AppMain.SetHostAppCookie);
+            TerminalHost.Deliver("9.1.0", AppMain.SetHostAppVersion);
             AppMain.SetServerTime(1_700_000_000);
 
             Assert.Equal("session=1", AppMain.PrivotecContext.DataAccessor.ContextProvider.Cookie);
@@ -59,7 +60,7 @@ namespace Privotec.Tests
             manager.SecurityListChanged += () => announced++;
 
             var held = manager.GetSecurities();
-            TestHost.Deliver("{\"data\":\"{\\\"method\\\":\\\"HoldStockChaneged\\\"}\"}", WidgetManager.RecvSyncGlobalEvent);
+            TerminalHost.Deliver("{\"data\":\"{\\\"method\\\":\\\"HoldStockChaneged\\\"}\"}", WidgetManager.RecvSyncGlobalEvent);
 
             Assert.Equal(new[] { Security.FromString("USZA300033"), Security.FromString("USHA600000") }, held);
             Assert.Equal(1, announced);

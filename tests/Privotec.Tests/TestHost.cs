@@ -3,9 +3,9 @@ using System.Collections.Concurrent;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Text.Json;
 using Garnonex.DataAccessImpl.Instructure;
+using Stubs.Host;
 using Xunit;
 
 // DataCenterService is one instance per process: the tests that play the host run one at a time.
@@ -56,7 +56,7 @@ namespace Privotec.Tests
         /// </summary>
         public static void Push(long instanceId, string json)
         {
-            Deliver(json, (ptr, length) => DataCenterService.Instance.OnPushResponse((int)instanceId, ptr, length));
+            TerminalHost.Deliver(json, (ptr, length) => DataCenterService.Instance.OnPushResponse((int)instanceId, ptr, length));
         }
 
         /// <summary>
@@ -98,25 +98,7 @@ namespace Privotec.Tests
             var answer = responder?.Invoke(json);
             if (answer != null)
             {
-                Deliver(answer, (p, length) => reply(id, p, length));
-            }
-        }
-
-        /// <summary>
-        /// Hands the text to deliver as UTF-8 bytes in unmanaged memory, as the host passes its data.
-        /// </summary>
-        public static void Deliver(string json, Action<IntPtr, int> deliver)
-        {
-            var bytes = Encoding.UTF8.GetBytes(json);
-            var ptr = Marshal.AllocHGlobal(bytes.Length);
-            try
-            {
-                Marshal.Copy(bytes, 0, ptr, bytes.Length);
-                deliver(ptr, bytes.Length);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(ptr);
+                TerminalHost.Deliver(answer, (p, length) => reply(id, p, length));
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using Privotec.Core;
+using Stubs.Host;
 using UIPrefabApp.Widget;
 using Xunit;
 
@@ -46,7 +47,7 @@ namespace Privotec.Tests
         [Fact]
         public void StockChangeReadsMarketAndCodeFromTheHostsJson()
         {
-            TestHost.Deliver("{\"market\":\"USZA\",\"code\":\"300033\"}", (ptr, length) => Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, length)));
+            TerminalHost.Deliver("{\"market\":\"USZA\",\"code\":\"300033\"}", (ptr, length) => Assert.Equal(new Security("USZA", "300033"), StockChangeReader.Read(ptr, length)));
             Assert.Equal(Market.ParseFromOldID(33), StockChangeReader.Parse("{\"market\":\"33\",\"code\":\"300033\"}").Market);
             Assert.Same(Security.BadSecurity, StockChangeReader.Parse("{\"market\":\"USZA\"}"));
             Assert.Same(Security.BadSecurity, StockChangeReader.Parse("not json"));
