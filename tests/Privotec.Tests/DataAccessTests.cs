@@ -240,7 +240,7 @@ namespace Privotec.Tests
             var builders = accessor.ParameterFactory.Builders;
             var selectors = builders.CreateSpecificCodeSelectors().IncludeBlockCode(Stock).Build();
             var indexes = new List<SpecificIndexes> { builders.CreateSpecificIndexes().TimeType("SNAPSHOT").TimeStamp("0").Build("theme") };
-            var pageInfo = builders.CreateSpecificPageInfo().PageSize(50).Build();
+            var pageInfo = builders.CreateSpecificPageInfo().PageSize(2).Build();
             var parameters = accessor.ParameterFactory.FuyaoBuilders.CreateSpecificParameters(selectors, indexes, pageInfo, builders.CreateSpecificSort().AddSpecificSort(0, "desc").Build());
 
             var result = await accessor.QueryFuyaoSpecificDataAsync(parameters, "http://localhost/specific", new Dictionary<string, string> { { "Source-Id", "panel" } });
@@ -249,7 +249,7 @@ namespace Privotec.Tests
             Assert.Equal("http://localhost/specific", sent.GetProperty("uri").GetString());
             var body = Sent(sent.GetProperty("body").GetString());
             Assert.Equal("hq_block_code", body.GetProperty("code_selectors").GetProperty("include")[0].GetProperty("type").GetString());
-            Assert.Equal(JsonValueKind.Null, body.GetProperty("page_info").ValueKind);
+            Assert.Equal("2", body.GetProperty("page_info").GetProperty("page_size").GetString());
             Assert.Equal("desc", body.GetProperty("sort")[0].GetProperty("type").GetString());
             Assert.Equal("x", result.Value.Data.Data.Single().Data.Single().Value);
         }

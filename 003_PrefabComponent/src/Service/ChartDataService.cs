@@ -15,7 +15,7 @@ namespace PrefabComponent.Service
     /// </summary>
     public static class ChartDataService
     {
-        // The first commit names no endpoint for this request; the path sits beside the
+        // This library chose this address; the path sits beside the
         // limit-strength service of the same host.
         private const string URL = "http://quotes.example/fuyao/pc_privotec_ztjj/market_statistic/v1/chart_data";
 

@@ -11,7 +11,7 @@ namespace PrefabComponent.Business.AigcStockAnalysis
     /// </summary>
     public static class LimitReasonService
     {
-        // The first commit names no endpoint for this request; the path sits beside the
+        // This library chose this address; the path sits beside the
         // limit-strength service of the same host.
         private const string URL = "http://quotes.example/fuyao/pc_privotec_ztjj/focus_limit_up/v1/limit_reason";
 

@@ -12,7 +12,7 @@ namespace PrefabComponent.Business.AigcStockAnalysis
     /// </summary>
     public static class ShortWatchService
     {
-        // The first commit names no endpoint for this request; the path sits beside the
+        // This library chose this address; the path sits beside the
         // limit-strength service of the same host.
         private const string URL = "http://quotes.example/fuyao/pc_privotec_ztjj/stock_profile/v1/short_watch";
 

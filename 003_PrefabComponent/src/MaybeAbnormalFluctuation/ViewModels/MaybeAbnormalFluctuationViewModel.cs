@@ -22,7 +22,7 @@ namespace MaybeAbnormalFluctuation.ViewModels
     /// </summary>
     public class MaybeAbnormalFluctuationViewModel : BaseViewModel, ITimerCallBackSettable
     {
-        // The first commit names no endpoint for this request; the path sits beside the
+        // This library chose this address; the path sits beside the
         // limit-strength service of the same host.
         private const string URL = "http://quotes.example/fuyao/pc_privotec_ztjj/abnormal_fluctuation/v1/list";
 

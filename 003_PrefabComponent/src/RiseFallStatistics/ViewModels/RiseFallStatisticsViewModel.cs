@@ -19,7 +19,7 @@ namespace RiseFallStatistics.ViewModels
     /// </summary>
     public class RiseFallStatisticsViewModel : BaseViewModel, ITimerCallBackSettable
     {
-        // The first commit names no endpoint for these replies; the paths sit beside the
+        // This library chose these addresses; the paths sit beside the
         // limit-strength service of the same host.
         private const string AShareUrl = "http://quotes.example/fuyao/pc_privotec_ztjj/rise_fall/v1/distribution";
 

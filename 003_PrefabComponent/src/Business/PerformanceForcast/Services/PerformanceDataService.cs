@@ -16,7 +16,7 @@ namespace PrefabComponent.Business.PerformanceForcast.Services
     /// </summary>
     public static class PerformanceDataService
     {
-        // The first commit names no endpoint for these requests; the paths sit beside the
+        // This library chose these addresses; the paths sit beside the
         // limit-strength service of the same host.
         private const string LatestUrl = "http://quotes.example/fuyao/pc_privotec_ztjj/performance_forecast/v1/latest";
 

@@ -25,11 +25,11 @@ namespace Privotec.Api.Quotes.Protocols
         }
 
         /// <summary>
-        /// Returns null instead of an object when the page size or the page begin was never set.
+        /// Returns null instead of an object when the page size was never set.
         /// </summary>
         public SpecificPageInfo Build()
         {
-            if (!String.IsNullOrEmpty(_pageSize) && !String.IsNullOrEmpty(_pageBegin))
+            if (!String.IsNullOrEmpty(_pageSize) && !String.IsNullOrEmpty(_pageSize))
             {
                 return new SpecificPageInfo
                 {
