@@ -91,15 +91,15 @@ namespace Garvitia.DataAccess.Impl.Instructure.Services
             var postBody = await http_content.ReadAsStringAsync();
             var id = InstanceIDProvider.GetNext();
 
-            // Content headers are merged into the caller's dictionary, which mutates it; Add
-            // throws if a key already exists there.
+            // Content headers are merged into a copy of the caller's dictionary; a content header
+            // replaces an entry with the same key.
             if (http_content.Headers != null)
             {
+                httpHeaders = httpHeaders != null ? new Dictionary<string, string>(httpHeaders) : new Dictionary<string, string>();
                 foreach (var item in http_content.Headers)
                 {
-                    // When httpHeaders is null the content headers are lost, and only the first
-                    // value of a multi-valued header is kept.
-                    httpHeaders?.Add(item.Key, item.Value?.FirstOrDefault());
+                    // Only the first value of a multi-valued header is kept.
+                    httpHeaders[item.Key] = item.Value?.FirstOrDefault();
                 }
             }
 
