@@ -121,12 +121,12 @@ namespace Privotec.Tests
         public async Task HistorySnapshotAsksFuyaoAndMapsItsIndexesBackToTheFields()
         {
             var host = new TestHost(onHttp: request => TestHost.HttpReply(
-                "{\"status_code\":0,\"status_msg\":\"\",\"data\":{\"data\":[{\"code\":\"USZA:300033\",\"values\":[{\"idx\":0,\"value\":\"10.5\"}]}]," +
-                "\"indexes\":[{\"index_id\":\"close_price\",\"attribute\":null,\"value_type\":\"BIG_DECIMAL\"}]}}"));
+                "{\"status_code\":0,\"status_msg\":\"\",\"data\":{\"data\":[{\"code\":\"USZA:300033\",\"values\":[{\"idx\":0,\"value\":\"10.5\"},{\"idx\":1,\"value\":\"5000000000\"}]}]," +
+                "\"indexes\":[{\"index_id\":\"close_price\",\"attribute\":null,\"value_type\":\"BIG_DECIMAL\"},{\"index_id\":\"volume\",\"attribute\":null,\"value_type\":\"BIG_INT\"}]}}"));
             var accessor = new DataAccessImpl();
             var date = new DateTime(2024, 1, 5, 0, 0, 0, DateTimeKind.Utc);
 
-            var reply = await accessor.QueryHistorySnapshotAsync(accessor.ParameterFactory.HistorySnapshot.Create(date, Stock, new[] { QuoteFields.close, QuoteFields.security_name }, "panel"));
+            var reply = await accessor.QueryHistorySnapshotAsync(accessor.ParameterFactory.HistorySnapshot.Create(date, Stock, new[] { QuoteFields.close, QuoteFields.transaction_volume, QuoteFields.security_name }, "panel"));
 
             var sent = Sent(host.HttpRequests.Single());
             Assert.Equal("POST", sent.GetProperty("method").GetString());
@@ -138,6 +138,7 @@ namespace Privotec.Tests
             Assert.Equal("1704412800", body.GetProperty("indexes")[0].GetProperty("timestamp").GetString());
             Assert.False(reply.IsBad);
             Assert.Equal(10.5, reply.GetDoubleValue(Stock, QuoteFields.close));
+            Assert.Equal(5000000000, reply.GetDoubleValue(Stock, QuoteFields.transaction_volume));
             Assert.True(reply.SnapshotData[Stock].ContainsKey(QuoteFields.security_name));
         }
 

@@ -293,9 +293,15 @@ namespace Privotec.Api.Quotes.Protocols.Api.Request.HistorySnapshot
                                     {
                                         result[security][mappedQuoteField] = convertedValue;
                                     }
-                                    // This indexer stores the same value under the remote field
-                                    // object as well.
-                                    result[security][matchingField] = convertedValue;
+                                    // The same value is also stored under every requested quote
+                                    // field that maps to this remote field.
+                                    foreach (var requestedField in requestedQuoteFields)
+                                    {
+                                        if (Equals(DataApiFieldMapper.MapToDataApiField(requestedField), matchingField))
+                                        {
+                                            result[security][requestedField] = convertedValue;
+                                        }
+                                    }
                                 }
                             }
                         }
@@ -393,9 +399,9 @@ namespace Privotec.Api.Quotes.Protocols.Api.Request.HistorySnapshot
                         return doubleValue;
                     break;
                 case "BIG_INT":
-                    // BIG_INT is parsed as a 32-bit int, so a value beyond int range fails to
+                    // BIG_INT is parsed as a 64-bit integer, so a value beyond long range fails to
                     // parse and comes back as double.NaN.
-                    if (int.TryParse(value, out var intValue))
+                    if (long.TryParse(value, out var intValue))
                         return intValue;
                     break;
                 default:
