@@ -117,10 +117,10 @@ namespace Privotec.Api.Quotes.Protocols.Dto.Realtime.Intraday
         /// <inheritdoc/>
         public bool TryGetValue<T>(Security security, Field field, out T value) where T : struct
         {
-            // Unlike the other readers this does not check IsBad, so it throws when Data is null.
+            // Like the other readers this checks IsBad first, so it returns false when Data is null.
             // The pattern match needs the exact boxed type: an int stored under T = double returns
             // false.
-            if (field is QuoteField && Data.TryGetValue(security, out var vdic) &&
+            if (!IsBad && field is QuoteField && Data.TryGetValue(security, out var vdic) &&
                 vdic.TryGetValue((QuoteField)field, out var obj) &&
                 obj is T t)
             {
