@@ -79,7 +79,7 @@ namespace Privotec.Api.Quotes.Protocols.Dto.Sort
                 }
                 return null;
             }
-            return double.NaN;
+            return null;
         }
 
         /// <summary>
