@@ -43,11 +43,21 @@ namespace Garvitia.NetCore.Engine.PrivotecContext.PrivotecAppContext
 
         public string PublicCacheDirectory { get; internal set; }
 
+        private System.Globalization.CultureInfo _currentCulture;
+
         /// <summary>
-        /// Setting this property does not raise CurrentCultureChanged; the event is never invoked
-        /// in this class.
+        /// Setting this property to a different culture raises CurrentCultureChanged.
         /// </summary>
-        public System.Globalization.CultureInfo CurrentCulture { get; set; }
+        public System.Globalization.CultureInfo CurrentCulture
+        {
+            get { return _currentCulture; }
+            set
+            {
+                if (Equals(_currentCulture, value)) return;
+                _currentCulture = value;
+                CurrentCultureChanged?.Invoke(value);
+            }
+        }
 
         public event Action<System.Globalization.CultureInfo> CurrentCultureChanged;
     }
