@@ -101,6 +101,7 @@ namespace Privotec.Context
             allBlocks.AddRange(_blockStock.GetStragyBlockList().Select(item=>item.id));
             allBlocks.Remove(block.Block.id);
             int refIndex = allBlocks.IndexOf(refBlock.Block.id);
+            if (refIndex < 0) { return; }
             // Removing first means the reference index is taken after the shift; with A,B,C moving
             // C before A gives C,A,B.
             allBlocks.Insert(refIndex, block.Block.id);
@@ -124,6 +125,7 @@ namespace Privotec.Context
             }
             allBlocks.Remove(block.Block.id);
             int refIndex = allBlocks.IndexOf(refBlock.Block.id);
+            if (refIndex < 0) { return; }
             // When the reference is last, Insert at Count would also work; Add just makes the end
             // case explicit.
             if (refIndex < allBlocks.Count - 1)
