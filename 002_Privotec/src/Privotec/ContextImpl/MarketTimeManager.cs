@@ -38,6 +38,7 @@ namespace Privotec.ContextImpl
                 // The server sends 1 for yes and 0 for no. Any positive value counts as yes, and a
                 // missing "Result" object yields false.
                 if (result != null &&
+                    result.result != null &&
                     result.result.data > 0)
                 {
                     return true;
@@ -64,6 +65,7 @@ namespace Privotec.ContextImpl
                 // compared with the request.
                 var result = JsonSerializer.Deserialize<TradeStatusValues>(response.JSonString);
                 if (result != null &&
+                    result.result != null &&
                     result.result.data > 0)
                 {
                     return true;
