@@ -71,6 +71,7 @@ namespace Privotec.Tests
             Assert.Equal("1.234567M", converter.ConvertToString(1234567, new System.Globalization.CultureInfo("en-US")));
             Assert.Equal("-1.23亿", converter.ConvertToStringBySignificantDigits(-123456789, 3, true, converter.GetSuitedUnit(-123456789, chinese)));
             Assert.Equal("0.012", converter.ConvertToStringBySignificantDigits(0.012345, 2, true, converter.GetSuitedUnit(0.012345, chinese)));
+            Assert.Equal("0", converter.ConvertToStringBySignificantDigits(0, 3, true, converter.GetSuitedUnit(0, chinese)));
         }
 
         [Fact]

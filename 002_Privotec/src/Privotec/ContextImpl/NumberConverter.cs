@@ -88,6 +88,7 @@ namespace Privotec.ContextImpl
         {
             // gap is the exponent of the last kept digit. For example, 12345 with 3 significant
             // digits gives 4-3+1 = 2.
+            if (value == 0) return ConvertToString(value, unit);
             var gap = (int)Math.Floor(Math.Log10(Math.Abs(value))) - significantDigits + 1;
             var unit2 = Math.Pow(10, gap);
 
