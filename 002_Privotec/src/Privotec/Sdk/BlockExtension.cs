@@ -26,7 +26,7 @@ namespace Privotec.Sdk
         /// <returns></returns>
         public static bool IsStrategyBlock(this Core.Block block)
         {
-            return IsSelfBlockOrStrategyBlock(block);
+            return IsSelfBlockOrStrategyBlock(block) && BlockStockManager.current.GetStragyBlockList().Any(b => b.id == block.id);
         }
 
         /// <summary>
