@@ -183,16 +183,17 @@ namespace Privotec.Sdk
                     string[] timekvs = kvs[1].Split(','); // 14:30,0,09:30,1   |=,0,-,3,-,1
                     // Each numeric token is converted and substituted in place; non-numeric tokens
                     // such as state flags stay as they are.
-                    foreach (var timeitem in timekvs)
+                    for (int i = 0; i < timekvs.Length; i++)
                     {
+                        var timeitem = timekvs[i];
                         long time = 0;
                         if (long.TryParse(timeitem, out time))
                         {
                             Int64 dataTime = time.FromGarvitiaTimeWithLong();
-                            kvs[1] = kvs[1].Replace(timeitem, dataTime.ToString());
+                            timekvs[i] = dataTime.ToString();
                         }
                     }
-                    SetSession(code, kvs[1]);
+                    SetSession(code, string.Join(",", timekvs));
                 }
                 else if (kvs[0] == ("daylight"))//夏令时 1 是夏令时  0 非
                 {
@@ -240,17 +241,18 @@ namespace Privotec.Sdk
                     //处理时间格式<时间,状态,时间,状态>转化为Datatime
                     //Std::Vector<std::pair<MarketInfo::TimeSession,MarketInfo::TimeFormat>>
                     string[] timekvs = kvs[1].Split(','); // 14:30,0,09:30,1   |=,0,-,3,-,1
-                    foreach (var timeitem in timekvs)
+                    for (int i = 0; i < timekvs.Length; i++)
                     {
+                        var timeitem = timekvs[i];
                         long time = 0;
                         if (long.TryParse(timeitem, out time))
                         {
                             var dateTime = PrivotecHelper.ToDateTime(time, get_time_zone(code), get_time_daylights(code));
                             var dataStr = dateTime.ToString("yyyyMMddHHmm");
-                            kvs[1] = kvs[1].Replace(timeitem, dataStr);
+                            timekvs[i] = dataStr;
                         }
                     }
-                    SetAuctiontimeSession(code, kvs[1]);
+                    SetAuctiontimeSession(code, string.Join(",", timekvs));
                     // Only the first auctiontime line is handled; later ones are ignored.
                     return;
                 }
