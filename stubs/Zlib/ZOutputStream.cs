@@ -48,6 +48,14 @@ namespace Zlib
             }
         }
 
+        /// <summary>
+        /// Writes to the target whatever the data written so far still inflates to.
+        /// </summary>
+        public void finish()
+        {
+            Write(Array.Empty<byte>(), 0, 0);
+        }
+
         public void Dispose()
         {
             _inflater.Dispose();

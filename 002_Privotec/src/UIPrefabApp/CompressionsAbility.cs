@@ -46,8 +46,9 @@ namespace UIPrefabApp
                 using (ZOutputStream outZStream = new ZOutputStream(ms))
                 {
                     outZStream.Write(sourceByte, index, count);
-                    // The stream is read back before the ZOutputStream is disposed, so any output
-                    // it has not yet flushed is missing from the result.
+                    // The inflater is finished before the stream is read back, so all of its
+                    // buffered output is in the result.
+                    outZStream.finish();
                     ms.Position = 0;
                     byte[] decomByte = new byte[ms.Length];
                     var length = ms.Read(decomByte, 0, decomByte.Length);
