@@ -24,8 +24,8 @@ namespace UIPrefabApp.Widget
                 Background = Brushes.Black
             };
             Block target = Blocks.ths_hszs_bk;
-            viewModel.SetBlock(target);
             viewModel.NodeClicked += ViewModel_NodeClicked;
+            viewModel.SetBlock(target);
             heatMap.DataContext = viewModel;
             return heatMap;
         }
