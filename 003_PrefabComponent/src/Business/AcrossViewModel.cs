@@ -62,8 +62,8 @@ namespace PrefabComponent.Business
 		}
 
 		/// <summary>
-		/// Every public instance property is written under its own name, including values such as
-		/// GetFeatureContent, and reflection does not guarantee the key order.
+		/// Every public instance property is written under its own name, with delegate values such as
+		/// GetFeatureContent written as null, and reflection does not guarantee the key order.
 		/// </summary>
 		public string SaveConfig()
 		{
@@ -75,7 +75,7 @@ namespace PrefabComponent.Business
 
 			foreach (var property in properties)
 			{
-				var value = property.GetValue(this);
+				var value = typeof(Delegate).IsAssignableFrom(property.PropertyType) ? null : property.GetValue(this);
 
 				dict.Add(property.Name, value);
 			}
