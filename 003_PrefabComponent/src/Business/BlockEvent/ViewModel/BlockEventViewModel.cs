@@ -169,7 +169,7 @@ namespace PrefabComponent.Business.BlockEvent.ViewModel
 
         /// <summary>
         /// Rebuilds the timeline from scratch and expands only the first event that is shown, not
-        /// the first one received. Events with no title or no content are skipped.
+        /// the first one received. Events with no title, no content or an unreadable date are skipped.
         /// </summary>
         private void UpdateTimelineItems(List<BlockEventModel.BlockEventInfo> events)
         {
@@ -179,13 +179,14 @@ namespace PrefabComponent.Business.BlockEvent.ViewModel
             {
                 // 检查必要字段是否为空 
                 if (string.IsNullOrEmpty(ev.EventTitle) ||
-                    string.IsNullOrEmpty(ev.EventContent))
+                    string.IsNullOrEmpty(ev.EventContent) ||
+                    !DateTime.TryParse(ev.EventDate, out var eventDate))
                 {
                     continue;
                 }
                 var timelineItem = new TimeLineItem
                 {
-                    Date = DateTime.Parse(ev.EventDate!),
+                    Date = eventDate,
                     Title = ev.EventTitle!,
                     Content = ev.EventContent!,
                     LinkUrl = ev.EventJumpUrl,
