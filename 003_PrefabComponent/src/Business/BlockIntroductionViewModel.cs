@@ -243,9 +243,8 @@ public partial class BlockIntroductionViewModel : BaseViewModel, ITimerCallBackS
 
             if (updateViewModel != null)
             {
-                // Tags are cleared on every push for a matched tag, but SetLimitTag below only
-                // rebuilds them when the limit-up state flips. A push with no state change
-                // therefore leaves the tag with no limit-up labels.
+                // Tags are cleared on every push for a matched tag and rebuilt by SetLimitTag
+                // below from the model, so a push with no state change keeps the last labels.
                 updateViewModel.MultiTagsModel.Tags?.Clear();
                 var currentLimitUpValue = GetLimitUPState(leadStocksData);
 
@@ -255,8 +254,8 @@ public partial class BlockIntroductionViewModel : BaseViewModel, ITimerCallBackS
                 {
                     model.IsLimitUp = currentLimitUpValue;
                     await UpdateMultiTagV3Data(security, model);
-                    SetLimitTag(ref updateViewModel, model);
                 }
+                SetLimitTag(ref updateViewModel, model);
             }
 
             UpdateMultiTagsModel(model, leadStocksData);
@@ -707,23 +706,30 @@ public partial class BlockIntroductionViewModel : BaseViewModel, ITimerCallBackS
     /// </summary>
     private async void YTDRequestCallBack(object sender, ElapsedEventArgs e)
     {
-        if ((await IsInTradeTime()) == true)
+        try
         {
-            List<QuoteField> requestFields = new List<QuoteField>()
+            if ((await IsInTradeTime()) == true)
             {
-                QuoteFields.NCZJ
-            };
-            var requestSecurity = Security;
-            var request =
-                DataAccessor?.ParameterFactory.Realtime.Create(Security,
-                    requestFields);
-            var data = await DataAccessor?.RequestRealtimeDataAsync(request);
-            // The same stale-reply guard as in UpdateBlockNameAndRisePercent applies here: the
-            // reply is ignored if the sector changed meanwhile.
-            if (requestSecurity.Equals(Security) && data != null && data.Data != null)
-            {
-                RefreshBlockYTD(requestSecurity, data);
+                List<QuoteField> requestFields = new List<QuoteField>()
+                {
+                    QuoteFields.NCZJ
+                };
+                var requestSecurity = Security;
+                var request =
+                    DataAccessor?.ParameterFactory.Realtime.Create(Security,
+                        requestFields);
+                var data = await DataAccessor?.RequestRealtimeDataAsync(request);
+                // The same stale-reply guard as in UpdateBlockNameAndRisePercent applies here: the
+                // reply is ignored if the sector changed meanwhile.
+                if (requestSecurity.Equals(Security) && data != null && data.Data != null)
+                {
+                    RefreshBlockYTD(requestSecurity, data);
+                }
             }
+        }
+        catch (Exception ex)
+        {
+            ToolSet.Current.Logger.Error("YTDRequestCallBack: " + ex.Message + " : " + ex.StackTrace);
         }
     }
 
