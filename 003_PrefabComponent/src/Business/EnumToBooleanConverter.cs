@@ -17,9 +17,11 @@ public class EnumToBooleanConverter : IValueConverter
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-        // Unchecking does not write back; only the newly checked item sets the source to its
+        // Unchecking does not write back; only the newly checked item sets the source from its
         // parameter.
         if ((bool)value is false) return Binding.DoNothing;
+        Type enumType = Nullable.GetUnderlyingType(targetType) ?? targetType;
+        if (parameter is string text && enumType.IsEnum) return Enum.Parse(enumType, text, true);
         return parameter;
     }
 }
