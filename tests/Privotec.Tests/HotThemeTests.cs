@@ -11,6 +11,7 @@ using PrefabComponent.Business.ThemeEventList;
 using PrefabComponent.Business.ThemeEventList.ViewModel;
 using Privotec.Core;
 using Privotec.Table.Core.DataSources;
+using Privotec.Table.Core.Table.Sorting;
 using Xunit;
 using static Privotec.Tests.TestHost;
 
@@ -96,6 +97,28 @@ namespace Privotec.Tests
 
             Assert.Equal((DataChangeType.Reset, 0), (e.ChangeType, e.NewTotalCount));
             Assert.Null(source.GetData(0, 1).Single().SourceObject);
+        }
+
+        [Fact]
+        public async Task BlockSourceKeepsItsLoadWhenTheSortChangesMeanwhile()
+        {
+            HotThemeBlockDataSource source = null;
+            var host = new TestHost(onHttp: request =>
+            {
+                source.SetSort("RisePercent", SortDirection.Ascending);
+                return TestHost.HttpReply("{\"status_code\":0,\"data\":{\"blocks\":[" +
+                    "{\"name\":\"B\",\"rise_pct\":3.0,\"block_code\":\"USHI:885002\",\"block_type\":\"concept\"}," +
+                    "{\"name\":\"A\",\"rise_pct\":1.5,\"block_code\":\"USHI:885001\",\"block_type\":\"concept\"}]}}");
+            });
+            source = new HotThemeBlockDataSource { ThemeKey = "AI", GetVisibleRow = () => (0, 20) };
+            var loaded = new TaskCompletionSource<DataChangedEventArgs>();
+            source.DataChanged += (_, e) => { if (e.NewTotalCount == 2) loaded.TrySetResult(e); };
+
+            source.StartDataFeed();
+            var rows = (await loaded.Task.WaitAsync(TimeSpan.FromSeconds(5))).NewData;
+            source.StopDataFeed();
+
+            Assert.Equal(new object[] { "A", "B" }, rows.Select(r => r.GetCellValue("SubField")));
         }
 
         [Fact]

@@ -23,6 +23,7 @@ namespace PrefabComponent.Business.HotTheme
         private List<HotThemeBlockModel> _dataCache = new List<HotThemeBlockModel>();
         private int _totalCount;
         private CancellationTokenSource? _currentCts;
+        private CancellationTokenSource? _sortCts;
         private List<Security>? _securities;
 
         public string SortColumnId { get; set; } = "RisePercent";
@@ -133,9 +134,9 @@ namespace PrefabComponent.Business.HotTheme
             SortColumnId = columnId;
             SortDirection = direction;
             // 取消前次排序
-            _currentCts?.Cancel();
-            _currentCts = new CancellationTokenSource();
-            _ = ApplySort(_currentCts.Token);
+            _sortCts?.Cancel();
+            _sortCts = new CancellationTokenSource();
+            _ = ApplySort(_sortCts.Token);
         }
         public (string ColumnId, SortDirection Direction) GetCurrentSort()
         {
