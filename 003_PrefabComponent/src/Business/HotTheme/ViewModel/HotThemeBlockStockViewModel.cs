@@ -72,6 +72,7 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
 
         private string? _jumpUrl;
         private Security? _etfSecurity;
+        private int _relatedStockRequestId;
         private IPushWrapper<IRealtimeSubScribeData>? _pushWrapper;
         /// <summary>
         /// Only the rise percentage is requested, both for the snapshot and for the push
@@ -535,6 +536,7 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
         {
             // Old ETF state and the push subscription are cleared before any await, so pushes or
             // commands arriving during the new request cannot act on the previous block's ETF.
+            var requestId = ++_relatedStockRequestId;
             _pushWrapper?.Close();
             _pushWrapper = null;
             _etfSecurity = null;
@@ -550,6 +552,8 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
                 return;
             }
             var response = await HotThemeBlockStockService.GetRelatedStockAsync(security);
+            if (requestId != _relatedStockRequestId)
+                return;
             if (response?.Data is null
                 || string.IsNullOrEmpty(response?.Data?.EtfMarket)
                 || string.IsNullOrEmpty(response?.Data?.EtfCode))
@@ -585,6 +589,8 @@ namespace PrefabComponent.Business.HotTheme.ViewModel
 
             // 请求实时数据
             var realtimeData = await PrivotecContext.DataAccessor.RequestRealtimeDataAsync(queryRealtimeDataParameters);
+            if (requestId != _relatedStockRequestId)
+                return;
             // The first snapshot fills the percent text and colour before any push arrives. The
             // subscription after it keeps them up to date.
             var value = realtimeData.GetDoubleValue(_etfSecurity, QuoteFields.rise_percentage);
