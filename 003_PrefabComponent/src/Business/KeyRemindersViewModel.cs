@@ -37,7 +37,7 @@ public partial class KeyRemindersViewModel : BaseViewModel
             _security = value;
             // The request runs on a thread-pool thread and is not awaited; results are matched to
             // the current security inside the request.
-            Task.Run(new Action(async () => await RequestKeyRemindersDataAsync()));
+            Task.Run(async () => await RequestKeyRemindersDataAsync());
         }
     }
 
@@ -163,6 +163,7 @@ public partial class KeyRemindersViewModel : BaseViewModel
         if (criticalSecurity != _security) return; //If the security changes order has been changed, discard the data.
         if (keyRemindersProviderResult.InvokeCode == ResultCode.Failed || keyRemindersProviderResult?.Value == null)
         {
+            _lastKeyRemindersResponse = null;
             TimeLineCardViewModel.UpdateStatus(DataStatus.NoData);
             return;
         }
