@@ -62,13 +62,13 @@ namespace PrefabComponent.Business
             ResourceProvider = resourceProvider;
             ChangeColumnType = changeColumnType;
 
-            // These manager events are subscribed in the constructor. Close detaches only
-            // MarkChanged.
+            // These manager events are subscribed in the constructor. Close detaches all of
+            // them.
             MarkManager.MarkChanged += MarkManagerOnMarkChanged;
             StickyNoteManager.StickyNoteChanged += StickyNoteManagerOnStickyNoteChanged;
             // AllMarkChanged triggers a full rebuild, while MarkChanged only refreshes the rows
             // that are affected.
-            MarkManager.AllMarkChanged += async () => await MarkManagerOnAllMarkChanged();
+            MarkManager.AllMarkChanged += MarkManagerOnAllMarkChangedHandler;
             UpdateMarkGridModels();
         }
 
@@ -81,6 +81,11 @@ namespace PrefabComponent.Business
         private async Task MarkManagerOnAllMarkChanged()
         {
             await UpdateMarkGridModels();
+        }
+
+        private async void MarkManagerOnAllMarkChangedHandler()
+        {
+            await MarkManagerOnAllMarkChanged();
         }
 
         private void StickyNoteManagerOnStickyNoteChanged(IReadOnlyList<Security> list)
@@ -332,8 +337,9 @@ namespace PrefabComponent.Business
 
                 OnPropertyChanged("DataCollection");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PrefabLogger?.Info(ex.ToString());
             }
         }
 
@@ -387,6 +393,8 @@ namespace PrefabComponent.Business
         {
             //取消标的订阅和引用
             MarkManager.MarkChanged -= MarkManagerOnMarkChanged;
+            MarkManager.AllMarkChanged -= MarkManagerOnAllMarkChangedHandler;
+            StickyNoteManager.StickyNoteChanged -= StickyNoteManagerOnStickyNoteChanged;
             StickyNoteManager?.Save();
         }
     }
