@@ -59,9 +59,9 @@ namespace PrefabComponent.Business
             mainGrid.AddElement(_tagGrid, 0,1,1,1);
                 
             // Indexed 0.._unMarkerNumber-1 below, so the manager must supply at least six color
-            // marks; if the interface is missing the loop fails on a null list.
+            // marks; if the interface is missing no color is placed.
             var colorMarks = PrivotecContextHelper.PrivotecContext.GetInterface<IMarkManager>()?.ValidateColorMarks;
-            for (int i = 0; i < _unMarkerNumber; i++)
+            for (int i = 0; colorMarks != null && i < _unMarkerNumber; i++)
             {
                 var colorMark = colorMarks[i];
                 // Row and column come from the index: i = 5 gives row 1, column 1.

@@ -57,7 +57,7 @@ namespace PrefabComponent.Business
             gridRoot.AddElement(mousePosLabel, 0, 0);
             gridRoot.AddElement(_tagGrid, 0, 1);
             var numberMarks = PrivotecContextHelper.PrivotecContext.GetInterface<IMarkManager>()?.ValidateNumberMarks;
-            foreach (var item in numberMarks)
+            foreach (var item in numberMarks ?? Enumerable.Empty<NumberMark>())
             {
                 var index = item.Value;
                 _numberLabels[item] = AddNumberLabel(index / 4, index % 4, item, MarkHelper.check_number_color_list(index));

@@ -28,7 +28,7 @@ namespace PrefabComponent.Business
                 if (!_dic.Any())
                 {
                     // Resource keys are one-based: mark value 0 uses "DrawingGroup.Mark.Number1".
-                    foreach (var numberMark in PrivotecContextHelper.PrivotecContext.GetInterface<IMarkManager>()?.ValidateNumberMarks)
+                    foreach (var numberMark in PrivotecContextHelper.PrivotecContext.GetInterface<IMarkManager>()?.ValidateNumberMarks ?? Enumerable.Empty<NumberMark>())
                         AddPathGeometry(numberMark,
                             string.Format("DrawingGroup.Mark.Number{0}", numberMark.Value + 1));
                     // The clear-flag mark uses index 10 directly, with no +1 shift.
