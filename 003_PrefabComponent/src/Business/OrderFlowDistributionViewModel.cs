@@ -33,6 +33,8 @@ namespace PrefabComponent.Business
 
         private IPushWrapper<IRealtimeSubScribeData> pushWrapper;
 
+        private readonly object _subscribeLock = new object();
+
         private readonly List<QuoteField> _quoteFields = new List<QuoteField>()
         {
             QuoteFields.BIGBUYMONEY1, QuoteFields.BIGBUYMONEY2, QuoteFields.BIGBUYMONEY3, QuoteFields.BIGBUYMONEY4,
@@ -109,18 +111,26 @@ namespace PrefabComponent.Business
         {
             // The push subscription asks for the same eight fields as the snapshot request, so
             // DoParseResponse can check both with the same field list.
-            pushWrapper = DataAccessor.SubscribeRealtime(DataAccessor.ParameterFactory.Realtime.Create(_security, _quoteFields));
-            pushWrapper.ParseDataPushed += Dispatcher_ParseDataPushed;
+            lock (_subscribeLock)
+            {
+                UnSubsribe();
+                pushWrapper = DataAccessor.SubscribeRealtime(DataAccessor.ParameterFactory.Realtime.Create(_security, _quoteFields));
+                pushWrapper.ParseDataPushed += Dispatcher_ParseDataPushed;
+            }
         }
 
         private void UnSubsribe()
         {
             // The old wrapper is detached before closing so a late push cannot feed data for the
             // previous security into this view model.
-            if (pushWrapper != null)
+            lock (_subscribeLock)
             {
-                pushWrapper.ParseDataPushed -= Dispatcher_ParseDataPushed;
-                pushWrapper.Close();
+                if (pushWrapper != null)
+                {
+                    pushWrapper.ParseDataPushed -= Dispatcher_ParseDataPushed;
+                    pushWrapper.Close();
+                    pushWrapper = null;
+                }
             }
         }
 
