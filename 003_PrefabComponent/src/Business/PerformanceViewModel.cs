@@ -119,6 +119,7 @@ namespace PrefabComponent.Business
             // CardCollection is bound to the UI, so it must be replaced on the dispatcher thread.
             // The subscription starts only after the first snapshot is shown.
             await Application.Current.Dispatcher.InvokeAsync(new System.Action(() => SetRequestData(security, response)));
+            if (!security.Equals(_security)) return false;
             SubscribeData(security);
             return true;
         }
@@ -218,7 +219,7 @@ namespace PrefabComponent.Business
                         await Application.Current.Dispatcher.BeginInvoke(new System.Action(() => 
                             item.SetCardInfo(null, item.Content.KeyValueData.Key, 
                             _outputScheme.ConvertPercentageData(fieldValue), 
-                            item.CardStyle.BackgroundColorKey,
+                            fieldValue > 0 ? BrushKeys.Green2 : (fieldValue == 0 ? BrushKeys.Transparent : BrushKeys.Red2),
                             TextBlockOutputScheme.RegularText,
                             TextBlockOutputScheme.PercentDataText
                             )));
