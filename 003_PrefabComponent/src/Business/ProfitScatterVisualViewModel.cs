@@ -33,6 +33,7 @@ namespace PrefabComponent.Business
         private Security _security = Security.BadSecurity;
         private bool _isChartAvailable;
         private int _profitTypeIndex;
+        private int _requestVersion;
 
         /// <summary>
         /// 证券对象
@@ -494,7 +495,7 @@ namespace PrefabComponent.Business
 
         /// <summary>
         /// This is async void, so calls are not awaited. Overlapping requests can finish in any
-        /// order, and the last one to finish draws the chart.
+        /// order, and only the most recently started one draws the chart.
         /// </summary>
         public override async void Start()
         {
@@ -510,6 +511,7 @@ namespace PrefabComponent.Business
             // The list stays empty on error or exception, so UpdatePlotViewModel clears the chart
             // instead of keeping stale data.
             List<ProfitForecastData> profits = new List<ProfitForecastData>();
+            int version = ++_requestVersion;
 
             try
             {
@@ -545,6 +547,11 @@ namespace PrefabComponent.Business
 
             // This runs on both success and failure so the chart always reflects the latest
             // request.
+            if (version != _requestVersion)
+            {
+                return;
+            }
+
             UpdatePlotViewModel(profits);
         }
 
