@@ -137,6 +137,7 @@ namespace PrefabComponent.Business
 		{
 			// Replaces the previous subscription. Every setter and Start call re-subscribes.
 			UnSubscribeData();
+			if (!EnableSubscribeFileds) return;
 
 			var fields = GetSubScribeFields(TitleFormatQuoteFields, ContentFormatQuoteFields);
 			IRealtimeQuoteParameters param = DataAccessor.ParameterFactory.Realtime.Create(Security, fields);
@@ -168,17 +169,17 @@ namespace PrefabComponent.Business
 		{
 			// Values keep the order of the field list. Fields absent from the data are dropped, so
 			// later placeholders shift.
-			_quoteDataProvider.TitleQuoteFields = TitleFormatQuoteFields.Where(key => quoteFieldsDic.ContainsKey(key)).Select(key => quoteFieldsDic[key]?.ToString()).ToList();
-			_quoteDataProvider.ContentQuoteFields = ContentFormatQuoteFields.Where(key => quoteFieldsDic.ContainsKey(key)).Select(key => quoteFieldsDic[key]?.ToString()).ToList();
+			_quoteDataProvider.TitleQuoteFields = (TitleFormatQuoteFields ?? Enumerable.Empty<Privotec.Core.QuoteField>()).Where(key => quoteFieldsDic.ContainsKey(key)).Select(key => quoteFieldsDic[key]?.ToString()).ToList();
+			_quoteDataProvider.ContentQuoteFields = (ContentFormatQuoteFields ?? Enumerable.Empty<Privotec.Core.QuoteField>()).Where(key => quoteFieldsDic.ContainsKey(key)).Select(key => quoteFieldsDic[key]?.ToString()).ToList();
 		}
 
 		private void RefreshTitleAndContent(List<string> titleQuoteFields, List<string> contentQuoteFields)
 		{
-			string title = GetMultiLanguage(this.TitleFormatKey);
-			string content = GetMultiLanguage(this.ContentFormatKey);
+			string title = this.TitleFormatKey == null ? null : GetMultiLanguage(this.TitleFormatKey);
+			string content = this.ContentFormatKey == null ? null : GetMultiLanguage(this.ContentFormatKey);
 
-			SetTitle(title, titleQuoteFields);
-			SetContent(content, contentQuoteFields);
+			if (title != null) SetTitle(title, titleQuoteFields);
+			if (content != null) SetContent(content, contentQuoteFields);
 		}
 
 
