@@ -28,18 +28,22 @@ namespace PrefabComponent.Business
                 // The initial 12px covers the 4px left margin, the 4px right margin and a 4px gap.
                 // In a 150px cell with values 30px and 20px wide, the name gets 150-12-30-20 =
                 // 88px.
-                r.CellRenderResults[0].FormattedText.MaxTextWidth = bounds.Width - 12;
+                var nameWidth = bounds.Width - 12;
                 var x = bounds.X + bounds.Width - 4;
                 var centerY = bounds.Y + bounds.Height / 2;
                 // The loop stops before index 0 because that entry is the name, drawn last at the
                 // left margin.
                 for(int i = r.CellRenderResults.Count - 1; i > 0; i--)
                 {
-                    r.CellRenderResults[0].FormattedText.MaxTextWidth -= r.CellRenderResults[i].FormattedText.Width;
+                    nameWidth -= r.CellRenderResults[i].FormattedText.Width;
                     dc.DrawText(r.CellRenderResults[i].FormattedText, new Point(x - r.CellRenderResults[i].FormattedText.Width, centerY - r.CellRenderResults[i].FormattedText.Height / 2));
                     x -= r.CellRenderResults[i].FormattedText.Width;
                 }
-                dc.DrawText(r.CellRenderResults[0].FormattedText, new Point(bounds.X + 4, bounds.Y + bounds.Height / 2 - r.CellRenderResults[0].FormattedText.Height / 2));
+                if (nameWidth > 0)
+                {
+                    r.CellRenderResults[0].FormattedText.MaxTextWidth = nameWidth;
+                    dc.DrawText(r.CellRenderResults[0].FormattedText, new Point(bounds.X + 4, bounds.Y + bounds.Height / 2 - r.CellRenderResults[0].FormattedText.Height / 2));
+                }
                 
             }
         }
@@ -71,6 +75,7 @@ namespace PrefabComponent.Business
             CellRenderName = RotationCellMetaData.RotationCell;
             CellRenderResults.Add(new TextRenderResult(meta.BlockName, availableBounds));
 
+            if (meta.FieldValue != null)
             foreach(var item in meta.FieldValue)
             {
                 CellRenderResults.Add(new TextRenderResult(item, availableBounds));
