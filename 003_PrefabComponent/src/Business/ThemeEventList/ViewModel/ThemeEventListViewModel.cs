@@ -245,7 +245,7 @@ namespace PrefabComponent.Business.ThemeEventList.ViewModel
                                     SelectedItem = Items[0];
                                 }
                             }
-                            else if (SelectedItem == null)
+                            else
                             {
                                 SelectedItem = Items[0];
                             }
