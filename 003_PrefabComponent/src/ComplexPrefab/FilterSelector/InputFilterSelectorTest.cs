@@ -456,7 +456,7 @@ namespace PrefabComponent.ComplexPrefab.FilterSelector
                 selector.ViewModel.InputText = "北京";
                 // Three assignments are made back to back. Only the state after the last one is
                 // checked once the wait ends.
-                selector.ViewModel.InputText = "北京市";
+                selector.ViewModel.InputText = "北京";
                 
                 var inputTime = DateTime.Now - startTime;
                 Console.WriteLine($"快速输入耗时: {inputTime.TotalMilliseconds}ms");
