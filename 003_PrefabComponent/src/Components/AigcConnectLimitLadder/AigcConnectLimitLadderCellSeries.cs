@@ -137,7 +137,6 @@ internal class AigcConnectLimitLadderCellSeries : DrawingVisual
         #region 绘制是否有对应的贴纸
 
         var stickyNote = PrivotecContextHelper.PrivotecContext.GetInterface<IStickyNoteManager>()?.GetStickyNote(security);
-        MarkRect = new Rect(0, 0, 0, 0);
         if (stickyNote?.TitleVisible == true)
             if (string.IsNullOrEmpty(stickyNote?.Title) && stickyNote?.StickyNotes.Any() == true)
             {
