@@ -20,11 +20,11 @@ namespace PrefabComponent
 
         public static readonly DependencyProperty DataCollectionProperty = DependencyProperty.Register(nameof(DataCollection), typeof(IEnumerable), typeof(ControlDataGrid), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, DataTableOnChanged));
 
-        public static readonly DependencyProperty GridBackgroundProperty = DependencyProperty.Register(nameof(GridBackground), typeof(string), typeof(ControlDataGrid), new PropertyMetadata(BrushKeys.F2));
+        public static readonly DependencyProperty GridBackgroundProperty = DependencyProperty.Register(nameof(GridBackground), typeof(string), typeof(ControlDataGrid), new PropertyMetadata(BrushKeys.F2, GridBackgroundOnChanged));
 
-        public static readonly DependencyProperty GridBorderBrushProperty = DependencyProperty.Register(nameof(GridBorderBrush), typeof(string), typeof(ControlDataGrid), new PropertyMetadata(BrushKeys.L1));
+        public static readonly DependencyProperty GridBorderBrushProperty = DependencyProperty.Register(nameof(GridBorderBrush), typeof(string), typeof(ControlDataGrid), new PropertyMetadata(BrushKeys.L1, GridBorderBrushOnChanged));
 
-        public static readonly DependencyProperty HeaderBackgroundProperty = DependencyProperty.Register(nameof(HeaderBackground), typeof(string), typeof(ControlDataGrid), new PropertyMetadata(BrushKeys.F2));
+        public static readonly DependencyProperty HeaderBackgroundProperty = DependencyProperty.Register(nameof(HeaderBackground), typeof(string), typeof(ControlDataGrid), new PropertyMetadata(BrushKeys.F2, HeaderBackgroundOnChanged));
 
         private string _headerBackground = BrushKeys.F2;
 
@@ -131,6 +131,25 @@ namespace PrefabComponent
             (d as ControlDataGrid).SortFuncs = e.NewValue as Dictionary<string, Func<bool, IEnumerable>>;
         }
 
+        private static void GridBackgroundOnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as ControlDataGrid).GridBackground = e.NewValue as string;
+        }
+
+        private static void GridBorderBrushOnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as ControlDataGrid).GridBorderBrush = e.NewValue as string;
+        }
+
+        private static void HeaderBackgroundOnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var key = e.NewValue as string;
+            if (!string.IsNullOrEmpty(key))
+            {
+                (d as ControlDataGrid)._headerBackground = key;
+            }
+        }
+
         private static void DataGridColumnsOnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             (d as ControlDataGrid).DataGridColumnOnChanged(e.NewValue as List<ColumnCreate>);
@@ -222,7 +241,7 @@ namespace PrefabComponent
 
             // The header key and direction are recorded before this check, so they are kept even
             // when no sort function matches the key.
-            if (string.IsNullOrEmpty(headerKey) || !SortFuncs.ContainsKey(headerKey))
+            if (string.IsNullOrEmpty(headerKey) || SortFuncs == null || !SortFuncs.ContainsKey(headerKey))
             {
                 return;
             }
