@@ -449,22 +449,21 @@ public partial class GgtNetBuyViewModel : BaseViewModel, ITimerCallBackSettable
                     // fixed even when the result lists codes in another order or leaves one out.
                     var group = grouped.FirstOrDefault(g => g.Key == meta.Code);
                     var yData = new List<DataPoint>();
+                    int xIndex = -1;
                     foreach (var t in xLabels)
                     {
+                        xIndex++;
                         // Points are matched to labels by their HH:mm text, so two rows in the
                         // same minute for one code resolve to the first by time.
                         var item = group?.FirstOrDefault(x => x.Time.ToString("HH:mm") == t);
                         double y = item == null ? double.NaN : item.NetBuyAmount;
-                        // Drawing stops at the first minute with no point for this series, so the
-                        // line ends at the latest data instead of dropping to zero or skipping
-                        // gaps. A single missing minute in the morning also cuts off everything
-                        // after it.
+                        // Minutes with no point for this series are skipped, so the line ends at
+                        // the latest data instead of dropping to zero.
                         if (double.IsNaN(y))
-                            break;//后续不补0
-                        // X is the running point count, not the label index. This matches the
-                        // label index only because the loop breaks on the first gap, so point n
-                        // sits on label n.
-                        yData.Add(new DataPoint(yData.Count, y));
+                            continue;//后续不补0
+                        // X is the label index, so each point sits on its own minute label even
+                        // when earlier minutes are missing.
+                        yData.Add(new DataPoint(xIndex, y));
                         minY = Math.Min(minY, y);
                         maxY = Math.Max(maxY, y);
                     }
