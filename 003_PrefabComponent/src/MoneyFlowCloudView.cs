@@ -473,6 +473,8 @@ namespace PrefabComponent
                 return;
             }
 
+            UpdateLayout();
+
             // Snapshots of the view model lists are taken so later repacks for zoom or resize do
             // not see changes until the next render.
             LayoutColumn(_left, _viewModel.InflowItems.ToList());
