@@ -92,7 +92,7 @@ public class MappingDataStep<TSource, TTarget>(List<MappingConfig<TSource, TTarg
         {
             // A null value throws for value-type properties, and values that are not IConvertible
             // throw too; neither is caught here.
-            finalProperty.SetValue(currentObject, Convert.ChangeType(value, finalProperty.PropertyType));
+            finalProperty.SetValue(currentObject, Convert.ChangeType(value, Nullable.GetUnderlyingType(finalProperty.PropertyType) ?? finalProperty.PropertyType));
         }
     }
 
