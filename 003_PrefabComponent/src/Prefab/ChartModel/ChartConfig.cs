@@ -966,6 +966,10 @@ namespace PrefabComponent.Prefab.ChartModel
 
     public class LineChartConfigModel : PointSeriesChartConfigModel
     {
+        public LineChartConfigModel()
+        {
+            Type = "LineChart";
+        }
         [JsonPropertyName("series")]
         public List<LineSeriesModel> Series
         { get; set; } = new List<LineSeriesModel>();
