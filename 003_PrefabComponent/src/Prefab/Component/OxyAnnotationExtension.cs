@@ -10,12 +10,12 @@ namespace PrefabComponent.Prefab.Component
         public static ArrowAnnotation AddArrow(this PlotModel plotModel, DataPoint start, DataPoint end, string text)
         {
 
-            // The start and end arguments are not used; the end point is fixed and no start point
-            // is set.
+            // The arrow runs from the start argument to the end argument.
             ArrowAnnotation arrowAnnotation = new ArrowAnnotation
             {
                 Color = OxyColors.Red,
-                EndPoint = new DataPoint(10, -3),
+                StartPoint = start,
+                EndPoint = end,
                 HeadLength = 14,
                 HeadWidth = 6,
                 Veeness = 4,
