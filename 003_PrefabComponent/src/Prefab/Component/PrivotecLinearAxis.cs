@@ -28,7 +28,7 @@ namespace PrefabComponent.Prefab.Component
                 {
                     // Without StringFormat, a mantissa within 1e-6 of 1 is dropped, e.g. 1000
                     // becomes 10^{3}.
-                    formatString = Math.Abs(mantissa - 1.0) < 1e-6 ? "10^{{{1:0}}}" : "{0}·10^{{{1:0}}}";
+                    formatString = (Math.Abs(mantissa - 1.0) < 1e-6 ? "10^{{{1:0}}}" : "{0}·10^{{{1:0}}}") + AxisUnit;
                         
                 }
                             
