@@ -288,7 +288,7 @@ namespace PrefabComponent.Prefab.Component
                         var txt = string.Format(this.InsideLabelFormat, slice.Value, slice.Label, slice.Value / total * 100);
                         // Interpolates from the hole edge (InsideLabelPosition 0) to the slice
                         // edge (1). For example, hole 50, edge 135 and position 0.5 give 92.5.
-                        var distance = exInnerRadius * (1 - this.InsideLabelPosition) + innerRadius * this.InsideLabelPosition;
+                        var distance = (exInnerRadius * (1 - this.InsideLabelPosition) + innerRadius * this.InsideLabelPosition) * cosine;
                         var p = new ScreenPoint(
                             centerPoint.X + (distance * Math.Cos(sliceCenterAngle)),
                             centerPoint.Y + (distance * Math.Sin(sliceCenterAngle)));
