@@ -353,8 +353,8 @@ namespace PrefabComponent.UI
             var columnWidth = (ActualWidth - 2 * PageMargin - (column - 1) * SlotMargin) / column;
 
             var itemCount = DataItems?.Count ?? 0;
-            // DisplayLines caps the number of rows used for the height, but the loop below still
-            // draws every item, including those past the cap.
+            // DisplayLines caps the number of rows used for the height, and the loop below draws
+            // only the items that fit within the cap.
             var curRow = Math.Min((int)Math.Ceiling((double)itemCount / column), DisplayLines);
             var rowHalf = RowHeight();
             // Height is written only when the row count or row height changes, so each render does
@@ -369,7 +369,7 @@ namespace PrefabComponent.UI
             // The icon rect is reused across items. If an item has no label, it keeps the position
             // from the previous labelled item.
             var callIconRect = new Rect(0, 0, FeatureIconWidth, FeatureIconHeigh);
-            for (var i = 0; i < itemCount; ++i)
+            for (var i = 0; i < Math.Min(itemCount, curRow * column); ++i)
             {
                 var x = (i % column) * (columnWidth + SlotMargin) + PageMargin;
                 var y = (i / column) * rowHalf;
