@@ -76,7 +76,7 @@ namespace PrefabComponent.UI
                 var eventArg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
                 eventArg.RoutedEvent = MouseWheelEvent;
                 eventArg.Source = sender;
-                ((System.Windows.UIElement)sender).RaiseEvent(eventArg);
+                (((System.Windows.FrameworkElement)sender).Parent as System.Windows.UIElement)?.RaiseEvent(eventArg);
             }
         }
     }
