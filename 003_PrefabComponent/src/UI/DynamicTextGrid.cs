@@ -35,7 +35,13 @@ namespace PrefabComponent.UI
         public DynamicTextGrid ()
         {
             // Runs before any children exist, so only the definitions apply here; children added
-            // later are not placed until Orientation or ReverseOrderInVertical changes.
+            // later are placed when they join the visual children.
+            UpdateLayoutDefinition();
+        }
+
+        protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
+        {
+            base.OnVisualChildrenChanged(visualAdded, visualRemoved);
             UpdateLayoutDefinition();
         }
 
