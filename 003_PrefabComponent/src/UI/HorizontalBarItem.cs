@@ -534,11 +534,10 @@ public class HorizontalBarItem : BasePrefab
             // whatever space is left after earlier minimum-width bars.
             var width = GetBarWidth(baritem.BarData, total, remainprogress);
             // 处理最小宽度的情况
-            if (width == MinBarWidth)
+            if (Math.Abs(baritem.BarData) / total * remainprogress < MinBarWidth)
             {
-                // The remaining width shrinks only when the padded result equals MinBarWidth
-                // exactly, so with a non-zero ChildPadding this branch is not reached for clamped
-                // bars.
+                // The remaining width shrinks by MinBarWidth whenever the raw share was raised to
+                // the minimum, whatever the ChildPadding.
                 remainprogress -= MinBarWidth;
             }
 
