@@ -161,7 +161,7 @@ namespace PrefabComponent.UI
             double startY = (height - totalContentHeight) / 2;
 
             // 绘制图标
-            DrawIcon(drawingContext, startX, startY, scaledIconWidth, scaledIconHeight);
+            DrawIcon(drawingContext, (width - scaledIconWidth) / 2, startY, scaledIconWidth, scaledIconHeight);
 
             // 绘制文本
             double textY = startY + scaledIconHeight + 5; // 5是额外的空白间隔
@@ -193,7 +193,7 @@ namespace PrefabComponent.UI
             double startY = (height - totalContentHeight) / 2;
 
             // 绘制图标
-            DrawIcon(drawingContext, startX, startY, scaledIconWidth, scaledIconHeight);
+            DrawIcon(drawingContext, (width - scaledIconWidth) / 2, startY, scaledIconWidth, scaledIconHeight);
 
             // 绘制文本
             double nameY = startY + scaledIconHeight + 5; // 5是额外的空白间隔
@@ -217,6 +217,7 @@ namespace PrefabComponent.UI
 
         private FormattedText CreateFormattedText(string text, double maxWidth, double maxHeight)
         {
+            text = text ?? string.Empty;
             var typeface = new Typeface(new FontFamily(UIStyleHelper.TitleBarFontName), FontStyles.Normal, FontWeights.Normal, FontStretches.Normal);
             Brush foregroundBrush = Theme.Brushes[BrushKeys.C2];
             // MaxTextWidth makes text wrap at maxWidth; the fitted size was measured without
@@ -231,9 +232,9 @@ namespace PrefabComponent.UI
         {
             double lowerBound = 8; // 最小字体大小
             double upperBound = 48; // 最大字体大小
-            // If no size fits, even 8 fails, and 48 is still returned, so text in a tiny area
-            // comes out at the largest size rather than the smallest.
-            double optimalFit = upperBound; // 默认最大
+            // If no size fits, even 8 fails, and 8 is returned, so text in a tiny area
+            // comes out at the smallest size.
+            double optimalFit = lowerBound; // 默认最小
 
             while (lowerBound <= upperBound)
             {
