@@ -525,7 +525,10 @@ namespace PrefabComponent.UI
             {
                 var code = iconModel.NodeSecurity;
                 var fileName = $"{code.Code}.png";
-                _requestIconList.Add(fileName, node);
+                if (!_requestIconList.ContainsKey(fileName))
+                {
+                    _requestIconList.Add(fileName, node);
+                }
             }
 
             // 当所有节点相中心对齐
@@ -847,6 +850,7 @@ namespace PrefabComponent.UI
                                     image.BeginInit();
                                     image.StreamSource = new MemoryStream();
                                     stream.CopyTo(image.StreamSource);
+                                    image.StreamSource.Position = 0;
                                     // OnLoad decodes everything in EndInit, so the entry stream
                                     // can be disposed afterwards. Freeze makes the image immutable
                                     // for later rendering.
@@ -1045,6 +1049,7 @@ namespace PrefabComponent.UI
         /// <returns></returns>
         private TreeNode<IconNodeViewModel> HitTestTitle(Point mousePosition)
         {
+            if (_outputItems == null) return null;
             foreach (var item in _outputItems)
             {
                 var titleRect = item.Value.NodeModel.TitleRect;
@@ -1081,6 +1086,7 @@ namespace PrefabComponent.UI
         /// <returns></returns>
         private TreeNode<IconNodeViewModel> hitTestNode(Point mousePosition, List<TreeNode<IconNodeViewModel>> nodes)
         {
+            if (nodes == null) return null;
             foreach (var item in nodes)
             {
                 var itemRect = item.Value.NodeModel.ItemRect;
