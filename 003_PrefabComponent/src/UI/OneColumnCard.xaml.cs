@@ -18,7 +18,7 @@ namespace PrefabComponent.UI
         /// </summary>
         public static readonly DependencyProperty BackgroundColorKeyProperty =
             DependencyProperty.Register(nameof(BackgroundColorKey), typeof(string), typeof(OneColumnCard),
-                new PropertyMetadata(BrushKeys.Transparent, OnDataChanged));
+                new PropertyMetadata(BrushKeys.Transparent, OnCardBackgroundKeyChanged));
         public string BackgroundColorKey
         {
             get { return (string)GetValue(BackgroundColorKeyProperty); }
