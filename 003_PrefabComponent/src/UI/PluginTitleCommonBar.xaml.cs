@@ -149,9 +149,9 @@ namespace PrefabComponent.UI
             item.SetBinding(MenuItem.TagProperty, new Binding("Tag") { Source = itemModel, Mode = BindingMode.TwoWay });
             item.Checked += (s, e) =>
             {
-                // Matching uses the displayed header, so headers must be unique: a duplicate
+                // Matching uses the model header key, so headers must be unique: a duplicate
                 // header resolves to the first match only.
-                if (s is MenuItem menu && menu.Header is string headerName)
+                if (s is MenuItem menu && itemModel.HeaderName is string headerName)
                 {
                     PluginMenuItemModel checkedModel = pluginMenu.MenuList.FirstOrDefault(r => r.HeaderName == headerName);
                     if (checkedModel != null)
@@ -260,8 +260,11 @@ namespace PrefabComponent.UI
         /// </summary>
         public override void UpdateTarget()
         {
+            var shownItems = _menuList.ToList();
             BindingOperations.ClearBinding(this, ViewModelProperty);
             SetBinding(_bindingName);
+            _menuList.Clear();
+            _menuList.UnionWith(shownItems);
             if (_menuList.Count > 0)
             {
                 foreach (var item in _menuList)
