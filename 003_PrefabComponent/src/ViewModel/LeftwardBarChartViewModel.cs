@@ -52,8 +52,13 @@ public partial class LeftwardBarChartViewModel : BaseViewModel
     {
         Application.Current.Dispatcher.Invoke(() =>
         {
-            // Max throws on an empty ChartData, so call this only after SetData has supplied at
-            // least one bar.
+            // Max throws on an empty ChartData, so nothing is refreshed until SetData has supplied
+            // at least one bar.
+            if (!DataModel.ChartData.Any())
+            {
+                return;
+            }
+
             var maxX = DataModel.ChartData.Max(x => x.StackedData.Sum(y => y.BarData));
             var totalSum = DataModel.ChartData.Sum(x => x.StackedData.Sum(y => y.BarData));
 

@@ -39,7 +39,13 @@ public partial class RightwardBarChartViewModel : BaseViewModel
     {
         Application.Current.Dispatcher.Invoke(() =>
         {
-            // An empty ChartData makes Max throw, so SetData must supply bars first.
+            // Max throws on an empty ChartData, so nothing is refreshed until SetData has supplied
+            // at least one bar.
+            if (!DataModel.ChartData.Any())
+            {
+                return;
+            }
+
             var maxX = DataModel.ChartData.Max(x => x.StackedData.Sum(y => y.BarData));
             var totalSum = DataModel.ChartData.Sum(x => x.StackedData.Sum(y => y.BarData));
 
