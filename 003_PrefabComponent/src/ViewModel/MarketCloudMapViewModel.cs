@@ -119,8 +119,9 @@ namespace PrefabComponent.ViewModel
 
         private void RequestTimerOnTick(object sender, EventArgs e)
         {
-            // The request runs on a worker thread so the dispatcher tick does not block the UI.
-            Task.Run(async () => { await RequestDataAsync(true); });
+            // The request is queued on the dispatcher so the tick returns at once and the tree is
+            // updated on the UI thread.
+            Application.Current.Dispatcher.InvokeAsync(async () => { await RequestDataAsync(true); });
         }
 
         private void HandlerHideTipsEvent(HideTipsEvent @event)
@@ -260,9 +261,9 @@ namespace PrefabComponent.ViewModel
                     return;
                 }
 
-                // Stock and sub-industry tooltips fetch live quotes off the UI thread, then go
-                // back to the dispatcher to stamp UpdateTime and lay out the colour value text.
-                Task.Run(async () =>
+                // Stock and sub-industry tooltips fetch live quotes asynchronously on the
+                // dispatcher, then stamp UpdateTime and lay out the colour value text.
+                Application.Current.Dispatcher.InvokeAsync(async () =>
                 {
                     await RequestTipsDataAsync(selectNode);
                     // 数据更新异步执行
@@ -517,7 +518,7 @@ namespace PrefabComponent.ViewModel
         public override void Start()
         {
             // 请求数据
-            Task.Run(async () => { await RequestDataAsync(true); });
+            Application.Current.Dispatcher.InvokeAsync(async () => { await RequestDataAsync(true); });
             // 启动定时器
             _requestTimer.Start();
         }
@@ -570,9 +571,7 @@ namespace PrefabComponent.ViewModel
         {
             var quoteFields = new List<QuoteField>();
             // The order of Indicators sets the meaning of every value list below; unknown
-            // indicator names are dropped, which shifts later values onto the wrong field. For
-            // example, with ["turnover", "x", "main_net_inflow"] only two fields are kept, but
-            // each node still carries three values.
+            // indicator names keep their position as an empty slot, and their values are skipped.
             foreach (var indicator in industryData.Indicators)
             {
                 switch (indicator)
@@ -588,6 +587,9 @@ namespace PrefabComponent.ViewModel
                         break;
                     case "price_change_ratio_pct":
                         quoteFields.Add(QuoteFields.rise_percentage);
+                        break;
+                    default:
+                        quoteFields.Add(null);
                         break;
                 }
             }
@@ -715,10 +717,11 @@ namespace PrefabComponent.ViewModel
             foreach (double? value in dataList)
             {
                 QuoteField field = quoteFields[count];
+                count++;
+                if (field == null) continue;
                 var displayValue = FormatDisplayValue(field, value);
                 model.DisplayDataDirectory[field] = displayValue;
                 model.NodeDataDirectory[field] = value;
-                count++;
             }
         }
 
