@@ -136,8 +136,14 @@ namespace PrefabComponent.ViewModel
                 return;
             }
             _isLoading = true;
-            await HandleLoadMoreDataAsync();
-            _isLoading = false;
+            try
+            {
+                await HandleLoadMoreDataAsync();
+            }
+            finally
+            {
+                _isLoading = false;
+            }
         }
 
         /// <summary>
