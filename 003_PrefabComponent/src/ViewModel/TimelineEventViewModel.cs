@@ -20,7 +20,7 @@ namespace PrefabComponent.ViewModel
             // text are stored as given.
             EventTimelineModel.Description =Privotec.UI.Theme.Languages.GetCurrentLanguageText(description, false, false);
             EventTimelineModel.ExtendedText = extendedText;
-            this.content = viewModel;
+            Content = viewModel;
         }
 
         public override void InvalidatePrefab()
