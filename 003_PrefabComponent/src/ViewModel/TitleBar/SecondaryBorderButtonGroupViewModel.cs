@@ -10,6 +10,8 @@ namespace PrefabComponent.ViewModel.TitleBar
     /// </summary>
     public class SecondaryBorderButtonGroupViewModel : IconButtonGroupViewModel
     {
+        private readonly List<(string key, Action handler)> _clickHandlers = new List<(string key, Action handler)>();
+        private bool _clickDispatchAttached;
         /// <summary>
         /// 构造函数，初始化为次级样式
         /// </summary>
@@ -67,6 +69,28 @@ namespace PrefabComponent.ViewModel.TitleBar
         }
 
         /// <summary>
+        /// 注册按钮点击处理
+        /// </summary>
+        private void AddClickHandler(string key, Action clickHandler)
+        {
+            if (!_clickDispatchAttached)
+            {
+                ButtonClicked += (itemModel) =>
+                {
+                    foreach (var (k, h) in _clickHandlers.ToArray())
+                    {
+                        if (itemModel.Key == k)
+                        {
+                            h.Invoke();
+                        }
+                    }
+                };
+                _clickDispatchAttached = true;
+            }
+            _clickHandlers.Add((key, clickHandler));
+        }
+
+        /// <summary>
         /// 添加单个按钮
         /// </summary>
         /// <param name="key">按钮键</param>
@@ -75,9 +99,10 @@ namespace PrefabComponent.ViewModel.TitleBar
         /// <param name="clickHandler">点击事件处理</param>
         public SecondaryBorderButtonGroupViewModel AddSingleButton(string key, string text, string tooltip = "", Action clickHandler = null)
         {
-            // This replaces only the items. Click handlers subscribed earlier to ButtonClicked
-            // stay attached.
+            // This replaces the items and the click handlers registered by this method or
+            // AddButtonGroup.
             Clear(); // 清空现有按钮
+            _clickHandlers.Clear();
 
             // 使用基类方法添加按钮
             AddButton(key, text, "", tooltip, true);
@@ -87,15 +112,7 @@ namespace PrefabComponent.ViewModel.TitleBar
             {
                 // Every button raises the same event, so each handler checks the clicked item's
                 // Key and runs only for its own button.
-                ButtonClicked += (itemModel) =>
-                {
-                    // This is string equality by value. A null key matches only an item whose Key
-                    // is also null.
-                    if (itemModel.Key == key)
-                    {
-                        clickHandler.Invoke();
-                    }
-                };
+                AddClickHandler(key, clickHandler);
             }
 
             return this;
@@ -149,6 +166,7 @@ namespace PrefabComponent.ViewModel.TitleBar
             // The list is cleared before the loop, so the group ends up holding exactly these
             // buttons in list order. A null list throws here, after the items are already cleared.
             Clear(); // 清空现有按钮
+            _clickHandlers.Clear();
 
             foreach (var (key, text, tooltip, clickHandler) in buttons)
             {
@@ -161,13 +179,7 @@ namespace PrefabComponent.ViewModel.TitleBar
                     // This copy gives each lambda the key for its own iteration. Duplicate keys
                     // make one click run every handler registered for that key.
                     var currentKey = key;
-                    ButtonClicked += (itemModel) =>
-                    {
-                        if (itemModel.Key == currentKey)
-                        {
-                            clickHandler.Invoke();
-                        }
-                    };
+                    AddClickHandler(currentKey, clickHandler);
                 }
             }
 
@@ -191,14 +203,7 @@ namespace PrefabComponent.ViewModel.TitleBar
             {
                 // Unlike AddSingleButton and AddButtonGroup, this appends to the existing buttons
                 // without clearing them.
-                var currentKey = key;
-                ButtonClicked += (itemModel) =>
-                {
-                    if (itemModel.Key == currentKey)
-                    {
-                        clickHandler.Invoke();
-                    }
-                };
+                AddClickHandler(key, clickHandler);
             }
 
             return this;
