@@ -230,10 +230,10 @@ namespace PrefabComponent.Business.HotTheme
 
         private async Task FetchRowRangeDataAsync(CancellationToken token, bool isReset = false)
         {
-            var (dataList, sushareciyts) = await GetAllBlockListDataAsync(token);
+            var (dataList, blockSecurities) = await GetAllBlockListDataAsync(token);
 
             if (token.IsCancellationRequested) return;
-            IEnumerable<RowData>? airreow = null;
+            IEnumerable<RowData>? rows = null;
             if (SortDirection != SortDirection.None && !string.IsNullOrEmpty(SortColumnId))
             {
                 dataList?.Sort((x, y) =>
@@ -248,8 +248,8 @@ namespace PrefabComponent.Business.HotTheme
                 // half-filled list; the total count is set in the same step to match it.
                 _dataCache = dataList;
                 _totalCount = dataList.Count;
-                airreow = _dataCache?.Select((item, index) => CreateRowData(item, index)).ToList();
-                _securities = sushareciyts;
+                rows = _dataCache?.Select((item, index) => CreateRowData(item, index)).ToList();
+                _securities = blockSecurities;
             }
             // An empty result still raises a Reset with zero rows so the table clears the previous
             // theme's rows.
@@ -270,7 +270,7 @@ namespace PrefabComponent.Business.HotTheme
                                      startIndex: 0,
                                      newTotalCount: dataList.Count)
             {
-                NewData = airreow,
+                NewData = rows,
             });
 
 
