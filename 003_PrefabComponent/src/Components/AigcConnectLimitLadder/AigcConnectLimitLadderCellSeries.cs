@@ -165,8 +165,8 @@ internal class AigcConnectLimitLadderCellSeries : DrawingVisual
                 // instead of spilling left of the cell.
                 formattext.MaxTextWidth = Math.Min(width, formattext.Width);
                 formattext.MaxTextHeight = rect.Height;
-                var yyy = (int)(rect.Height - formattext.Height) / 2;
-                var point = new Point(width - formattext.Width, yyy);
+                var textY = (int)(rect.Height - formattext.Height) / 2;
+                var point = new Point(width - formattext.Width, textY);
                 dc.DrawText(formattext, point);
                 MarkRect = new Rect(point, new Size(formattext.Width, formattext.Height));
                 width -= formattext.Width;
