@@ -47,7 +47,7 @@ namespace Garnonex.DataAccessImpl.APIs.Sort
                     // Each security gets only the sort field. If a security appears twice, its
                     // later row overwrites the earlier one in data, but both rows stay in
                     // securitys.
-                    subData[(Field)parameters.SortField] = item.Value;
+                    subData[parameters.SortField] = item.Value;
                     data[sec] = subData;
                 }
 
