@@ -22,7 +22,7 @@ namespace Privotec.ContextImpl
             interfaceFactory.AddInterfaceResolver<IMarketTimeManager>(() => Singleton<MarketTimeManager>.GetInstance());
             interfaceFactory?.AddInterfaceResolver<IStockQuery>(() => { return StockQueryImpl.GetInstance(); });
             // Registered as the instance itself so callers get this exact object.
-            interfaceFactory.AddInterfaceInstance<Privotec.Context.IAppBusiness>(this as Privotec.Context.IAppBusiness);
+            interfaceFactory.AddInterfaceInstance<Privotec.Context.IAppBusiness>(this);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Privotec.Context.Misc
             interfaceFactory?.AddInterfaceResolver<ITimeZoneMarketInfoService>(() => { return Sdk.time_zone_market_info_service.instance; });
             interfaceFactory?.AddInterfaceResolver<IStockLink>(() => { return StockLinkImpl.GetInstance(); });
             // Registered as an instance rather than a resolver, so callers get this exact object.
-            interfaceFactory?.AddInterfaceInstance<IMiscHelper>(this as IMiscHelper);
+            interfaceFactory?.AddInterfaceInstance<IMiscHelper>(this);
             interfaceFactory?.AddInterfaceResolver<ISelfStockManager>(() => { return Singleton<Privotec.Context.SelfStockManager>.GetInstance(); });
             // This resolver and the one above serve the Privotec.Context managers, not the local
             // Privotec.Context.Misc copy.
