@@ -39,8 +39,7 @@ namespace Garnonex.DataAccess
             {
                 DataProviders.QueryCloudMapProvider = new Privotec.Provider.HeatMap.CloudMapProvider(this);
             }
-            var result = new Result<IQueryCloudMapResponse>() { Value = await DataProviders.QueryCloudMapProvider.QueryCloudMapInfoAsync(parameters) };
-            return result;
+            return new Result<IQueryCloudMapResponse>() { Value = await DataProviders.QueryCloudMapProvider.QueryCloudMapInfoAsync(parameters) };
         }
 
         /// <summary>
@@ -64,8 +63,7 @@ namespace Garnonex.DataAccess
                 DataProviders.FuyaoDataProvider = new FuyaoDataProvider(this);
             }
             // requestUrl and headerParams go to the provider unchanged, null included.
-            var result = new Result<IFuyaoIntervalDataResponse>() { Value = await DataProviders.FuyaoDataProvider.RequestFuyaoIntervalDataAsync(parameters, requestUrl, headerParams) };
-            return result;
+            return new Result<IFuyaoIntervalDataResponse>() { Value = await DataProviders.FuyaoDataProvider.RequestFuyaoIntervalDataAsync(parameters, requestUrl, headerParams) };
         }
 
         public async Task<IResult<IFuyaoSpecificDataResponse>> QueryFuyaoSpecificDataAsync(IQueryFuyaoSpecificParameters parameters, string? requestUrl = null, IDictionary<string, string>? headerParams = null)
@@ -74,8 +72,7 @@ namespace Garnonex.DataAccess
             {
                 DataProviders.FuyaoDataProvider = new FuyaoDataProvider(this);
             }
-            var result = new Result<IFuyaoSpecificDataResponse>() { Value = await DataProviders.FuyaoDataProvider.RequestFuyaoSpecificDataAsync(parameters, requestUrl, headerParams) };
-            return result;
+            return new Result<IFuyaoSpecificDataResponse>() { Value = await DataProviders.FuyaoDataProvider.RequestFuyaoSpecificDataAsync(parameters, requestUrl, headerParams) };
         }
 
         /// <summary>
@@ -87,8 +84,7 @@ namespace Garnonex.DataAccess
             {
                 DataProviders.TradeDateProvider = new Privotec.Provider.TradeDate.TradeDateProvider(this);
             }
-            var result = new Result<IQueryTradeDateResponse>() { Value = await DataProviders.TradeDateProvider.QueryTradeDateAsync(parameters) };
-            return result;
+            return new Result<IQueryTradeDateResponse>() { Value = await DataProviders.TradeDateProvider.QueryTradeDateAsync(parameters) };
         }
 
         /// <summary>
@@ -100,8 +96,7 @@ namespace Garnonex.DataAccess
             {
                 DataProviders.QueryLimitUpperProvider = new Privotec.Provider.LimitUpper.LimitUpperProvider(this);
             }
-            var result = new Result<IQueryLimitUpperResponse>() { Value = await DataProviders.QueryLimitUpperProvider.QueryLimitUpperInfoAsync(parameters) };
-            return result;
+            return new Result<IQueryLimitUpperResponse>() { Value = await DataProviders.QueryLimitUpperProvider.QueryLimitUpperInfoAsync(parameters) };
         }
 
         /// <summary>

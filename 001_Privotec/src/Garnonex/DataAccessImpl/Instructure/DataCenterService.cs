@@ -26,8 +26,7 @@ namespace Garnonex.DataAccessImpl.Instructure
         /// </summary>
         static readonly Lazy<DataCenterService> _internal = new Lazy<DataCenterService>(() =>
         {
-            var instance = new DataCenterService();
-            return instance;
+            return new DataCenterService();
         });
         #endregion
         private Action<long, IntPtr> _requestFunc;

@@ -39,10 +39,9 @@ namespace Garnonex.DataAccessImpl.APIs.Sort
                 foreach (var item in response.ResultList)
                 {
                     var subData = new Dictionary<Field, object>();
-                    var code = item.Code;
                     // The market is the old numeric id or a market name; an empty one gives the
                     // bad market.
-                    var sec = Security.FromString(Market.ParseFromOldID(item.Market), code);
+                    var sec = Security.FromString(Market.ParseFromOldID(item.Market), item.Code);
                     securitys.Add(sec);
                     // Each security gets only the sort field. If a security appears twice, its
                     // later row overwrites the earlier one in data, but both rows stay in

@@ -10,45 +10,37 @@ namespace Privotec.Api.Quotes.Protocols.Factory
     {
         public ITimeRangeBuilder CreateTimeRange()
         {
-            var timeRange = new TimeRangeBuilder();
-            return timeRange;
+            return new TimeRangeBuilder();
         }
         public IIntervalTimeRangeBuilder CreateIntervalTimeRange()
         {
-            var intervalRange = new IntervalTimeRangeBuilder();
-            return intervalRange;
+            return new IntervalTimeRangeBuilder();
         }
 
         public IIntervalIndexBuilder CreateIntervalIndex()
         {
-            var intervalRange = new IntervalIndexBuilder();
-            return intervalRange;
+            return new IntervalIndexBuilder();
         }
 
         public ISpecificIndexesBuilder CreateSpecificIndexes()
         {
-            var specificIndex = new SpecificIndexesBuilder();
-            return specificIndex;
+            return new SpecificIndexesBuilder();
         }
         public ISpecificPageInfoBuilder CreateSpecificPageInfo()
         {
-            var specificIndex = new SpecificPageInfoBuilder();
-            return specificIndex;
+            return new SpecificPageInfoBuilder();
         }
         public ISpecificSortBuilder CreateSpecificSort()
         {
-            var specificIndex = new SpecificSortBuilder();
-            return specificIndex;
+            return new SpecificSortBuilder();
         }
         public ISpecificFiltersBuilder CreateSpecificFilters()
         {
-            var specificIndex = new SpecificFiltersBuilder();
-            return specificIndex;
+            return new SpecificFiltersBuilder();
         }
         public ISpecificCodeSelectorsBuilder CreateSpecificCodeSelectors()
         {
-            var specificIndex = new SpecificCodeSelectorsBuilder();
-            return specificIndex;
+            return new SpecificCodeSelectorsBuilder();
         }
 
     }

@@ -44,8 +44,7 @@ namespace Privotec.Api.Quotes.Protocols.Dto.Sort
             object v = GetObject(security, field);
             if (v is double)
             {
-                var dd = (double)v;
-                return dd;
+                return (double)v;
             }
 
             return double.NaN;
@@ -116,8 +115,7 @@ namespace Privotec.Api.Quotes.Protocols.Dto.Sort
             object v = GetObject(security, field);
             if (v is T)
             {
-                var vv = (T)v;
-                value = vv;
+                value = (T)v;
                 return true;
             }
 
