@@ -72,8 +72,7 @@ namespace UIPrefabApp
             // Guarded so a second call does not replace a converter that was already installed.
             if (!Privotec.Table.TableServiceProvider.Instance.IsInitialized)
             {
-                var converter = new ColorKeyServiceWrapper();
-                Privotec.Table.TableServiceProvider.Instance.InitConvert(converter);
+                Privotec.Table.TableServiceProvider.Instance.InitConvert(new ColorKeyServiceWrapper());
             }
             
             // Not awaited: warm-up runs in the background, and InitApplication returns true before

@@ -147,9 +147,7 @@ namespace Privotec.ContextImpl
         private KeyValuePair<double, string> QueryUnit(double value, SortedDictionary<double, string> table)
         {
             double value_abs = Math.Abs(value);
-            var first = table.First();
-
-            KeyValuePair<double, string> target = first;
+            KeyValuePair<double, string> target = table.First();
             foreach (var pair in table)
             {
                 if (pair.Key > value_abs) break;

@@ -52,8 +52,7 @@ namespace Privotec.Sdk
 
 
             // Encodes the GBK bytes with standard Base64, the inverse of FromGarvitiaBase64Code.
-            var base64 = Convert.ToBase64String(Core.Protocols.PrivotecHelper.GbkEncoding.GetBytes(value));
-            return base64;
+            return Convert.ToBase64String(Core.Protocols.PrivotecHelper.GbkEncoding.GetBytes(value));
         }
 
         /// <summary>

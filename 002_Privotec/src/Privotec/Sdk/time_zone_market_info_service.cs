@@ -189,8 +189,7 @@ namespace Privotec.Sdk
                         long time = 0;
                         if (long.TryParse(timeitem, out time))
                         {
-                            Int64 dataTime = time.FromGarvitiaTimeWithLong();
-                            timekvs[i] = dataTime.ToString();
+                            timekvs[i] = time.FromGarvitiaTimeWithLong().ToString();
                         }
                     }
                     SetSession(code, string.Join(",", timekvs));
@@ -248,8 +247,7 @@ namespace Privotec.Sdk
                         if (long.TryParse(timeitem, out time))
                         {
                             var dateTime = PrivotecHelper.ToDateTime(time, get_time_zone(code), get_time_daylights(code));
-                            var dataStr = dateTime.ToString("yyyyMMddHHmm");
-                            timekvs[i] = dataStr;
+                            timekvs[i] = dateTime.ToString("yyyyMMddHHmm");
                         }
                     }
                     SetAuctiontimeSession(code, string.Join(",", timekvs));
@@ -364,8 +362,7 @@ namespace Privotec.Sdk
         {
             lock (_sync)
             {
-                string date = string.Empty;
-                return combinecode_to_timeasix.ContainsKey(code) ? combinecode_to_timeasix[code] : date;
+                return combinecode_to_timeasix.ContainsKey(code) ? combinecode_to_timeasix[code] : string.Empty;
             }
         }
         /// <summary>
@@ -391,8 +388,7 @@ namespace Privotec.Sdk
             
             lock (_sync)
             {
-                string date = string.Empty;
-                return native_autiontime_to_timeasix.ContainsKey(code) ? native_autiontime_to_timeasix[code] : date;
+                return native_autiontime_to_timeasix.ContainsKey(code) ? native_autiontime_to_timeasix[code] : string.Empty;
             }
         }
 
@@ -414,8 +410,7 @@ namespace Privotec.Sdk
         {
             lock (_sync)
             {
-                string date = string.Empty;
-                return autiontime_to_timeasix.ContainsKey(code) ? autiontime_to_timeasix[code] : date;
+                return autiontime_to_timeasix.ContainsKey(code) ? autiontime_to_timeasix[code] : string.Empty;
             }
         }
         /// <summary>
@@ -450,8 +445,7 @@ namespace Privotec.Sdk
         {
             lock (_sync)
             {
-                string date = string.Empty;
-                return Before_After_timeasix.ContainsKey(code) ? Before_After_timeasix[code] : date;
+                return Before_After_timeasix.ContainsKey(code) ? Before_After_timeasix[code] : string.Empty;
             }
         }
         /// <summary>
@@ -501,8 +495,7 @@ namespace Privotec.Sdk
         {
             lock (_sync)
             {
-                string date = string.Empty;
-                return combinecode_to_tradedate.ContainsKey(code) ? combinecode_to_tradedate[code] : date;
+                return combinecode_to_tradedate.ContainsKey(code) ? combinecode_to_tradedate[code] : string.Empty;
             }
         }
         /// <summary>

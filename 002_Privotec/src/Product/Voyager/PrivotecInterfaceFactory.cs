@@ -63,8 +63,7 @@ namespace Product.Voyager
                 var res = factory();
                 if (res is T)
                 {
-                    T result = (T)res;
-                    return result;
+                    return (T)res;
                 }
                 else
                 {

@@ -71,8 +71,7 @@ namespace UIPrefabApp.Widget
 
                         // Data holds the text form of the security produced by Security.ToString
                         // on the sending side.
-                        var security=Security.FromString(x.Data);
-                        _viewModel.Security=security;
+                        _viewModel.Security=Security.FromString(x.Data);
                     }
 
                 }
