@@ -123,7 +123,7 @@ namespace Privotec.Sdk
         public int GetUnSystemBlockCount()
         {
             //返回非策略板块,
-            return blocklist.Where(item => item.id >= 232).Count();
+            return blocklist.Where(item => item.id >= SelfAndStrategyBlockId.PartTwoStartId).Count();
         }
         #endregion
 
