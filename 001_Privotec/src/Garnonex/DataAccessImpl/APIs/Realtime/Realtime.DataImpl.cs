@@ -94,8 +94,8 @@ namespace Garnonex.DataAccessImpl.APIs.Realtime
             // Subscribe push data
             var wrapper = new Privotec.Api.Quotes.Protocols.Api.PushWrapper<Privotec.Core.Interfaces.Interface.Models.IRealtimeSubScribeData>(job);
             Instructure.DataCenterService.Instance.AddPushJob(job);
-            var pushSubscribeToString_newdc_s = new RealtimeSubscribeInfo(requestData) { InstanceId = job.InstanceId };
-            Instructure.DataCenterService.Instance.InvokePush(JsonSerializer.Serialize(pushSubscribeToString_newdc_s));
+            var subscribeInfo = new RealtimeSubscribeInfo(requestData) { InstanceId = job.InstanceId };
+            Instructure.DataCenterService.Instance.InvokePush(JsonSerializer.Serialize(subscribeInfo));
             return wrapper;
         }
     }
