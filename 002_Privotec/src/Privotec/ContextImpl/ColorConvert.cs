@@ -95,9 +95,9 @@ namespace Privotec.ContextImpl
         public string GetSingleBrush(string colorName)
         {
             // Table names win over enum names, so "Plain" yields the Default colour.
-            if (_nameToFieldValueColor.TryGetValue(colorName, out FieldValueColor cor))
+            if (_nameToFieldValueColor.TryGetValue(colorName, out FieldValueColor color))
             {
-                return FieldColorKeyCoverter.get_single_brush(cor);
+                return FieldColorKeyCoverter.get_single_brush(color);
             }
 
             try

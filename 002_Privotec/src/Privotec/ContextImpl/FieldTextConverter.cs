@@ -33,9 +33,9 @@ namespace Privotec.ContextImpl
         public string GetText(Security security, Field id, object field_value, string cell_format, IReadOnlyDictionary<Field, object> fields_data)
         {
             // TryGetValue throws ArgumentNullException when cell_format is null.
-            if (_dicForamt.TryGetValue(cell_format, out FieldValueFormat cormat))
+            if (_dicForamt.TryGetValue(cell_format, out FieldValueFormat format))
             {
-                return Sdk.ModuleModel.FieldTextConverter.Convert(security, id, field_value, cormat, fields_data);
+                return Sdk.ModuleModel.FieldTextConverter.Convert(security, id, field_value, format, fields_data);
             }
 
             // Unlike "Price", this does not pass fields_data, so the conversion works without
