@@ -219,11 +219,11 @@ namespace PrefabComponent
             // The inner grid ignores a second assignment of the same collection instance, so
             // ItemsSource is cleared first to force a full re-read. Dispatcher.Invoke lets this be
             // called from worker threads, and the caller blocks until the UI thread has run it.
-            Dispatcher.Invoke((Action)(() =>
+            Dispatcher.Invoke(() =>
             {
                 ControlsDataGrid.ItemsSource = null;
                 ControlsDataGrid.ItemsSource = DataCollection;
-            }));
+            });
         }
 
         public virtual void RefreshCell(int rowIndex, int colIndex)

@@ -90,15 +90,15 @@ namespace PrefabComponent
             // return true.
             ColCreate.SetBorderCheck = (Border) =>
             {
-                ((Border)Border).Tag = true;
-                ((Border)Border).SetResourceReference(Border.BorderBrushProperty, BrushKeys.L3);
+                Border.Tag = true;
+                Border.SetResourceReference(Border.BorderBrushProperty, BrushKeys.L3);
                 return true;
             };
 
             ColCreate.SetBorderUncheck = ((Border) =>
             {
-                ((Border)Border).Tag = false;
-                ((Border)Border).SetResourceReference(Border.BorderBrushProperty, BrushKeys.Transparent);
+                Border.Tag = false;
+                Border.SetResourceReference(Border.BorderBrushProperty, BrushKeys.Transparent);
 
                 return true;
             });

@@ -60,7 +60,7 @@ public class ParseSortDataStep(SortDataConfig config, Func<ProcessContext, Task<
         foreach (var security in sortData.securities)
         {
             if (fieldDict.TryGetValue(security, out var fieldDataDict) &&
-                fieldDataDict.TryGetValue((Field)_config.Field, out var fieldValue))
+                fieldDataDict.TryGetValue(_config.Field, out var fieldValue))
             {
                 // 转换数据类型并构建排序数据对象
                 var convertedValue = ConvertToType(fieldValue, _config.DataType);

@@ -24,7 +24,7 @@ namespace PrefabComponent.UI
         /// </summary>
         private static void OnBackgroundKeyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((d as BaseMark) as System.Windows.Controls.UserControl).SetBackgroundKey((string)e.NewValue);
+            (d as BaseMark).SetBackgroundKey((string)e.NewValue);
         }
 
         #region CLR属性 - BackgroundKey

@@ -37,7 +37,7 @@ namespace PrefabComponent.UI
         public string ContentForegroundKey
         {
             get { return (string)GetValue(ContentForegroundKeyProperty); }
-            set { SetValue(ContentForegroundKeyProperty, (string)value); }
+            set { SetValue(ContentForegroundKeyProperty, value); }
         }
 
 

@@ -38,7 +38,7 @@ namespace PrefabComponent.UI
         /// </summary>
         private static void OnForegroundKeyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            (((d as ContentBoxMask).ContentLinkBtn) as PrivotecSvgTextButton).SetForegroundKey((string)e.NewValue);
+            (d as ContentBoxMask).ContentLinkBtn.SetForegroundKey((string)e.NewValue);
         }
         #endregion
 

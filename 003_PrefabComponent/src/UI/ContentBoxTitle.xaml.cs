@@ -27,7 +27,7 @@ namespace PrefabComponent.UI
         public string TitleForegroundKey
         {
             get { return (string)GetValue(TitleForegroundKeyProperty); }
-            set { SetValue(TitleForegroundKeyProperty, (string)value); }
+            set { SetValue(TitleForegroundKeyProperty, value); }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace PrefabComponent.UI
         public double ImageAndTitleInterval
         {
             get { return (double)GetValue(ImageAndTitleIntervalProperty); }
-            set { SetValue(ImageAndTitleIntervalProperty, (double)value); }
+            set { SetValue(ImageAndTitleIntervalProperty, value); }
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace PrefabComponent.UI
         public string TitleForegroundKey
         {
             get { return (string)GetValue(TitleForegroundKeyProperty); }
-            set { SetValue(TitleForegroundKeyProperty, (string)value); }
+            set { SetValue(TitleForegroundKeyProperty, value); }
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace PrefabComponent.UI
         {
             InitializeComponent();
 
-            (_listView.Items as CollectionView).CurrentChanged += OnItemsCurrentChanged;
+            _listView.Items.CurrentChanged += OnItemsCurrentChanged;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace PrefabComponent.UI
 
         private static void UIElementOnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((d as Mask).UIElementContent as System.Windows.Controls.Decorator).Child = e.NewValue as FrameworkElement;
+            (d as Mask).UIElementContent.Child = e.NewValue as FrameworkElement;
         }
 
         public FrameworkElement UIElement

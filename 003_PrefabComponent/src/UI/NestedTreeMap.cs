@@ -685,7 +685,7 @@ namespace PrefabComponent.UI
             double y = model.TitleRect.X;
             double x2 = model.TitleRect.Y;
             double? num = (model.FormattedTitleText.GetFormattedText()?.Width + 4.0);
-            x = (x >= num.GetValueOrDefault()) & ((double?)num).HasValue ? y + 4.0 : y;
+            x = (x >= num.GetValueOrDefault()) & num.HasValue ? y + 4.0 : y;
 
             return (MathHelper.PixelAlign(x), MathHelper.PixelAlign(x2));
         }

@@ -89,7 +89,7 @@ namespace PrefabComponent.UI
         /// </summary>
         private void UpdateCardBackgroundKey(string backgroundKey)
         {
-            ((FrameworkElement)CardBorder).SetResourceReference(Border.BackgroundProperty, backgroundKey);
+            CardBorder.SetResourceReference(Border.BackgroundProperty, backgroundKey);
         }
 
         #endregion

@@ -52,7 +52,7 @@ namespace PrefabComponent.UI
         /// </summary>
         private void UpdateBackgroundKey(string backgroundKey)
         {
-            ((FrameworkElement)CardControl).SetResourceReference(Card.TitleBackgroundProperty, backgroundKey);
+            CardControl.SetResourceReference(Card.TitleBackgroundProperty, backgroundKey);
         }
 
         public override void HandleThemeColorChanged()

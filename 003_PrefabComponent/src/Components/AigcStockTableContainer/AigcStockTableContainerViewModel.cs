@@ -145,7 +145,7 @@ namespace PrefabComponent.Components.AigcStockTableContainer
                         
                         foreach (var security in currentSecurities)
                         {
-                            var name = ((IQuoteReplyReader)response).GetStringValue(security, QuoteFields.security_name);
+                            var name = response.GetStringValue(security, QuoteFields.security_name);
                             // Empty names are not stored, so the lookup below misses and the code
                             // is used as the name instead.
                             if (!string.IsNullOrEmpty(name))
@@ -165,7 +165,7 @@ namespace PrefabComponent.Components.AigcStockTableContainer
                         
                         var response = await DataAccessor.RequestRealtimeDataAsync(parameters);
                         
-                        var name = ((IQuoteReplyReader)response).GetStringValue(linkSecurity, QuoteFields.security_name);
+                        var name = response.GetStringValue(linkSecurity, QuoteFields.security_name);
                         if (!string.IsNullOrEmpty(name))
                         {
                             dict[linkSecurity] = name;
