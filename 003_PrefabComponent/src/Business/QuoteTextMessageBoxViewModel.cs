@@ -117,8 +117,7 @@ namespace PrefabComponent.Business
 		private string GetMultiLanguage(string languageKey)
 		{
 			// Template keys resolve through main-window resources. A missing key throws.
-			object result = Application.Current.MainWindow.FindResource(languageKey);
-			return (string)result;
+			return (string)Application.Current.MainWindow.FindResource(languageKey);
 		}
 
 

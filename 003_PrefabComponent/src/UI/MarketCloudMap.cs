@@ -94,8 +94,7 @@ namespace PrefabComponent.UI
         {
             if ((bool)e.NewValue == true)
             {
-                var nestedTreeMapControl = NestedTreeMapControl;
-                if (nestedTreeMapControl == null) return;
+                if (NestedTreeMapControl == null) return;
 
                 // 1. 获取当前父容器的装饰层
                 AdornerLayer currentDecoratorLayer = AdornerLayer.GetAdornerLayer(this);

@@ -37,8 +37,7 @@ namespace PrefabComponent.Prefab.Component
             double left = point.X, top = point.Y;
             
             double right = left + size.Width, bottom = top + size.Height;
-            OxyRect result = new OxyRect(left, top, right-left, bottom-top);
-            return result;
+            return new OxyRect(left, top, right-left, bottom-top);
         }
         
 

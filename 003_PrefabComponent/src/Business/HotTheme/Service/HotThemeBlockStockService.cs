@@ -31,8 +31,7 @@ namespace PrefabComponent.Business.HotTheme.Service
             var JsonHelper = PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>();
             // Returned as it comes from the helper; this method checks neither null nor
             // StatusCode, so callers must.
-            var data = JsonHelper.DeserializeObjectByString<HotThemeBlockResponse>(responseString, null);
-            return data;
+            return JsonHelper.DeserializeObjectByString<HotThemeBlockResponse>(responseString, null);
         }
 
         /// <summary>
@@ -45,8 +44,7 @@ namespace PrefabComponent.Business.HotTheme.Service
             string url = $"{URL}/event/hot_theme/v1/themes/stocks?theme_key={System.Web.HttpUtility.UrlEncode(themeKey)}";
             string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
             var JsonHelper = PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>();
-            var data = JsonHelper.DeserializeObjectByString<HotThemeStocksResponse>(responseString, null);
-            return data;
+            return JsonHelper.DeserializeObjectByString<HotThemeStocksResponse>(responseString, null);
         }
 
         /// <summary>
@@ -61,8 +59,7 @@ namespace PrefabComponent.Business.HotTheme.Service
             string url = $"{URL}/event/hot_theme/v1/themes/block_stocks?theme_key={System.Web.HttpUtility.UrlEncode(themeKey)}&block_code={blockCode}";
             string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
             var JsonHelper = PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>();
-            var data = JsonHelper.DeserializeObjectByString<HotThemeBlockStocksResponse>(responseString, null);
-            return data;
+            return JsonHelper.DeserializeObjectByString<HotThemeBlockStocksResponse>(responseString, null);
         }
 
         /// <summary>
@@ -80,8 +77,7 @@ namespace PrefabComponent.Business.HotTheme.Service
 
             string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
             var JsonHelper = PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>();
-            var data = JsonHelper.DeserializeObjectByString<EtfResponse>(responseString, null);
-            return data;
+            return JsonHelper.DeserializeObjectByString<EtfResponse>(responseString, null);
         }
 
         /// <summary>

@@ -22,8 +22,7 @@ namespace PrefabComponent.Business.HotTheme.Service
             string responseString = await PrivotecContext.DataAccessor.DataProviders.HttpProvider.HttpGetStringAsync(url, new Dictionary<string, string>());
             var JsonHelper = PrivotecContext.GetInterface<Privotec.Context.Tools.IJsonHelper>();
             // Deserializes the reply text as the host returned it.
-            var data = JsonHelper.DeserializeObjectByString<InterpretResponse>(responseString, null);
-            return data;
+            return JsonHelper.DeserializeObjectByString<InterpretResponse>(responseString, null);
         }
     }
 }

@@ -50,8 +50,7 @@ internal static class PrivotecHelper
     {
         if (num != null)
         {
-            var correctValue = (int)num;
-            return correctValue;
+            return (int)num;
         }
 
         return double.NaN;
