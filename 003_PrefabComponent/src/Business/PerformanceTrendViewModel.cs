@@ -149,10 +149,10 @@ namespace PrefabComponent.Business
                             // A value is placed by its exact period-end date: Mar 31, Jun 30, Sep
                             // 30 or Dec 31. Any other date is ignored, and only the first match
                             // per year and period is used.
-                            var quarterDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == 3 && data.Item1.Day == 31);
-                            var mediumDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == 6 && data.Item1.Day == 30);
-                            var thirdDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == 9 && data.Item1.Day == 30);
-                            var annualDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == 12 && data.Item1.Day == 31);
+                            var quarterDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == QUARTERLY_MONTH && data.Item1.Day == QUARTERLY_DAY);
+                            var mediumDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == MEDIUM_MONTH && data.Item1.Day == MEDIUM_DAY);
+                            var thirdDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == TRIQUARTERLY_MONTH && data.Item1.Day == TRIQUARTERLY_DAY);
+                            var annualDatas = reportDate.Where(data => data.Item1.Year == year && data.Item1.Month == ANNUAL_MONTH && data.Item1.Day == ANNUAL_DAY);
                             // A year with no report for any period gets no label and no bars, so
                             // all four series and xLabels stay the same length and aligned by
                             // index.

@@ -684,8 +684,8 @@ namespace PrefabComponent.UI
             double x = model.TitleRect.Width;
             double y = model.TitleRect.X;
             double x2 = model.TitleRect.Y;
-            double? num = (model.FormattedTitleText.GetFormattedText()?.Width + 4.0);
-            x = (x >= num.GetValueOrDefault()) & num.HasValue ? y + 4.0 : y;
+            double? num = (model.FormattedTitleText.GetFormattedText()?.Width + TitlePadding);
+            x = (x >= num.GetValueOrDefault()) & num.HasValue ? y + TitlePadding : y;
 
             return (MathHelper.PixelAlign(x), MathHelper.PixelAlign(x2));
         }
