@@ -682,12 +682,12 @@ namespace PrefabComponent.UI
         private (double x, double y) FixTitlePost(IconNodeModel model)
         {
             double x = model.TitleRect.Width;
-            double y = model.TitleRect.X;
-            double x2 = model.TitleRect.Y;
-            double? num = (model.FormattedTitleText.GetFormattedText()?.Width + TitlePadding);
-            x = (x >= num.GetValueOrDefault()) & num.HasValue ? y + TitlePadding : y;
+            double left = model.TitleRect.X;
+            double top = model.TitleRect.Y;
+            double? neededWidth = (model.FormattedTitleText.GetFormattedText()?.Width + TitlePadding);
+            x = (x >= neededWidth.GetValueOrDefault()) & neededWidth.HasValue ? left + TitlePadding : left;
 
-            return (MathHelper.PixelAlign(x), MathHelper.PixelAlign(x2));
+            return (MathHelper.PixelAlign(x), MathHelper.PixelAlign(top));
         }
 
         /// <summary>

@@ -96,10 +96,10 @@ namespace PrefabComponent.Prefab.Component
         /// </summary>
         protected TrackerHitResult GetNearestPointLocal(IEnumerable<DataPoint> points, int startIdx, ScreenPoint point)
         {
-            var result = new ScreenPoint();
-            var result2 = new DataPoint();
-            double num = -1;
-            double num2 = double.MaxValue;
+            var nearestScreenPoint = new ScreenPoint();
+            var nearestDataPoint = new DataPoint();
+            double nearestIndex = -1;
+            double minDistance = double.MaxValue;
             var i = startIdx;
             foreach (var item in points.Skip(startIdx))
             {
@@ -110,30 +110,30 @@ namespace PrefabComponent.Prefab.Component
                 }
 
                 var screenPoint = this.Transform(item.X, item.Y);
-                double num3 = Math.Abs(screenPoint.X - point.X);
-                if (num3 < num2)
+                double distance = Math.Abs(screenPoint.X - point.X);
+                if (distance < minDistance)
                 {
-                    result2 = item;
-                    result = screenPoint;
-                    num2 = num3;
-                    num = i;
+                    nearestDataPoint = item;
+                    nearestScreenPoint = screenPoint;
+                    minDistance = distance;
+                    nearestIndex = i;
                 }
                 i++;
             }
 
-            // num2 still at MaxValue means no valid point was seen.
-            if (num2 < double.MaxValue)
+            // minDistance still at MaxValue means no valid point was seen.
+            if (minDistance < double.MaxValue)
             {
                 // TrackerHitResult holds Index as a double, so it is rounded back to an int for
                 // GetItem.
-                object item2 = this.GetItem((int)Math.Round(num));
+                object item2 = this.GetItem((int)Math.Round(nearestIndex));
                 return new TrackerHitResult
                 {
                     Series = this,
-                    DataPoint = result2,
-                    Position = result,
+                    DataPoint = nearestDataPoint,
+                    Position = nearestScreenPoint,
                     Item = item2,
-                    Index = num
+                    Index = nearestIndex
                 };
             }
 

@@ -186,23 +186,23 @@ namespace PrefabComponent.Prefab.Component
                 List<ScreenPoint> list = new List<ScreenPoint>();
                 double angle = slice.Value / total * AngleSpan;
                 double endAngle = currentAngle + angle;
-                double num4 = slice.IsExploded ? (ExplodedDistance * outerRadius) : 0;
+                double explodedRadius = slice.IsExploded ? (ExplodedDistance * outerRadius) : 0;
                 double alpha = currentAngle + angle * 0.5;
                 double sliceCenterAngle = alpha * Math.PI / 180.0;
                 //扇区可能不是常规的扇形很有可能很贴近图形中心，所以需要额外的centerPoint作为中心点
-                var centerPoint = new ScreenPoint(center.X + num4 * Math.Cos(sliceCenterAngle) * cosine,
-                                                  center.Y + num4 * Math.Sin(sliceCenterAngle) * cosine);
+                var centerPoint = new ScreenPoint(center.X + explodedRadius * Math.Cos(sliceCenterAngle) * cosine,
+                                                  center.Y + explodedRadius * Math.Sin(sliceCenterAngle) * cosine);
 
                 // Walks the arc in AngleIncrement steps and clamps the last step to endAngle, so
                 // adjacent slices share an exact boundary. AngleIncrement must be positive, or a
                 // non-empty slice never leaves this loop.
                 while (true)
                 {
-                    bool flag = false;
+                    bool isLastStep = false;
                     if (currentAngle >= endAngle)
                     {
                         currentAngle = endAngle;
-                        flag = true;
+                        isLastStep = true;
                     }
                     double d = currentAngle * Math.PI / 180.0;
                     ScreenPoint item = new ScreenPoint(centerPoint.X + innerRadius * Math.Cos(d) * cosine,
@@ -214,11 +214,11 @@ namespace PrefabComponent.Prefab.Component
 
                     // The inner arc is needed only for a donut hole or an exploded slice;
                     // otherwise the outline closes at centerPoint.
-                    if (exInnerRadius + num4 > 0)
+                    if (exInnerRadius + explodedRadius > 0)
                     {
                         list.Add(item2);
                     }
-                    if (flag)
+                    if (isLastStep)
                     {
                         break;
                     }
