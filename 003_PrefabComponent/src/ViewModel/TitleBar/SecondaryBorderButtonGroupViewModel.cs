@@ -176,10 +176,8 @@ namespace PrefabComponent.ViewModel.TitleBar
                 // 为每个按钮绑定点击事件
                 if (clickHandler != null)
                 {
-                    // This copy gives each lambda the key for its own iteration. Duplicate keys
-                    // make one click run every handler registered for that key.
-                    var currentKey = key;
-                    AddClickHandler(currentKey, clickHandler);
+                    // Duplicate keys make one click run every handler registered for that key.
+                    AddClickHandler(key, clickHandler);
                 }
             }
 
