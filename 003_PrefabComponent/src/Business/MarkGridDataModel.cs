@@ -90,7 +90,7 @@ namespace PrefabComponent.Business
                 ColorIconColumn.IconFillKey = MarkGridViewModel.ResourceProvider.GetColorMarkBrushKey(colorMark.ColorResource);
                 // Sorts by position in ValidateColorMarks. A mark not in that list gets IndexOf's
                 // -1, the same weight as no mark.
-                ColorIconColumn.SortWeight = (MarkManager?.ValidateColorMarks as IEnumerable<ColorMark>)?.ToList().IndexOf(colorMark) ?? -1;
+                ColorIconColumn.SortWeight = MarkManager?.ValidateColorMarks?.ToList().IndexOf(colorMark) ?? -1;
                 ColorIconColumn.Security = security;
             }
         }

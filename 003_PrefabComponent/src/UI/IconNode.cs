@@ -152,12 +152,10 @@ namespace PrefabComponent.UI
             // 格式化文本
             var formattedText = CreateFormattedText(NodeName, maxWidth, maxHeight / 2); // 文本占据一定比例的高度
 
-            // 计算整体内容的宽度和高度
+            // 计算整体内容的高度
             double totalContentHeight = scaledIconHeight + 5 + formattedText.Height; // 5 是额外的空白间隔
-            double totalContentWidth = Math.Max(scaledIconWidth, formattedText.Width);
 
             // 计算绘制的起始位置，使内容居中
-            double startX = (width - totalContentWidth) / 2;
             double startY = (height - totalContentHeight) / 2;
 
             // 绘制图标
@@ -184,12 +182,10 @@ namespace PrefabComponent.UI
             var formattedNameText = CreateFormattedText(NodeName, maxWidth, maxHeight / 4); // 假设每个文本占据 1/4 高度
             var formattedValueText = CreateFormattedText(DisplayValue, maxWidth, maxHeight / 4);
 
-            // 计算整体内容的宽度和高度
+            // 计算整体内容的高度
             double totalContentHeight = scaledIconHeight + 5 + formattedNameText.Height + formattedValueText.Height + 5; // 5 是额外的空白间隔
-            double totalContentWidth = Math.Max(scaledIconWidth, Math.Max(formattedNameText.Width, formattedValueText.Width));
 
             // 计算绘制的起始位置，使内容居中
-            double startX = (width - totalContentWidth) / 2;
             double startY = (height - totalContentHeight) / 2;
 
             // 绘制图标
