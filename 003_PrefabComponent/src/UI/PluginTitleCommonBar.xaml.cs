@@ -151,7 +151,7 @@ namespace PrefabComponent.UI
             {
                 // Matching uses the model header key, so headers must be unique: a duplicate
                 // header resolves to the first match only.
-                if (s is MenuItem menu && itemModel.HeaderName is string headerName)
+                if (s is MenuItem && itemModel.HeaderName is string headerName)
                 {
                     PluginMenuItemModel checkedModel = pluginMenu.MenuList.FirstOrDefault(r => r.HeaderName == headerName);
                     if (checkedModel != null)
