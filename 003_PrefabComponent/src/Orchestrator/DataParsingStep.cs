@@ -46,12 +46,13 @@ public class DataParsingStep(DataParsingConfig config, Func<ProcessContext, Task
         // untouched.
         var securities = context.GetSharedData<List<Security>>("Securities");;
         if (securities == null) return;
-        var parsedData = context.DynamicParsedData;
 
         foreach (var security in securities)
         {
-            // Every security writes to the same "Extension" and DataItemId keys, so after the loop
-            // only the last security's values remain.
+            // Each security gets its own item, stored in DynamicParsedData under the security's
+            // text, so the values of one security do not overwrite those of another.
+            var parsedData = new DynamicDataItem();
+            context.DynamicParsedData.SetData(security.ToString(), parsedData);
             parsedData.SetData("Extension", security.ToString());
 
             foreach (var fieldConfig in _config.FieldConfigs)
@@ -66,8 +67,7 @@ public class DataParsingStep(DataParsingConfig config, Func<ProcessContext, Task
                         value = GetSortData(context, security, fieldConfig.Field, fieldConfig.DataType);
                         break;
                 }
-                // A missing or null field leaves any earlier value under that DataItemId in place
-                // instead of clearing it.
+                // A missing or null field stores nothing under that DataItemId.
                 if (value != null)
                 {
                     parsedData.SetData(fieldConfig.DataItemId, value);
