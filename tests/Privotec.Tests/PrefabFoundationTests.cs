@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Threading.Tasks;
+using PrefabComponent.AIStock.LimitUpLadder.Models.Entities;
 using PrefabComponent.Base;
+using PrefabComponent.Orchestrator;
 using PrefabComponent.Util.Event;
 using PrefabComponent.Util.Tools.Helpers;
+using Privotec.Api.Quotes.Protocols.Dto.Realtime.Intraday;
+using Privotec.Core;
+using Privotec.DataModel.Business;
 using Privotec.EventAggragetor;
 using Xunit;
 
@@ -55,7 +61,31 @@ namespace Privotec.Tests
             Assert.Equal(("2.50K", "-3.00M", "999.00", "--"), (PrivotecHelper.GetUsUnit(2500), PrivotecHelper.GetUsUnit(-3000000), PrivotecHelper.GetUsUnit(999.7), PrivotecHelper.GetUsUnit(double.NaN)));
             var date = PrivotecHelper.UnixTimeStampToDateTime(0);
             Assert.Equal(new DateTime(1970, 1, 1, 8, 0, 0), date);
-            Assert.Equal(1704412800, PrivotecHelper.DateTimeToUnixTimeStamp(PrivotecHelper.UnixTimeStampToDateTime(1704412800)));
+            Assert.Equal(1704412800, PrivotecHelper.DateTimeToUnixTimeStamp(new DateTime(2024, 1, 5, 0, 0, 0, DateTimeKind.Utc)));
+        }
+
+        [Fact]
+        public async Task ParsingKeepsTheValuesOfEachSecurityApart()
+        {
+            var first = new Security("USZA", "300033");
+            var second = new Security("USZA", "300059");
+            var context = new ProcessContext();
+            context.AddSharedData("Securities", new List<Security> { first, second });
+            context.AddSharedData("NameResult", new RealtimeReplyData
+            {
+                Data = new Dictionary<Security, IDictionary<QuoteField, object>>
+                {
+                    [first] = new Dictionary<QuoteField, object> { [QuoteFields.security_name] = "A" },
+                    [second] = new Dictionary<QuoteField, object> { [QuoteFields.security_name] = "B" },
+                }
+            });
+            var config = new DataParsingConfig();
+            config.FieldConfigs.Add(new DataFieldConfig { DataItemId = "Name", Field = QuoteFields.security_name, DataType = typeof(string), Source = DataSource.Realtime });
+
+            await new DataParsingStep(config, Task.FromResult).ExecuteAsync(context);
+
+            Assert.Equal("A", context.DynamicParsedData.GetData<DynamicDataItem>(first.ToString()).GetData<string>("Name"));
+            Assert.Equal("B", context.DynamicParsedData.GetData<DynamicDataItem>(second.ToString()).GetData<string>("Name"));
         }
     }
 }

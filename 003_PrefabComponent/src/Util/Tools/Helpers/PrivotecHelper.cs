@@ -35,8 +35,8 @@ internal static class PrivotecHelper
     /// <returns>返回对应的 Unix 时间戳，单位为秒。</returns>
     public static long DateTimeToUnixTimeStamp(DateTime dateTime)
     {
-        // 初始化 Unix 时间戳的基准点（1970年1月1日8点UTC）
-        var startTime = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
+        // 初始化 Unix 时间戳的基准点（1970年1月1日0点UTC）
+        var startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         // 规整化输入的 DateTime 到 UTC 并减去基准时间
         return (long)(dateTime.ToUniversalTime() - startTime).TotalSeconds;
