@@ -172,10 +172,10 @@ namespace PrefabComponent.UI
         {
             if (e.NewValue is MarketCloudMapViewModel viewModel)
             {
-                EventAggregator = viewModel.MultiLevelTreeMapViewModel.EventAggregator;
-                // Unsubscribing first prevents double handlers when the DataContext is set again
-                // with the same aggregator.
+                // Unsubscribing from the old aggregator first prevents double handlers when the
+                // DataContext is set again, and stale ones when the aggregator changes.
                 UnSubscribeEvent();
+                EventAggregator = viewModel.MultiLevelTreeMapViewModel.EventAggregator;
                 SubscribeEvent();
                 // Each new DataContext resets the breadcrumb to a single root entry.
                 InitBackGridButton(viewModel.MultiLevelTreeMapViewModel.DataModel.TreeData);

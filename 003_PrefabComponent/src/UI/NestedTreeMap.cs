@@ -212,8 +212,8 @@ namespace PrefabComponent.UI
         {
             if (e.NewValue is NestedTreeMapViewModel viewModel)
             {
-                EventAggregator = viewModel.EventAggregator;
                 UnSubscribeEvent();
+                EventAggregator = viewModel.EventAggregator;
                 SubscribeEvent();
             }
 
