@@ -37,11 +37,12 @@ namespace PrefabComponent.Business
                 if (_security != value && !Security.IsNullOrBad(value))
                 {
                     _security = value;
-                    // While the timer runs, a new security reloads at once and scrolls to the top.
-                    // Before Start, the first load is left to Start.
+                    // While the timer runs, a new security reloads at once and scrolls to the top,
+                    // on the timer's thread so it cannot race its ticks. Before Start, the first
+                    // load is left to Start.
                     if (_dispatcherTimer.IsEnabled)
                     {
-                        Task.Run(async () =>
+                        _dispatcherTimer.Dispatcher.InvokeAsync(async () =>
                         {
                             await RequestVolumeProfileDataAsync(true);
                         });
@@ -141,8 +142,8 @@ namespace PrefabComponent.Business
         }
 
         /// <summary>
-        /// This rebuilds the legend and every bar from the last stored response. It may run off the
-        /// UI thread when called after an await or from Task.Run.
+        /// This rebuilds the legend and every bar from the last stored response. It runs on the
+        /// thread of Start, the timer or a security change.
         /// </summary>
         private void UpdateVolumeProfileData(bool isScrollTop)
         {
